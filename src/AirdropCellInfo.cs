@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds only an id. It has no behaviour of its own.
+/// </summary>
+public class AirdropCellInfo : MonoBehaviour
+{
+    public int id;
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,78 @@
+using UnityEngine;
+using System.Collections.Generic;
+using EldaTec;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// 奖励信息显示面板，数量较多的驱动
+/// </summary>
+public class AwardPanel : MonoBehaviour, IPointerClickHandler
+{
+    public GameObject oddPrefab;
+    public GameObject evenPrefab;
+    void Awake()
+    {
+    }
+
+    /// <summary>
+    /// Picks the odd- or even-count layout and hides the other one. The existing panels are found
+    /// by clone name anywhere in the scene, not only under this object.
+    /// </summary>
+    public void ShowAward(List<AwardData> lt)
+    {
+        if (lt.Count % 2 == 0)
+        {
+            if (GameObject.Find("OddPanel(Clone)") != null)
+            {
+                GameObject.Find("OddPanel(Clone)").gameObject.SetActive(false);
+            }
+
+            if (GameObject.Find("EvenPanel(Clone)") != null)
+            {
+                GameObject.Find("EvenPanel(Clone)").gameObject.SetActive(true);
+                GameObject.Find("EvenPanel(Clone)").gameObject.GetComponent<EvenPanel>().ShowAward(lt);
+            }
+            else
+            {
+                // The first use creates the panel; later calls reuse it through the Find calls
+                // above.
+                EvenPanel pp = NGUITools.AddChild(gameObject, evenPrefab).GetComponent<EvenPanel>();
+                pp.ShowAward(lt);
+            }
+        }
+        else
+        {
+            if (GameObject.Find("EvenPanel(Clone)") != null)
+            {
+                GameObject.Find("EvenPanel(Clone)").gameObject.SetActive(false);
+            }
+
+            if (GameObject.Find("OddPanel(Clone)") != null)
+            {
+
+                GameObject.Find("OddPanel(Clone)").gameObject.SetActive(true);
+                GameObject.Find("OddPanel(Clone)").gameObject.GetComponent<OddPanel>().ShowAward(lt);
+            }
+            else
+            {
+                OddPanel pp = NGUITools.AddChild(gameObject, oddPrefab).GetComponent<OddPanel>();
+                pp.ShowAward(lt);
+            }
+        }
+    }
+
+    private void LoadAwardPrefab(string prefabName)
+    {
+        GameObject item = (GameObject)Resources.Load("UI/Task/" + prefabName);
+        item = Object.Instantiate(item) as GameObject;
+        NGUITools.AddChild(gameObject, item);
+    }
+
+    /// <summary>
+    /// Any click closes the whole panel.
+    /// </summary>
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Bullet entry: an id and a count.
+/// </summary>
+public class BulletInfoData
+{
+    public int id;
+    public int num;
+}

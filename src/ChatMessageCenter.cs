@@ -1,0 +1,40 @@
+using UnityEngine;
+using ProtoCode;
+using EldaTec;
+using System;
+
+/// <summary>
+/// Receives chat packets, stores each by channel and then forwards it to listeners.
+/// </summary>
+public class ChatMessageCenter : Singleton<ChatMessageCenter>
+{
+    public event Action<S2CChat> ReceiveMessageEvent;
+    private void OnEnable()
+    {
+        Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_Chat, CallBack_Protobuf_Chat);
+    }
+
+    private void OnDisable()
+    {
+        Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_Chat, CallBack_Protobuf_Chat);
+    }
+
+    private void CallBack_Protobuf_Chat(byte[] _data)
+    {
+		S2CChat cchat = SocketManager.ProtoBuf_Deserialize<S2CChat>(_data);
+        // Channel 2 goes to friend chat. Any other channel is treated as world chat.
+        if (cchat.channel == 2)
+        {
+            PlayerData.Instance.SetFriendChatDic(cchat);
+        }
+        else
+        {
+            PlayerData.Instance.SetWorldChatDic(cchat);
+        }
+        // Messages are stored before the event fires, so listeners can read the updated history.
+        if (ReceiveMessageEvent != null)
+        {
+            ReceiveMessageEvent(cchat);
+        }
+    }
+}

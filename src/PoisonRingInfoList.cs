@@ -1,0 +1,41 @@
+using System.Collections;
+
+/// <summary>
+/// Shrinking zone table; each row is one ring.
+/// </summary>
+public class PoisonRingInfoList : AssetData<PoisonRingInfoData>
+{
+  /// <summary>
+  /// Linear search; null when no row has this id.
+  /// </summary>
+  public PoisonRingInfoData GetPoisonRingInfoById(int id)
+  {
+    for (int index = 0; index < this.dataList.Count; ++index)
+    {
+      if (this.dataList[index].id == id)
+        return this.dataList[index];
+    }
+    return (PoisonRingInfoData) null;
+  }
+
+  /// <summary>
+  /// Assumes ring ids run one per row, so the row count is the last ring.
+  /// </summary>
+  public int MaxRing => this.dataList.Count;
+
+  public override void ParseRawManual(string jsonString) => base.ParseRawManual(jsonString);
+
+  protected override object ConvertData(object go)
+  {
+    Hashtable hashtable = go as Hashtable;
+    return (object) new PoisonRingInfoData()
+    {
+      id = (int) hashtable[(object) "id"],
+      motionlessTime = (int) hashtable[(object) "motionlessTime"],
+      mobileTime = (int) hashtable[(object) "mobileTime"],
+      hurtTime = (int) hashtable[(object) "hurtTime"],
+      hurtValue = (int) hashtable[(object) "hurtValue"],
+      radius = (int) hashtable[(object) "radius"]
+    };
+  }
+}

@@ -1,0 +1,21 @@
+using System;
+using ProtoBuf;
+
+#pragma warning disable CS1591, CS0612, CS3021, IDE1006
+namespace ProtoCode
+{
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"S2CDeleteFriend")]
+    public partial class S2CDeleteFriend : global::ProtoBuf.IExtensible
+    {
+        /// <summary>
+        /// A reply with no fields. Receiving it is the acknowledgement of C2SDeleteFriend.
+        /// </summary>
+        public S2CDeleteFriend() {}
+        
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+    
+}
+#pragma warning restore CS1591, CS0612, CS3021, IDE1006

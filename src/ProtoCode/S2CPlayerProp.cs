@@ -1,0 +1,45 @@
+using System;
+using ProtoBuf;
+
+//玩家属性
+namespace ProtoCode
+{
+  //服务器->客户端
+  [Serializable, ProtoContract(Name = @"S2CPlayerProp")]
+  public partial class S2CPlayerProp : IExtensible
+  {
+    /// <summary>
+    /// Tags 1 to 3 mirror C2SPlayerProp; the key and value pair is a plain int on both sides.
+    /// </summary>
+    private int _playerIndex;
+    [ProtoMember(1, IsRequired = true, Name = @"playerIndex", DataFormat = DataFormat.TwosComplement)]
+    public int playerIndex
+    {
+      get { return _playerIndex; }
+      set { _playerIndex = value; }
+    }
+    private int _propKey;
+    [ProtoMember(2, IsRequired = true, Name = @"propKey", DataFormat = DataFormat.TwosComplement)]
+    public int propKey
+    {
+      get { return _propKey; }
+      set { _propKey = value; }
+    }
+    /// <summary>
+    /// TwosComplement is used, not ZigZag, so a negative propValue costs ten bytes.
+    /// </summary>
+    private int _propValue;
+    [ProtoMember(3, IsRequired = true, Name = @"propValue", DataFormat = DataFormat.TwosComplement)]
+    public int propValue
+    {
+      get { return _propValue; }
+      set { _propValue = value; }
+    }
+    /// <summary>
+    /// This keeps unknown fields through a round trip.
+    /// </summary>
+    private IExtension extensionObject;
+    IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+      => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+  }
+}

@@ -1,0 +1,110 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Weighted equipment loadouts for computer opponents.
+/// </summary>
+public class RobotEquipList : AssetData<RobotEquipData>
+{
+  public void InitHotData(AssetBundle assetBundle)
+  {
+    if (!assetBundle.Contains("RobotEquip.asset"))
+      return;
+    RobotEquipList robotEquipList1 = (object) assetBundle.LoadAsset("RobotEquip.asset") as RobotEquipList;
+    this.dataList.Clear();
+    this.dataList.AddRange((IEnumerable<RobotEquipData>) robotEquipList1.dataList);
+  }
+
+  /// <summary>
+  /// Cumulative pick: weights 10, 30, 60 send rolls 1 to 10 to the first, 11 to 40 to the second,
+  /// 41 to 100 to the third. A roll above the total gives null.
+  /// </summary>
+  public RobotEquipData GetRobotEquipDataByWeight(int weight)
+  {
+    int num = 0;
+    for (int index = 0; index < this.dataList.Count; ++index)
+    {
+      num += this.dataList[index].weight;
+      if (weight <= num)
+        return this.dataList[index];
+    }
+    return (RobotEquipData) null;
+  }
+
+  /// <summary>
+  /// Same cumulative pick restricted to the listed ids in their listed order; an unknown id adds
+  /// null and throws when its weight is read.
+  /// </summary>
+  public RobotEquipData GetRobotEquipDataByWeight(string ids, int weight)
+  {
+    List<RobotEquipData> robotEquipDataList = new List<RobotEquipData>();
+    string[] strArray = ids.Split(',');
+    for (int index = 0; index < strArray.Length; ++index)
+    {
+      int id = int.Parse(strArray[index]);
+      RobotEquipData robotEquipDataById = this.GetRobotEquipDataById(id);
+      robotEquipDataList.Add(robotEquipDataById);
+    }
+    int num = 0;
+    for (int index = 0; index < robotEquipDataList.Count; ++index)
+    {
+      num += robotEquipDataList[index].weight;
+      if (weight <= num)
+        return robotEquipDataList[index];
+    }
+    return (RobotEquipData) null;
+  }
+
+  private RobotEquipData GetRobotEquipDataById(int id)
+  {
+    for (int index = 0; index < this.dataList.Count; ++index)
+    {
+      if (this.dataList[index].id == id)
+        return this.dataList[index];
+    }
+    return (RobotEquipData) null;
+  }
+
+  /// <summary>
+  /// Upper bound for a roll over the listed ids; an unknown id throws.
+  /// </summary>
+  public int GetAllWeight(string ids)
+  {
+    int allWeight = 0;
+    string[] strArray = ids.Split(',');
+    for (int index = 0; index < strArray.Length; ++index)
+    {
+      int id = int.Parse(strArray[index]);
+      RobotEquipData robotEquipDataById = this.GetRobotEquipDataById(id);
+      allWeight += robotEquipDataById.weight;
+    }
+    return allWeight;
+  }
+
+  public int GetAllWeight()
+  {
+    int allWeight = 0;
+    for (int index = 0; index < this.dataList.Count; ++index)
+      allWeight += this.dataList[index].weight;
+    return allWeight;
+  }
+
+  public override void ParseRawManual(string jsonString) => base.ParseRawManual(jsonString);
+
+  protected override object ConvertData(object go)
+  {
+    Hashtable hashtable = go as Hashtable;
+    RobotEquipData data = new RobotEquipData();
+    data.id = (int) hashtable[(object) "id"];
+    data.weight = (int) hashtable[(object) "weight"];
+    // Reads weapon1 to weapon6 and count1 to count6 to fill the six slots.
+    for (int index = 0; index < data.weapon.Length; ++index)
+    {
+      data.weapon[index] = hashtable[(object) ("weapon" + (index + 1).ToString())] as string;
+      data.count[index] = (int) hashtable[(object) ("count" + (index + 1).ToString())];
+    }
+    data.lootType = (int) hashtable[(object) "lootType"];
+    return (object) data;
+  }
+}

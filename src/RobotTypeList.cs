@@ -1,0 +1,120 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Weighted computer opponent types and their behaviour settings.
+/// </summary>
+public class RobotTypeList : AssetData<RobotTypeData>
+{
+  public void PrintData()
+  {
+  }
+
+  public void InitHotData(AssetBundle assetBundle)
+  {
+    if (!assetBundle.Contains("RobotType.asset"))
+      return;
+    RobotTypeList robotTypeList1 = (object) assetBundle.LoadAsset("RobotType.asset") as RobotTypeList;
+    this.dataList.Clear();
+    this.dataList.AddRange((IEnumerable<RobotTypeData>) robotTypeList1.dataList);
+  }
+
+  /// <summary>
+  /// Cumulative pick over all rows: weights 20 and 80 send 1 to 20 to the first and 21 to 100 to
+  /// the second; above the total gives null.
+  /// </summary>
+  public RobotTypeData GetRobotTypeDataByWeight(int weight)
+  {
+    int num = 0;
+    for (int index = 0; index < this.dataList.Count; ++index)
+    {
+      num += this.dataList[index].weight;
+      if (weight <= num)
+        return this.dataList[index];
+    }
+    return (RobotTypeData) null;
+  }
+
+  /// <summary>
+  /// Pick among the listed ids in listed order; an unknown id throws when its weight is read.
+  /// </summary>
+  public RobotTypeData GetRobotTypeDataByWeight(string ids, int weight)
+  {
+    List<RobotTypeData> robotTypeDataList = new List<RobotTypeData>();
+    string[] strArray = ids.Split(',');
+    for (int index = 0; index < strArray.Length; ++index)
+    {
+      int id = int.Parse(strArray[index]);
+      RobotTypeData robotTypeDataById = this.GetRobotTypeDataById(id);
+      robotTypeDataList.Add(robotTypeDataById);
+    }
+    int num = 0;
+    for (int index = 0; index < robotTypeDataList.Count; ++index)
+    {
+      num += robotTypeDataList[index].weight;
+      if (weight <= num)
+        return robotTypeDataList[index];
+    }
+    return (RobotTypeData) null;
+  }
+
+  public RobotTypeData GetRobotTypeDataById(int id)
+  {
+    for (int index = 0; index < this.dataList.Count; ++index)
+    {
+      if (this.dataList[index].id == id)
+        return this.dataList[index];
+    }
+    return (RobotTypeData) null;
+  }
+
+  public int GetAllWeight()
+  {
+    int allWeight = 0;
+    for (int index = 0; index < this.dataList.Count; ++index)
+      allWeight += this.dataList[index].weight;
+    return allWeight;
+  }
+
+  /// <summary>
+  /// Total weight of the listed ids, the bound for the roll passed above.
+  /// </summary>
+  public int GetAllWeight(string ids)
+  {
+    int allWeight = 0;
+    string[] strArray = ids.Split(',');
+    for (int index = 0; index < strArray.Length; ++index)
+    {
+      int id = int.Parse(strArray[index]);
+      RobotTypeData robotTypeDataById = this.GetRobotTypeDataById(id);
+      allWeight += robotTypeDataById.weight;
+    }
+    return allWeight;
+  }
+
+  public override void ParseRawManual(string jsonString) => base.ParseRawManual(jsonString);
+
+  protected override object ConvertData(object go)
+  {
+    Hashtable hashtable = go as Hashtable;
+    return (object) new RobotTypeData()
+    {
+      id = (int) hashtable[(object) "id"],
+      weight = (int) hashtable[(object) "weight"],
+      rollP = (int) hashtable[(object) "rollP"],
+      grenadeP = (int) hashtable[(object) "grenadeP"],
+      type = (EnumRobotType) (int) hashtable[(object) "type"],
+      idelTime = (int) hashtable[(object) "idelTime"],
+      equip = hashtable[(object) "equip"] as string,
+      birthTime = (int) hashtable[(object) "birthTime"],
+      viewRange = (int) hashtable[(object) "viewRange"],
+      deviation_k = float.Parse(hashtable[(object) "deviation_k"].ToString()),
+      deviation_b = float.Parse(hashtable[(object) "deviation_b"].ToString()),
+      model = hashtable[(object) "model"] as string,
+      modelWeight = hashtable[(object) "modelWeight"] as string,
+      changeWeaponTime = float.Parse(hashtable[(object) "changeWeaponTime"].ToString()),
+      moveSpeed = (int) hashtable[(object) "moveSpeed"]
+    };
+  }
+}
