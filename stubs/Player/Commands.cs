@@ -1,0 +1,90 @@
+// The typed commands that stand in for touch and the screen: screen, click, type, wait, quit.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Commands
+{
+    // Runs one command line; answers how many seconds to keep playing before the next one.
+    public static float Run(string line, Action quit)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return 0;
+        switch (words[0])
+        {
+            case "screen":
+                Screen();
+                break;
+            case "click" when words.Length > 1:
+                Click(string.Join(" ", words.Skip(1)));
+                break;
+            case "type" when words.Length > 1:
+                Type(words[1], words.Length > 2 ? words[2] : "");
+                break;
+            case "wait" when words.Length > 1 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds):
+                return seconds;
+            case "quit":
+                quit();
+                break;
+            default:
+                Console.WriteLine("? commands: screen | click NAME | type NAME TEXT | wait SECONDS | quit");
+                break;
+        }
+        return 0;
+    }
+
+    public static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+
+    // The active component of type T whose object has the name, or whose path ends with it.
+    public static T Find<T>(string name) where T : Component
+    {
+        return Active<T>().FirstOrDefault(c => c.name == name || PathOf(c.transform) == name || PathOf(c.transform).EndsWith("/" + name));
+    }
+
+    static IEnumerable<T> Active<T>() where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>();
+    }
+
+    static void Screen()
+    {
+        Console.WriteLine("-- screen: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        foreach (UITexture t in Active<UITexture>())
+            Console.WriteLine("image  " + PathOf(t.transform) + ": " + (t.mainTexture == null ? "(none)" : t.mainTexture.name));
+        foreach (Text t in Active<Text>().Where(t => t.enabled && t.text.Length > 0))
+            Console.WriteLine("text   " + PathOf(t.transform) + ": " + t.text);
+        foreach (InputField f in Active<InputField>())
+            Console.WriteLine("input  " + PathOf(f.transform) + ": " + f.text);
+        foreach (Button b in Active<Button>().Where(b => b.interactable))
+            Console.WriteLine("button " + PathOf(b.transform));
+        foreach (Toggle t in Active<Toggle>())
+            Console.WriteLine("toggle " + PathOf(t.transform) + (t.isOn ? " [on]" : " [off]"));
+    }
+
+    static void Click(string name)
+    {
+        Button button = Find<Button>(name);
+        Toggle toggle = Find<Toggle>(name);
+        if (button != null && button.interactable)
+            button.onClick.Invoke();
+        else if (toggle != null && toggle.interactable)
+            toggle.isOn = !toggle.isOn;
+        else
+            Console.WriteLine("? no active button or toggle " + name);
+    }
+
+    static void Type(string name, string text)
+    {
+        InputField field = Find<InputField>(name);
+        if (field == null)
+            Console.WriteLine("? no active input field " + name);
+        else
+            field.text = text;
+    }
+}

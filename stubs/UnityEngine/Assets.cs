@@ -1,0 +1,113 @@
+// Stand-in of the Unity engine: assets and Resources. Text assets are read from Assets/Resources,
+// a prefab is a text file there naming the game scripts it carries (one a line), and any other
+// asset is a blank placeholder of the asked type: the game's art is not here.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public TextAsset()
+        {
+            text = "";
+        }
+
+        public string text { get; internal set; }
+        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
+    }
+
+    public class Texture : Object
+    {
+    }
+
+    public class Texture2D : Texture
+    {
+    }
+
+    public class Sprite : Object
+    {
+    }
+
+    public class Material : Object
+    {
+    }
+
+    public class Shader : Object
+    {
+    }
+
+    public class AudioClip : Object
+    {
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv" };
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return Load(path, typeof(T)) as T;
+        }
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        public static Object Load(string path, Type type)
+        {
+            string key = type.FullName + ":" + path;
+            if (!loaded.TryGetValue(key, out Object asset) || !asset)
+                loaded[key] = asset = Read(path, type);
+            return asset;
+        }
+
+        static Object Read(string path, Type type)
+        {
+            string file = Path.Combine(Application.dataPath, "Resources", path);
+            string name = Path.GetFileName(path);
+            if (type.IsAssignableFrom(typeof(TextAsset)))
+            {
+                string text = textExtensions.Select(e => file + e).FirstOrDefault(File.Exists);
+                if (text != null)
+                    return new TextAsset { name = name, text = File.ReadAllText(text) };
+            }
+            if (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type))
+            {
+                var prefab = new GameObject(name, true);
+                if (File.Exists(file + ".prefab"))
+                {
+                    foreach (string line in File.ReadAllLines(file + ".prefab").Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
+                    {
+                        Type script = EngineHost.FindType(line);
+                        if (script == null)
+                            Debug.LogError("The prefab " + path + " names a missing script " + line);
+                        else
+                            prefab.AddComponent(script);
+                    }
+                }
+                else
+                {
+                    prefab.isPlaceholder = true;
+                }
+                if (typeof(Component).IsAssignableFrom(type))
+                    return prefab.GetComponent(type) ?? (type.IsAbstract ? null : prefab.AddComponent(type));
+                return prefab;
+            }
+            if (type == typeof(Object) || type.IsAbstract)
+                return null;
+            var blank = (Object)Activator.CreateInstance(type, true);
+            blank.name = name;
+            return blank;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation { isDone = true, progress = 1f };
+        }
+    }
+}

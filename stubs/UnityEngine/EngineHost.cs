@@ -1,0 +1,604 @@
+// Stand-in of the Unity engine: the player loop that the host drives a frame at a time. It calls the
+// scripts' messages, runs coroutines, Invoke, destruction and scene loads, and fills scene references
+// that no scene exists to fill with blank placeholders (shared/DESIGN.md, "Scene references").
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        // Scene name -> the game classes that start in it (Unity's build settings and scenes).
+        public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>();
+        public static Assembly GameAssembly;
+        // Called once per fixed step after FixedUpdate (the physics stand-in hooks in here).
+        public static Action PhysicsStep;
+        public static event Action<string> SceneLoaded;
+
+        static readonly List<GameObject> objects = new List<GameObject>();
+        static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<InvokeItem> invokes = new List<InvokeItem>();
+        static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+        static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+        static HashSet<FieldInfo> storedFields;
+        static string pendingScene;
+        static AsyncOperation pendingOperation;
+        static float fixedAccumulator;
+        static int placeholderDepth;
+
+        class InvokeItem
+        {
+            public MonoBehaviour Owner;
+            public string Method;
+            public float At;
+        }
+
+        // Forgets every object and pending work (a new run of the player).
+        public static void Reset()
+        {
+            foreach (GameObject go in objects.ToList())
+                go.destroyed = true;
+            objects.Clear();
+            coroutines.Clear();
+            invokes.Clear();
+            destroyQueue.Clear();
+            pendingScene = null;
+            pendingOperation = null;
+            fixedAccumulator = 0;
+            SceneManager.active = "";
+            Time.Reset();
+        }
+
+        public static void Frame(float deltaTime)
+        {
+            Time.BeginFrame(deltaTime);
+            LoadPendingScene();
+            StartPending();
+            fixedAccumulator += Time.deltaTime;
+            for (int steps = 0; fixedAccumulator >= Time.fixedDeltaTime && steps < 10; steps++)
+            {
+                fixedAccumulator -= Time.fixedDeltaTime;
+                Broadcast("FixedUpdate");
+                PhysicsStep?.Invoke();
+            }
+            Broadcast("Update");
+            ResumeCoroutines(ReadyAfterUpdate);
+            RunInvokes();
+            Broadcast("LateUpdate");
+            Broadcast("OnGUI");
+            ResumeCoroutines(co => co.Waiting is WaitForEndOfFrame);
+            RunDestroys();
+        }
+
+        // Runs frames of the given length until the given time has passed.
+        public static void Run(float seconds, float deltaTime = 1f / 30f)
+        {
+            for (float t = 0; t < seconds - 1e-4f; t += deltaTime)
+                Frame(deltaTime);
+        }
+
+        internal static void Register(GameObject go)
+        {
+            objects.Add(go);
+        }
+
+        internal static IEnumerable<GameObject> SceneObjects()
+        {
+            return objects.Where(o => !o.destroyed).ToList();
+        }
+
+        // ---- messages ----
+
+        internal static MethodInfo FindMethod(Type type, string name)
+        {
+            if (!methods.TryGetValue(type, out var table))
+                methods[type] = table = new Dictionary<string, MethodInfo>();
+            if (table.TryGetValue(name, out MethodInfo found))
+                return found;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(m => m.Name == name && !m.IsAbstract).OrderBy(m => m.GetParameters().Length).FirstOrDefault();
+                if (found != null)
+                    break;
+            }
+            table[name] = found;
+            return found;
+        }
+
+        internal static object Call(MonoBehaviour mb, MethodInfo m, object[] args)
+        {
+            try
+            {
+                object result = m.Invoke(mb, args ?? (m.GetParameters().Length == 0 ? null : new object[m.GetParameters().Length]));
+                if (result is IEnumerator routine)
+                    mb.StartCoroutine(routine);
+                return result;
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+                return null;
+            }
+        }
+
+        static void Send(MonoBehaviour mb, string message)
+        {
+            MethodInfo m = FindMethod(mb.GetType(), message);
+            if (m != null)
+                Call(mb, m, null);
+        }
+
+        static void Broadcast(string message)
+        {
+            foreach (GameObject go in objects.ToList())
+            {
+                if (!go.activeInHierarchy)
+                    continue;
+                foreach (Component c in go.components.ToList())
+                    if (c is MonoBehaviour mb && mb.started && mb.enabled && !mb.destroyed && go.activeInHierarchy)
+                        Send(mb, message);
+            }
+        }
+
+        internal static void Added(Component c)
+        {
+            if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy)
+                Wake(mb);
+        }
+
+        static void Wake(MonoBehaviour mb)
+        {
+            if (!mb.awoken)
+            {
+                mb.awoken = true;
+                Send(mb, "Awake");
+            }
+            if (mb.enabled && !mb.onEnableCalled && !mb.destroyed && mb.gameObject.activeInHierarchy)
+            {
+                mb.onEnableCalled = true;
+                Send(mb, "OnEnable");
+            }
+        }
+
+        static void Disable(MonoBehaviour mb)
+        {
+            if (!mb.onEnableCalled)
+                return;
+            mb.onEnableCalled = false;
+            Send(mb, "OnDisable");
+        }
+
+        internal static void ActiveChanged(GameObject go, bool nowActive)
+        {
+            foreach (GameObject g in ActiveTree(go).ToList())
+                foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
+                {
+                    if (nowActive)
+                        Wake(mb);
+                    else
+                    {
+                        Disable(mb);
+                        StopCoroutines(mb, co => true);
+                    }
+                }
+        }
+
+        static IEnumerable<GameObject> ActiveTree(GameObject go)
+        {
+            yield return go;
+            foreach (Transform child in go.transform.children.ToList())
+                if (child.gameObject.activeSelf)
+                    foreach (GameObject g in ActiveTree(child.gameObject))
+                        yield return g;
+        }
+
+        internal static void EnabledChanged(MonoBehaviour mb)
+        {
+            if (mb.enabled)
+                Wake(mb);
+            else
+                Disable(mb);
+        }
+
+        static void StartPending()
+        {
+            foreach (GameObject go in objects.ToList())
+                foreach (Component c in go.components.ToList())
+                    if (c is MonoBehaviour mb && !mb.started && mb.awoken && mb.enabled && !mb.destroyed && go.activeInHierarchy)
+                    {
+                        mb.started = true;
+                        Send(mb, "Start");
+                    }
+        }
+
+        // ---- coroutines and Invoke ----
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            if (routine == null)
+                return null;
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            var co = new Coroutine(owner, routine);
+            coroutines.Add(co);
+            Step(co);
+            return co;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        {
+            foreach (Coroutine co in coroutines.Where(c => c.Owner == (object)owner && which(c)).ToList())
+            {
+                co.Done = true;
+                coroutines.Remove(co);
+            }
+        }
+
+        static void Step(Coroutine co)
+        {
+            while (!co.Done)
+            {
+                IEnumerator top = co.Stack.Peek();
+                bool moved;
+                try
+                {
+                    moved = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    moved = false;
+                    co.Stack.Clear();
+                }
+                if (!moved)
+                {
+                    if (co.Stack.Count > 0)
+                        co.Stack.Pop();
+                    if (co.Stack.Count == 0)
+                    {
+                        co.Done = true;
+                        coroutines.Remove(co);
+                    }
+                    continue;
+                }
+                object current = top.Current;
+                if (current is IEnumerator nested)
+                {
+                    co.Stack.Push(nested);
+                    continue;
+                }
+                co.Waiting = current;
+                co.YieldFrame = Time.frameCount;
+                if (current is WaitForSeconds wait)
+                    co.ResumeAt = Time.time + wait.Seconds;
+                return;
+            }
+        }
+
+        static bool ReadyAfterUpdate(Coroutine co)
+        {
+            switch (co.Waiting)
+            {
+                case WaitForSeconds wait:
+                    return Time.time >= co.ResumeAt;
+                case Coroutine other:
+                    return other.Done;
+                case AsyncOperation op:
+                    return op.isDone;
+                case WaitForEndOfFrame _:
+                    return false;
+                default:
+                    return co.YieldFrame < Time.frameCount;
+            }
+        }
+
+        static void ResumeCoroutines(Func<Coroutine, bool> ready)
+        {
+            foreach (Coroutine co in coroutines.ToList())
+            {
+                if (co.Done || !coroutines.Contains(co))
+                    continue;
+                if (co.Owner.destroyed || !co.Owner.gameObject.activeInHierarchy)
+                {
+                    coroutines.Remove(co);
+                    co.Done = true;
+                    continue;
+                }
+                if (ready(co))
+                    Step(co);
+            }
+        }
+
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
+        {
+            invokes.Add(new InvokeItem { Owner = owner, Method = method, At = Time.time + delay });
+        }
+
+        static void RunInvokes()
+        {
+            foreach (InvokeItem item in invokes.ToList())
+            {
+                if (item.Owner.destroyed)
+                {
+                    invokes.Remove(item);
+                    continue;
+                }
+                if (Time.time < item.At || !invokes.Contains(item))
+                    continue;
+                invokes.Remove(item);
+                Send(item.Owner, item.Method);
+            }
+        }
+
+        // ---- destruction ----
+
+        internal static void ScheduleDestroy(Object obj, float at)
+        {
+            destroyQueue.Add(new KeyValuePair<Object, float>(obj, at));
+        }
+
+        static void RunDestroys()
+        {
+            foreach (var item in destroyQueue.ToList())
+                if (Time.time >= item.Value)
+                {
+                    destroyQueue.Remove(item);
+                    if (item.Key)
+                        DestroyNow(item.Key);
+                }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj is GameObject go)
+            {
+                if (go.activeInHierarchy)
+                    foreach (GameObject g in ActiveTree(go).ToList())
+                        foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
+                            Disable(mb);
+                foreach (Transform t in go.transform.SelfAndDescendants().ToList())
+                {
+                    foreach (Component c in t.gameObject.components.ToList())
+                    {
+                        if (c is MonoBehaviour mb && mb.awoken)
+                            Send(mb, "OnDestroy");
+                        c.destroyed = true;
+                    }
+                    t.gameObject.destroyed = true;
+                    objects.Remove(t.gameObject);
+                }
+                go.transform.Detach();
+            }
+            else if (obj is Component c)
+            {
+                if (c is Transform)
+                    return;
+                if (c is MonoBehaviour mb)
+                {
+                    Disable(mb);
+                    if (mb.awoken)
+                        Send(mb, "OnDestroy");
+                }
+                c.destroyed = true;
+                c.gameObject.components.Remove(c);
+            }
+            else
+            {
+                obj.destroyed = true;
+            }
+        }
+
+        // ---- scenes ----
+
+        internal static void RequestScene(string name, AsyncOperation operation)
+        {
+            if (!Scenes.ContainsKey(name))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
+            pendingScene = name;
+            pendingOperation = operation;
+        }
+
+        static void LoadPendingScene()
+        {
+            if (pendingScene == null)
+                return;
+            AsyncOperation op = pendingOperation;
+            if (op != null)
+            {
+                op.progress = Math.Min(0.9f, op.progress + 0.3f);
+                if (op.progress < 0.9f || !op.allowSceneActivation)
+                    return;
+            }
+            string name = pendingScene;
+            pendingScene = null;
+            pendingOperation = null;
+            foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList())
+                DestroyNow(go);
+            SceneManager.active = name;
+            foreach (string className in Scenes[name])
+            {
+                Type type = FindType(className);
+                if (type == null)
+                    Debug.LogError("The scene " + name + " names a missing class " + className);
+                else
+                    new GameObject(className).AddComponent(type);
+            }
+            if (op != null)
+            {
+                op.progress = 1f;
+                op.isDone = true;
+            }
+            SceneLoaded?.Invoke(name);
+        }
+
+        public static Type FindType(string className)
+        {
+            Type t = GameAssembly?.GetType(className);
+            if (t != null)
+                return t;
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                t = a.GetType(className);
+                if (t != null)
+                    return t;
+            }
+            return null;
+        }
+
+        // ---- scene references ----
+
+        internal static void FillReferences(Component c)
+        {
+            if (GameAssembly == null || placeholderDepth > 3)
+                return;
+            placeholderDepth++;
+            try
+            {
+                for (Type t = c.GetType(); t != null && t.Assembly == GameAssembly; t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false))
+                            FillField(c, f);
+            }
+            finally
+            {
+                placeholderDepth--;
+            }
+        }
+
+        static void FillField(Component c, FieldInfo f)
+        {
+            Type type = f.FieldType;
+            object value = f.GetValue(c);
+            if (type.IsArray)
+            {
+                if (value == null)
+                    f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
+                return;
+            }
+            if (value != null || !typeof(Object).IsAssignableFrom(type) || type.IsAbstract || typeof(ScriptableObject).IsAssignableFrom(type))
+                return;
+            if (IsStored(f))
+                return;
+            if (type == typeof(GameObject))
+                f.SetValue(c, BlankChild(c.transform, f.Name).gameObject);
+            else if (typeof(Component).IsAssignableFrom(type))
+            {
+                Transform child = BlankChild(c.transform, f.Name);
+                f.SetValue(c, type == typeof(Transform) ? child : child.gameObject.AddComponent(type));
+            }
+            else
+            {
+                var art = (Object)Activator.CreateInstance(type, true);
+                art.name = f.Name;
+                f.SetValue(c, art);
+            }
+        }
+
+        internal static Transform BlankChild(Transform parent, string name)
+        {
+            var go = new GameObject(name, parent.gameObject.isAsset) { isPlaceholder = true };
+            go.transform.SetParent(parent, false);
+            return go.transform;
+        }
+
+        // Whether any method of the game stores to the field: such a field is the code's to fill.
+        static bool IsStored(FieldInfo field)
+        {
+            if (storedFields == null)
+                storedFields = FindStoredFields(GameAssembly);
+            return storedFields.Contains(field);
+        }
+
+        static HashSet<FieldInfo> FindStoredFields(Assembly assembly)
+        {
+            var opcodes = new Dictionary<short, OpCode>();
+            foreach (FieldInfo f in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                var op = (OpCode)f.GetValue(null);
+                opcodes[op.Value] = op;
+            }
+            var stored = new HashSet<FieldInfo>();
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            Type[] types;
+            try
+            {
+                types = assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+            foreach (Type type in types)
+                foreach (MethodBase m in type.GetMethods(all).Cast<MethodBase>().Concat(type.GetConstructors(all)))
+                {
+                    byte[] il;
+                    try
+                    {
+                        il = m.GetMethodBody()?.GetILAsByteArray();
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
+                    if (il == null)
+                        continue;
+                    for (int i = 0; i < il.Length;)
+                    {
+                        short code = il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i];
+                        i += il[i] == 0xFE ? 2 : 1;
+                        if (!opcodes.TryGetValue(code, out OpCode op))
+                            break;
+                        if (op == OpCodes.Stfld || op == OpCodes.Stsfld || op == OpCodes.Ldflda || op == OpCodes.Ldsflda)
+                        {
+                            try
+                            {
+                                FieldInfo target = m.Module.ResolveField(BitConverter.ToInt32(il, i),
+                                    type.IsGenericType ? type.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null);
+                                stored.Add(target.DeclaringType.IsGenericType
+                                    ? target.DeclaringType.GetGenericTypeDefinition().GetField(target.Name, all) ?? target : target);
+                            }
+                            catch (Exception)
+                            {
+                            }
+                        }
+                        i += OperandSize(op, il, i);
+                    }
+                }
+            return stored;
+        }
+
+        static int OperandSize(OpCode op, byte[] il, int at)
+        {
+            switch (op.OperandType)
+            {
+                case OperandType.InlineNone:
+                    return 0;
+                case OperandType.ShortInlineBrTarget:
+                case OperandType.ShortInlineI:
+                case OperandType.ShortInlineVar:
+                    return 1;
+                case OperandType.InlineVar:
+                    return 2;
+                case OperandType.InlineI8:
+                case OperandType.InlineR:
+                    return 8;
+                case OperandType.InlineSwitch:
+                    return 4 + 4 * BitConverter.ToInt32(il, at);
+                default:
+                    return 4;
+            }
+        }
+    }
+}
