@@ -42,7 +42,11 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in objects.ToList())
+            {
                 go.destroyed = true;
+                foreach (Component c in go.components)
+                    c.destroyed = true;
+            }
             objects.Clear();
             coroutines.Clear();
             invokes.Clear();

@@ -1,0 +1,4 @@
+/// <summary>
+/// A UdpMessageCenter observer.
+/// </summary>
+public delegate void Callback_UdpMessage_Handle(Event_UdpMessageData data);

@@ -1,0 +1,19 @@
+using System;
+using ProtoBuf;
+
+// Task entry of S2CTaskInfo
+namespace ProtoCode
+{
+  // Nested message (element of other messages)
+  [Serializable, ProtoContract(Name = @"TaskInfo")]
+  public partial class TaskInfo : IExtensible
+  {
+    /// <summary>
+    /// No field of this element is read by the client, so none is declared yet; whatever the server
+    /// sends is kept here and survives a round trip.
+    /// </summary>
+    private IExtension extensionObject;
+    IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+      => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+  }
+}
