@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using EldaTec;
 
 public class DebugManager : Singleton<DebugManager>
 {

@@ -1038,7 +1038,7 @@ public class GameMain : MonoBehaviour
         }
     }
 
-    public void AIBehaviourSetting(bool enable)
+    public void AIBehaviourSetting(bool enable = true)
     {
         foreach (Role role in serverPlayerActorDict.Values)
         {

@@ -71,7 +71,7 @@ public class PlayerData
     //Waitting times，will Kick out the room if without operation
     public int playerWaitTime;
 
-    public RoleInfo role_mine;
+    public ProtoCode.RoleInfo role_mine;
 
     //This battle both sides will be sure players，which is not less than four people
     public int roomSumNum;

@@ -296,7 +296,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 			buffData.senderID = senderID;
 			buffData.senderNickName = senderName;
 			this.skillBufDict.Add(buffData.id, buffData);
-			bool flag2 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == EnumBufferType.Decele;
+			bool flag2 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == (int)EnumBufferType.Decele;
 			if (flag2)
 			{
 				this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Deceleration] = (InJoy.RuntimeDataProtection.EncryptInt)1;
@@ -305,7 +305,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 			}
 			else
 			{
-				bool flag3 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == EnumBufferType.Blood;
+				bool flag3 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == (int)EnumBufferType.Blood;
 				if (flag3)
 				{
 					this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Blood] = (InJoy.RuntimeDataProtection.EncryptInt)1;
@@ -315,7 +315,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 		}
 		else
 		{
-			bool flag4 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPos == EnumSuperPos.Cover;
+			bool flag4 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPos == (int)EnumSuperPos.Cover;
 			if (flag4)
 			{
 				this.skillBufDict[buffID].createTime = Time.time;
@@ -329,7 +329,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 			}
 			else
 			{
-				bool flag6 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPos == EnumSuperPos.Replace;
+				bool flag6 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPos == (int)EnumSuperPos.Replace;
 				if (flag6)
 				{
 					bool flag7 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPosVar == 0;
@@ -342,7 +342,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 						// Marks the old buff as not buffering so BufferLogic removes it through
 						// the normal path.
 						this.skillBufDict[buffID].isBuffering = false;
-						bool flag8 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == EnumBufferType.Decele;
+						bool flag8 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == (int)EnumBufferType.Decele;
 						if (flag8)
 						{
 							this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Deceleration] = (InJoy.RuntimeDataProtection.EncryptInt)0;
@@ -352,7 +352,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 						buffData2.InitData(Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPosVar, skillID);
 						buffData2.senderID = senderID;
 						buffData2.senderNickName = senderName;
-						bool flag9 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData2.id).type == EnumBufferType.Freezing;
+						bool flag9 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData2.id).type == (int)EnumBufferType.Freezing;
 						if (flag9)
 						{
 							this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Freezing] = (InJoy.RuntimeDataProtection.EncryptInt)1;
@@ -382,7 +382,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 		if (flag)
 		{
 			this.roleData.skillBufferPropDict[(EnumSkillBufferPropKey)Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type] = (InJoy.RuntimeDataProtection.EncryptInt)0;
-			bool flag2 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == EnumBufferType.Decele;
+			bool flag2 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == (int)EnumBufferType.Decele;
 			if (flag2)
 			{
 				this.roleData.DecelerationPercent = 1f;

@@ -24,7 +24,7 @@ public class UIBoxItem : MonoBehaviour {
 	/// Seconds left on the free-box countdown. It stays -1 until a free box is set.
 	/// </summary>
 	private int _time = -1;
-	private BoxData _data;
+	private ProtoCode.BoxData _data;
 	private UIBox _target;
 
 	public TouchEventGameObject touchEvent;
@@ -36,7 +36,7 @@ public class UIBoxItem : MonoBehaviour {
 		touchEvent.OnPointerUpEvent += OnPointerUpEvent;
 	}
 
-	public void InitItemData(UIBox target, BoxData data)
+	public void InitItemData(UIBox target, ProtoCode.BoxData data)
 	{
 		_target = target;
 		_data = data;

@@ -39,7 +39,7 @@ public class UIGuideDialog : MonoBehaviour
         {
             // Reports LEFT when the guide was chosen and RIGHT otherwise. The callback is then
             // cleared, so it fires at most once.
-            _buttonClicked((isShowGuide == true ? UIMessageBox.ID_BUTTON.LEFT : UIMessageBox.ID_BUTTON.RIGHT));
+            _buttonClicked((isShowGuide == true ? ID_BUTTON.ID_OK : ID_BUTTON.ID_CANCEL));
         }
         Destroy(gameObject);
         _buttonClicked = null;

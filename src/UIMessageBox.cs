@@ -21,6 +21,7 @@ public enum MB_TYPE
     MB_OK,
     MB_OKCANCEL,
     MB_SCALE_TEXT,
+    MB_POSITION_TEXT,
 }
 
 
@@ -182,7 +183,7 @@ public class UIMessageBox : Singleton<UIMessageBox> {
 	 * errorCode: 错误码
 	 * callback： 回调
 	 */
-    public void ShowErrorMessage(int errorCode, OnClickCallback callback) {
+    public void ShowErrorMessage(int errorCode, OnClickCallback callback = null) {
         var ids = Utils.GetErrorIDS(errorCode);
         ShowMessageContentWithOK(Localization.Get(ids), callback, MB_TYPE.MB_OK);
     }

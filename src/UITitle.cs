@@ -8,7 +8,7 @@ using EldaTec.UIFrame;
 using MELMEMEX.Conflict.Model;
 using ProtoCode;
 using MELMEMEX.Conflict.NET;
-using Umeng.GA;
+using static Umeng.GA;
 using UnityEngine.UI;
 using DG.Tweening;
 

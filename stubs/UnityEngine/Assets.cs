@@ -29,10 +29,17 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
+        // The size SetNativeSize gives an image; a blank sprite is 100 by 100.
+        internal Vector2 size = new Vector2(100, 100);
     }
 
     public class Material : Object
     {
+        internal Material()
+        {
+        }
+
+        public Shader shader { get; set; }
     }
 
     public class Shader : Object
@@ -41,6 +48,24 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
+    }
+
+    // The game's data comes from its own tables here: no bundle holds anything.
+    public class AssetBundle : Object
+    {
+        internal AssetBundle()
+        {
+        }
+
+        public bool Contains(string name)
+        {
+            return false;
+        }
+
+        public Object LoadAsset(string name)
+        {
+            return null;
+        }
     }
 
     public static class Resources

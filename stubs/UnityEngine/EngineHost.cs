@@ -16,8 +16,8 @@ namespace UnityEngine
         // Scene name -> the game classes that start in it (Unity's build settings and scenes).
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>();
         public static Assembly GameAssembly;
-        // Called once per fixed step after FixedUpdate (the physics stand-in hooks in here).
-        public static Action PhysicsStep;
+        // Called once per fixed step after FixedUpdate: the physics stand-in's trigger pass.
+        public static Action PhysicsStep = Physics.Step;
         public static event Action<string> SceneLoaded;
 
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -55,6 +55,7 @@ namespace UnityEngine
             pendingOperation = null;
             fixedAccumulator = 0;
             SceneManager.active = "";
+            EventSystems.PointerInput.Clear();
             Time.Reset();
         }
 
@@ -73,6 +74,7 @@ namespace UnityEngine
             Broadcast("Update");
             ResumeCoroutines(ReadyAfterUpdate);
             RunInvokes();
+            UnityEngine.AI.NavMeshAgent.Step();
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
             ResumeCoroutines(co => co.Waiting is WaitForEndOfFrame);
@@ -489,6 +491,13 @@ namespace UnityEngine
             {
                 if (value == null)
                     f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
+                return;
+            }
+            // Unity's serializer makes an instance of a null list or serializable game class field.
+            if (value == null && (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)
+                || type.Assembly == GameAssembly && type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null))
+            {
+                f.SetValue(c, Activator.CreateInstance(type));
                 return;
             }
             if (value != null || !typeof(Object).IsAssignableFrom(type) || type.IsAbstract || typeof(ScriptableObject).IsAssignableFrom(type))

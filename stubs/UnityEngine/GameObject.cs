@@ -39,7 +39,9 @@ namespace UnityEngine
         {
             this.name = name;
             isAsset = asset;
-            transform = (Transform)AttachNew(typeof(Transform));
+            // Every object carries a RectTransform, as Unity's UI objects do, so UI code finds one
+            // on any object; other code sees it as a Transform.
+            transform = (Transform)AttachNew(typeof(RectTransform));
             if (!asset)
                 EngineHost.Register(this);
         }
@@ -68,7 +70,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            if (type == typeof(Transform))
+            if (type == typeof(Transform) || type == typeof(RectTransform))
                 return transform;
             Component c = AttachNew(type);
             EngineHost.Added(c);
@@ -96,12 +98,23 @@ namespace UnityEngine
             foreach (Component c in components)
                 if (c is T t && !c.destroyed)
                     return t;
-            return default(T);
+            return (T)(object)BlankComponent(typeof(T));
         }
 
         public Component GetComponent(Type type)
         {
-            return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+            return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed) ?? BlankComponent(type);
+        }
+
+        // A blank placeholder asked for an engine or plug-in component answers with a blank one
+        // (the art it stands for would carry it); game scripts are never made up.
+        Component BlankComponent(Type type)
+        {
+            if (!isPlaceholder || destroyed || type.IsAbstract || !typeof(Component).IsAssignableFrom(type))
+                return null;
+            if (type.Assembly != typeof(Component).Assembly && (EngineHost.GameAssembly == null || type.Assembly == EngineHost.GameAssembly))
+                return null;
+            return AddComponent(type);
         }
 
         public Component GetComponent(string type)
@@ -266,6 +279,8 @@ namespace UnityEngine
                     object v = f.GetValue(c);
                     if (v is Object o && map.TryGetValue(o, out Object mapped))
                         f.SetValue(c, mapped);
+                    else if (v is Events.UnityEventBase ev)
+                        f.SetValue(c, ev.CopyWithoutListeners());
                     else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
                     {
                         var na = (Array)a.Clone();

@@ -189,7 +189,7 @@ namespace UnityEngine
                     yield return d;
         }
 
-        internal void CopyLocal(Transform other)
+        internal virtual void CopyLocal(Transform other)
         {
             localPosition = other.localPosition;
             localRotation = other.localRotation;

@@ -1,0 +1,19 @@
+using System;
+
+/// <summary>
+/// Editor note on a data row class: the folder of its assets, its list class and its raw JSON file.
+/// </summary>
+[AttributeUsage(AttributeTargets.Class)]
+public class EditorDataDirJsonAttribute : Attribute
+{
+    public string assetDir;
+    public Type listType;
+    public string rawJsonPath;
+
+    public EditorDataDirJsonAttribute(string assetDir, Type listType, string rawJsonPath)
+    {
+        this.assetDir = assetDir;
+        this.listType = listType;
+        this.rawJsonPath = rawJsonPath;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Unity layers set from code.
+/// </summary>
+public enum EnumLayer
+{
+    LYR_GUNMODEL = 9,
+}

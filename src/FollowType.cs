@@ -1,0 +1,9 @@
+/// <summary>
+/// What the map camera follows.
+/// </summary>
+public enum FollowType
+{
+    Player,
+    Plane,
+    Parachute,
+}

@@ -1,0 +1,103 @@
+// Stand-in of the Unity engine: renderers, camera, animator, particles and the immediate GUI; they keep state and draw nothing.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        Material[] list = { new Material { name = "Default-Material" } };
+        int ownerId;
+
+        // As in Unity, the renderer's own copies of its materials (a copied renderer gets new ones).
+        public Material[] materials
+        {
+            get
+            {
+                if (ownerId != GetInstanceID())
+                {
+                    list = list.Select(m => m == null ? null : (Material)m.CopyFields()).ToArray();
+                    ownerId = GetInstanceID();
+                }
+                return list;
+            }
+            set
+            {
+                list = value ?? new Material[0];
+                ownerId = 0;
+            }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+    }
+
+    public sealed class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+
+        // A plain perspective projection onto the screen; z is the depth in front of the camera.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float scale = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2) * (Math.Abs(p.z) < 1e-6f ? 1e-6f : p.z);
+            float aspect = (float)Screen.width / Screen.height;
+            return new Vector3((p.x / (scale * aspect) + 1) / 2 * Screen.width, (p.y / scale + 1) / 2 * Screen.height, p.z);
+        }
+
+        // The ray from the camera through a screen point (RectTransformUtility uses it).
+        internal Ray ScreenPointToRay(Vector3 position)
+        {
+            float tan = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+            float aspect = (float)Screen.width / Screen.height;
+            var local = new Vector3((position.x / Screen.width * 2 - 1) * tan * aspect, (position.y / Screen.height * 2 - 1) * tan, 1);
+            return new Ray(transform.position, transform.rotation * local);
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+        readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+
+        public void SetInteger(string name, int value)
+        {
+            integers[name] = value;
+        }
+
+        public void SetLayerWeight(int layerIndex, float weight)
+        {
+            layerWeights[layerIndex] = weight;
+        }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public float emissionRate { get; set; } = 10f;
+    }
+
+    public sealed class GUIStyleState
+    {
+        public Color textColor { get; set; }
+    }
+
+    public sealed class GUIStyle
+    {
+        public GUIStyleState normal { get; set; } = new GUIStyleState();
+        public int fontSize { get; set; }
+    }
+
+    // Nothing is drawn.
+    public static class GUI
+    {
+        public static void Label(Rect position, string text, GUIStyle style)
+        {
+        }
+    }
+}
