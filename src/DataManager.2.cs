@@ -125,6 +125,7 @@ public class DataManager : Singleton<DataManager> {
     /// initialises the diamond and gold lists.
     /// </summary>
     void Awake() {
+        LoadRawTables();
         CurGlobalConfig.InitMap();
         itemDataList.InitData();
         boxDataList.InitData();
@@ -138,6 +139,21 @@ public class DataManager : Singleton<DataManager> {
         skillBuffDataList.InitData();
         heroDataList.InitData();
         CurPreloadList.InitData();
+    }
+
+    /// <summary>
+    /// Fills each table that no asset filled from the JSON file that its row class names.
+    /// </summary>
+    void LoadRawTables() {
+        foreach (var field in GetType().GetFields()) {
+            if (!field.FieldType.IsSubclassOf(typeof(ScriptableObject)) || field.GetValue(this) != null) continue;
+            var table = ScriptableObject.CreateInstance(field.FieldType);
+            var rowType = (Type)field.FieldType.GetMethod("DataType").Invoke(table, null);
+            var source = (DataFromJsonAttribute)Attribute.GetCustomAttribute(rowType, typeof(DataFromJsonAttribute));
+            string json = System.IO.File.ReadAllText(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.dataPath), source.jsonPath));
+            field.FieldType.GetMethod("ParseRawManual").Invoke(table, new object[] { json });
+            field.SetValue(this, table);
+        }
     }
 
     /// <summary>

@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+public class DataTests
+{
+    static DataManager Data()
+    {
+        Play.Start();
+        return DataManager.Instance;
+    }
+
+    [Fact]
+    public void TablesAreFilledAtStart()
+    {
+        var log = new List<string>();
+        UnityEngine.Debug.Output = log.Add;
+        DataManager data;
+        try
+        {
+            data = Data();
+        }
+        finally
+        {
+            UnityEngine.Debug.Output = System.Console.WriteLine;
+        }
+        Assert.DoesNotContain(log, l => l.StartsWith("ERROR") || l.StartsWith("EXCEPTION"));
+        string name = data.GetRandomNickName();
+        Assert.Contains(name, data.NamesCharacters);
+        Assert.False(string.IsNullOrEmpty(name));
+
+        ItemData handgun = data.itemDataList.GetData("handgun");
+        Assert.Equal(EnumItemType.Skill, handgun.type);
+        Assert.NotNull(data.skillInfoList.GetData(handgun.var1));
+
+        Assert.IsType<int>(data.CurGlobalConfig.getConfig("fix_name_need_gold"));
+        // A full room of 20 is one player and 19 bots, each with a distinct name.
+        Assert.True(data.robotNameList.dataList.Select(r => r.name).Distinct().Count() >= 19);
+    }
+
+    [Theory]
+    [InlineData("Rider", true)]
+    [InlineData("   ", false)]
+    [InlineData("", false)]
+    [InlineData("theAdmin", false)]
+    public void NewPlayerNamesAreCheckedAgainstTheBadCharacters(string name, bool valid)
+    {
+        Data();
+        Assert.Equal(valid, Utils.ValidateNewplayerName(name));
+    }
+
+    [Fact]
+    public void ErrorCodesMapToTheirTextKeys()
+    {
+        Data();
+        Assert.Equal("IDS_DES_NAME_REPETITION", Utils.GetErrorIDS(1004));
+        Assert.Equal("IDS_DES_UNKNOWN_ERROR", Utils.GetErrorIDS(424242));
+    }
+}
