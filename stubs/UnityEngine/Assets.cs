@@ -107,13 +107,7 @@ namespace UnityEngine
                 if (File.Exists(file + ".prefab"))
                 {
                     foreach (string line in File.ReadAllLines(file + ".prefab").Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
-                    {
-                        Type script = EngineHost.FindType(line);
-                        if (script == null)
-                            Debug.LogError("The prefab " + path + " names a missing script " + line);
-                        else
-                            prefab.AddComponent(script);
-                    }
+                        EngineHost.AttachScript(prefab, line, "prefab " + path);
                 }
                 else
                 {

@@ -433,13 +433,16 @@ namespace UnityEngine
             foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList())
                 DestroyNow(go);
             SceneManager.active = name;
-            foreach (string className in Scenes[name])
+            var roots = new Dictionary<string, GameObject>();
+            foreach (string line in Scenes[name])
             {
-                Type type = FindType(className);
-                if (type == null)
-                    Debug.LogError("The scene " + name + " names a missing class " + className);
-                else
-                    new GameObject(className).AddComponent(type);
+                // "Class" starts a root object named after it; "Root/child/path Class" puts the class
+                // on the named part of that root (a scene reference that carries a script).
+                string path = line.Contains(" ") ? line.Substring(0, line.IndexOf(' ')) : line;
+                string root = path.Split('/')[0];
+                if (!roots.TryGetValue(root, out GameObject go))
+                    roots[root] = go = new GameObject(root);
+                AttachScript(go, path.Contains("/") ? path.Substring(root.Length + 1) + " " + line.Substring(path.Length + 1) : line, "scene " + name);
             }
             if (op != null)
             {
@@ -447,6 +450,23 @@ namespace UnityEngine
                 op.isDone = true;
             }
             SceneLoaded?.Invoke(name);
+        }
+
+        // A script line of a scene or prefab list: "Class" on the root, or "child/path Class" on that
+        // part of it (made blank where the root has no such part).
+        internal static void AttachScript(GameObject root, string line, string where)
+        {
+            int space = line.LastIndexOf(' ');
+            string className = line.Substring(space + 1);
+            Transform target = root.transform;
+            if (space > 0)
+                foreach (string part in line.Substring(0, space).Split('/'))
+                    target = target.Find(part) ?? BlankChild(target, part);
+            Type type = FindType(className);
+            if (type == null)
+                Debug.LogError("The " + where + " names a missing script " + className);
+            else if (target.gameObject.GetComponent(type) == null)
+                target.gameObject.AddComponent(type);
         }
 
         public static Type FindType(string className)
