@@ -9,7 +9,48 @@ public static class SceneList
     public static void Register()
     {
         EngineHost.GameAssembly = typeof(UISplash).Assembly;
-        EngineHost.Scenes["Splash"] = new[] { "UISplash" };
-        EngineHost.Scenes["PreBoot"] = new string[0];
+        // The first scene also holds the managers that stay across scenes.
+        EngineHost.Scenes["Splash"] = new[] { "UISplash", "DebugManager", "DebugManager AnalyticsWrapper" };
+        // The login scene: the welcome screen with its panels, as the scene file laid them out
+        // (line forms: see EngineHost.Build).
+        EngineHost.Scenes["PreBoot"] = new[]
+        {
+            "UIWelcome",
+            "U8SDKCallback",
+            "UIWelcome/uiLogin UILogin",
+            "UIWelcome/uiRegisterAccount UIRegistAccount",
+            "UIWelcome/UISelectRole UISelectRole",
+            "UIWelcome/UINotice UINotice",
+            "UIWelcome/gdprObj AgreePanel",
+            "UIWelcome/UserAgreementPanel UserAgreementPanel",
+            "UIWelcome/uiLogin.RegistPanel = UIWelcome/uiRegisterAccount",
+            "UIWelcome/uiRegisterAccount.LoginPanel = UIWelcome/uiLogin",
+            "UIWelcome/uiRegisterAccount.uiWelcome = UIWelcome",
+            "UIWelcome/UISelectRole.welcome = UIWelcome",
+            "UIWelcome/UINotice.welcome = UIWelcome",
+            "UIWelcome/gdprObj.UserAPanel = UIWelcome/UserAgreementPanel",
+            "UIWelcome/UserAgreementPanel.IsAgreePanel = UIWelcome/gdprObj",
+            "UIWelcome/UserAgreementPanel.uiWelcome = UIWelcome",
+            "!UIWelcome/gdprObj",
+            "!UIWelcome/UserAgreementPanel",
+            "!UIWelcome/UINotice/goolGe",
+            "UIWelcome/FastLoginButton -> OnClickFastLogin",
+            "UIWelcome/loginButton -> OnClickLoginButton",
+            "UIWelcome/startButton -> OnClickStartButton",
+            "UIWelcome/uiLogin/LoginButton -> OnClickLoginButton",
+            "UIWelcome/uiLogin/RegistButton -> ToRegistPanel",
+            "UIWelcome/uiLogin/CloseButton -> OnClosePanel",
+            "UIWelcome/uiRegisterAccount/RegisterButton -> OnClickButtonRegister",
+            "UIWelcome/uiRegisterAccount/CloseButton -> OnClickToCloseWindow",
+            "UIWelcome/UISelectRole/RefreshButton -> RefreshNameOnClick",
+            "UIWelcome/UISelectRole/PlayButton -> PlayOnClick",
+            "UIWelcome/UINotice/CloseButton -> ClickCloseButton",
+            "UIWelcome/UINotice/goolGe -> ClickGoolGeButton",
+            "UIWelcome/gdprObj/ExitButton -> ExitBtnClick",
+            "UIWelcome/gdprObj/AgreeButton -> AgreeBtnClick",
+            "UIWelcome/UserAgreementPanel/ContinueButton -> ContinueBtnClick",
+            "UIWelcome/UserAgreementPanel/CloseButton -> CloseBtnClick",
+        };
+        EngineHost.Scenes["Title"] = new string[0];
     }
 }

@@ -106,8 +106,7 @@ namespace UnityEngine
                 var prefab = new GameObject(name, true);
                 if (File.Exists(file + ".prefab"))
                 {
-                    foreach (string line in File.ReadAllLines(file + ".prefab").Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
-                        EngineHost.AttachScript(prefab, line, "prefab " + path);
+                    EngineHost.Build(prefab, File.ReadAllLines(file + ".prefab"), "prefab " + path);
                 }
                 else
                 {

@@ -30,6 +30,8 @@ namespace UnityEngine
         static AsyncOperation pendingOperation;
         static float fixedAccumulator;
         static int placeholderDepth;
+        // Components whose references wait until a scene or prefab list is built.
+        static List<Component> deferred;
 
         class InvokeItem
         {
@@ -433,17 +435,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList())
                 DestroyNow(go);
             SceneManager.active = name;
-            var roots = new Dictionary<string, GameObject>();
-            foreach (string line in Scenes[name])
-            {
-                // "Class" starts a root object named after it; "Root/child/path Class" puts the class
-                // on the named part of that root (a scene reference that carries a script).
-                string path = line.Contains(" ") ? line.Substring(0, line.IndexOf(' ')) : line;
-                string root = path.Split('/')[0];
-                if (!roots.TryGetValue(root, out GameObject go))
-                    roots[root] = go = new GameObject(root);
-                AttachScript(go, path.Contains("/") ? path.Substring(root.Length + 1) + " " + line.Substring(path.Length + 1) : line, "scene " + name);
-            }
+            Build(null, Scenes[name], "scene " + name);
             if (op != null)
             {
                 op.progress = 1f;
@@ -452,21 +444,132 @@ namespace UnityEngine
             SceneLoaded?.Invoke(name);
         }
 
-        // A script line of a scene or prefab list: "Class" on the root, or "child/path Class" on that
-        // part of it (made blank where the root has no such part).
-        internal static void AttachScript(GameObject root, string line, string where)
+        // Builds a scene (root null) or a prefab from its list, as Unity's scene files and prefabs
+        // would hold it. Each line is one of:
+        //   "path Class"          the script Class on the object at path
+        //   "path.field = other"  a reference: that field of the scripts at path holds the object at other
+        //   "path -> Method"      the button (or toggle) at path calls Method on the nearest script above it
+        //   "!path"               the object at path starts inactive
+        // A scene's paths begin with a root object's name, and a bare "Class" is a root named after it;
+        // a prefab's paths are below its root, and a bare "Class" is on the root. Parts that the list
+        // names and nothing made are blank. Scripts wake once the whole list is built.
+        internal static void Build(GameObject prefab, IEnumerable<string> lines, string where)
         {
-            int space = line.LastIndexOf(' ');
-            string className = line.Substring(space + 1);
-            Transform target = root.transform;
-            if (space > 0)
-                foreach (string part in line.Substring(0, space).Split('/'))
-                    target = target.Find(part) ?? BlankChild(target, part);
-            Type type = FindType(className);
-            if (type == null)
-                Debug.LogError("The " + where + " names a missing script " + className);
-            else if (target.gameObject.GetComponent(type) == null)
-                target.gameObject.AddComponent(type);
+            var roots = new List<GameObject>();
+            Func<string, Transform> resolve = path =>
+            {
+                string[] parts = path.Length == 0 ? new string[0] : path.Split('/');
+                Transform t = prefab?.transform;
+                if (t == null)
+                {
+                    GameObject root = roots.FirstOrDefault(r => r.name == parts[0]);
+                    if (root == null)
+                    {
+                        roots.Add(root = new GameObject(parts[0]));
+                        root.SetActive(false);
+                    }
+                    t = root.transform;
+                    parts = parts.Skip(1).ToArray();
+                }
+                foreach (string part in parts)
+                    t = t.children.FirstOrDefault(c => c.name == part) ?? BlankChild(t, part);
+                return t;
+            };
+            var links = new List<string>();
+            var handlers = new List<string>();
+            var inactive = new List<string>();
+            List<Component> outer = deferred;
+            deferred = new List<Component>();
+            try
+            {
+                foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
+                {
+                    if (line.StartsWith("!"))
+                        inactive.Add(line.Substring(1));
+                    else if (line.Contains(" = "))
+                        links.Add(line);
+                    else if (line.Contains(" -> "))
+                        handlers.Add(line);
+                    else
+                    {
+                        int space = line.LastIndexOf(' ');
+                        string className = line.Substring(space + 1);
+                        Type type = FindType(className);
+                        GameObject go = resolve(space > 0 ? line.Substring(0, space) : prefab == null ? className : "").gameObject;
+                        if (type == null)
+                            Debug.LogError("The " + where + " names a missing script " + className);
+                        else if (go.GetComponent(type) == null)
+                            go.AddComponent(type);
+                    }
+                }
+                foreach (string line in links)
+                {
+                    string left = line.Substring(0, line.IndexOf(" = "));
+                    int dot = left.LastIndexOf('.');
+                    GameObject owner = resolve(left.Substring(0, dot)).gameObject;
+                    GameObject value = resolve(line.Substring(line.IndexOf(" = ") + 3)).gameObject;
+                    string fieldName = left.Substring(dot + 1);
+                    FieldInfo field = owner.components.Select(c => FindField(c.GetType(), fieldName)).FirstOrDefault(f => f != null);
+                    if (field == null)
+                    {
+                        Debug.LogError("The " + where + " links a missing field " + left);
+                        continue;
+                    }
+                    Component script = owner.components.First(c => FindField(c.GetType(), fieldName) != null);
+                    object target = field.FieldType == typeof(GameObject) ? value : (object)value.GetComponent(field.FieldType);
+                    if (target == null)
+                        Debug.LogError("The " + where + " links " + left + " to an object without " + field.FieldType.Name);
+                    field.SetValue(script, target);
+                }
+            }
+            finally
+            {
+                List<Component> built = deferred;
+                deferred = outer;
+                foreach (Component c in built)
+                    FillReferences(c);
+            }
+            foreach (string line in handlers)
+            {
+                GameObject go = resolve(line.Substring(0, line.IndexOf(" -> "))).gameObject;
+                string method = line.Substring(line.IndexOf(" -> ") + 4);
+                var toggle = go.components.OfType<UnityEngine.UI.Toggle>().FirstOrDefault();
+                if (toggle != null)
+                    toggle.onValueChanged.AddListener(on => CallUp(go, method, on));
+                else
+                    (go.components.OfType<UnityEngine.UI.Button>().FirstOrDefault() ?? go.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => CallUp(go, method, null));
+            }
+            foreach (string path in inactive)
+                resolve(path).gameObject.SetActive(false);
+            foreach (GameObject root in roots)
+                root.SetActive(true);
+        }
+
+        static FieldInfo FindField(Type type, string name)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null)
+                    return f;
+            }
+            return null;
+        }
+
+        // A persistent listener: the nearest script from the pressed object up that has the method.
+        static void CallUp(GameObject pressed, string method, object value)
+        {
+            for (Transform t = pressed.transform; t != null; t = t.parent)
+                foreach (MonoBehaviour mb in t.gameObject.components.OfType<MonoBehaviour>().ToList())
+                {
+                    MethodInfo m = FindMethod(mb.GetType(), method);
+                    if (m != null)
+                    {
+                        Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
+                        return;
+                    }
+                }
+            Debug.LogError("No script above " + pressed.name + " has " + method);
         }
 
         public static Type FindType(string className)
@@ -487,6 +590,11 @@ namespace UnityEngine
 
         internal static void FillReferences(Component c)
         {
+            if (deferred != null)
+            {
+                deferred.Add(c);
+                return;
+            }
             if (GameAssembly == null || placeholderDepth > 3)
                 return;
             placeholderDepth++;
@@ -524,12 +632,13 @@ namespace UnityEngine
                 return;
             if (IsStored(f))
                 return;
+            Transform child = c.transform.children.FirstOrDefault(t => t.name == f.Name);
             if (type == typeof(GameObject))
-                f.SetValue(c, BlankChild(c.transform, f.Name).gameObject);
+                f.SetValue(c, (child ?? BlankChild(c.transform, f.Name)).gameObject);
             else if (typeof(Component).IsAssignableFrom(type))
             {
-                Transform child = BlankChild(c.transform, f.Name);
-                f.SetValue(c, type == typeof(Transform) ? child : child.gameObject.AddComponent(type));
+                child = child ?? BlankChild(c.transform, f.Name);
+                f.SetValue(c, child.GetComponent(type) ?? child.gameObject.AddComponent(type));
             }
             else
             {

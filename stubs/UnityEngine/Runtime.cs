@@ -54,7 +54,9 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
+            // The game's own frame where it failed, as Unity's console shows the top of the trace.
+            string at = (exception.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim();
+            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message + (string.IsNullOrEmpty(at) ? "" : " " + at), exception.StackTrace);
         }
 
         static void Write(LogType type, object message, string stackTrace = "")
