@@ -10,7 +10,21 @@ public static class SceneList
     {
         EngineHost.GameAssembly = typeof(UISplash).Assembly;
         // The first scene also holds the managers that stay across scenes.
-        EngineHost.Scenes["Splash"] = new[] { "UISplash", "DebugManager", "DebugManager AnalyticsWrapper" };
+        EngineHost.Scenes["Splash"] = new[]
+        {
+            "UISplash",
+            "DebugManager",
+            "DebugManager AnalyticsWrapper",
+            "DebugManager/UIMessageBox UIMessageBox",
+            "DebugManager/UIMessageBox.btnOk = DebugManager/UIMessageBox/promptWithOK/btnOk",
+            "DebugManager/UIMessageBox.btnCancel = DebugManager/UIMessageBox/promptWithOK/btnCancel",
+            "DebugManager/UIMessageBox/promptWithOK/btnOk -> ClickOK",
+            "DebugManager/UIMessageBox/promptWithOK/btnCancel -> OnClickCancel",
+            "!DebugManager/UIMessageBox/loading",
+            "!DebugManager/UIMessageBox/prompt",
+            "!DebugManager/UIMessageBox/promptWithOK",
+            "!DebugManager/UIMessageBox/getGoldBGCanvas",
+        };
         // The login scene: the welcome screen with its panels, as the scene file laid them out
         // (line forms: see EngineHost.Build).
         EngineHost.Scenes["PreBoot"] = new[]
