@@ -447,17 +447,21 @@ namespace UnityEngine
         // Builds a scene (root null) or a prefab from its list, as Unity's scene files and prefabs
         // would hold it. Each line is one of:
         //   "path Class"          the script Class on the object at path
-        //   "path.field = other"  a reference: that field of the scripts at path holds the object at other
-        //   "path -> Method"      the button (or toggle) at path calls Method on the nearest script above it
+        //   "path.field = other"  a reference: that field (or property) of the components at path holds
+        //                         the object at other; "a, b" fills an array or list; true, false, a number
+        //                         or "text" is a plain value
+        //   "path -> Method"      the button (or toggle) at path calls Method on the nearest script above
+        //                         it; "Method(2)" passes a fixed argument
         //   "!path"               the object at path starts inactive
         // A scene's paths begin with a root object's name, and a bare "Class" is a root named after it;
-        // a prefab's paths are below its root, and a bare "Class" is on the root. Parts that the list
-        // names and nothing made are blank. Scripts wake once the whole list is built.
+        // a prefab's paths are below its root ("/" is the root), and a bare "Class" is on the root.
+        // Parts that the list names and nothing made are blank. Scripts wake once the list is built.
         internal static void Build(GameObject prefab, IEnumerable<string> lines, string where)
         {
             var roots = new List<GameObject>();
             Func<string, Transform> resolve = path =>
             {
+                path = path.Trim('/');
                 string[] parts = path.Length == 0 ? new string[0] : path.Split('/');
                 Transform t = prefab?.transform;
                 if (t == null)
@@ -505,21 +509,43 @@ namespace UnityEngine
                 foreach (string line in links)
                 {
                     string left = line.Substring(0, line.IndexOf(" = "));
+                    string right = line.Substring(line.IndexOf(" = ") + 3);
                     int dot = left.LastIndexOf('.');
                     GameObject owner = resolve(left.Substring(0, dot)).gameObject;
-                    GameObject value = resolve(line.Substring(line.IndexOf(" = ") + 3)).gameObject;
-                    string fieldName = left.Substring(dot + 1);
-                    FieldInfo field = owner.components.Select(c => FindField(c.GetType(), fieldName)).FirstOrDefault(f => f != null);
-                    if (field == null)
+                    string memberName = left.Substring(dot + 1);
+                    Component script = owner.components.FirstOrDefault(c => FindMember(c.GetType(), memberName) != null);
+                    if (script == null)
                     {
                         Debug.LogError("The " + where + " links a missing field " + left);
                         continue;
                     }
-                    Component script = owner.components.First(c => FindField(c.GetType(), fieldName) != null);
-                    object target = field.FieldType == typeof(GameObject) ? value : (object)value.GetComponent(field.FieldType);
-                    if (target == null)
-                        Debug.LogError("The " + where + " links " + left + " to an object without " + field.FieldType.Name);
-                    field.SetValue(script, target);
+                    MemberInfo member = FindMember(script.GetType(), memberName);
+                    Type type = member is FieldInfo f ? f.FieldType : ((PropertyInfo)member).PropertyType;
+                    Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+                    Func<string, Type, object> value = (text, t) =>
+                    {
+                        if (!typeof(Object).IsAssignableFrom(t))
+                            return text.StartsWith("\"") ? text.Trim('"') : Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
+                        GameObject go = resolve(text).gameObject;
+                        object target = t == typeof(GameObject) ? go : (object)go.GetComponent(t);
+                        if (target == null)
+                            Debug.LogError("The " + where + " links " + left + " to an object without " + t.Name);
+                        return target;
+                    };
+                    object result;
+                    if (element != null)
+                    {
+                        object[] items = right.Split(',').Select(x => value(x.Trim(), element)).ToArray();
+                        var array = Array.CreateInstance(element, items.Length);
+                        Array.Copy(items, array, items.Length);
+                        result = type.IsArray ? array : Activator.CreateInstance(type, array);
+                    }
+                    else
+                        result = value(right, type);
+                    if (member is FieldInfo field)
+                        field.SetValue(script, result);
+                    else
+                        ((PropertyInfo)member).SetValue(script, result);
                 }
             }
             finally
@@ -533,11 +559,18 @@ namespace UnityEngine
             {
                 GameObject go = resolve(line.Substring(0, line.IndexOf(" -> "))).gameObject;
                 string method = line.Substring(line.IndexOf(" -> ") + 4);
+                object argument = null;
+                if (method.EndsWith(")"))
+                {
+                    string text = method.Substring(method.IndexOf('(') + 1).TrimEnd(')');
+                    method = method.Substring(0, method.IndexOf('('));
+                    argument = int.TryParse(text, out int number) ? number : (object)text.Trim('"');
+                }
                 var toggle = go.components.OfType<UnityEngine.UI.Toggle>().FirstOrDefault();
-                if (toggle != null)
-                    toggle.onValueChanged.AddListener(on => CallUp(go, method, on));
-                else
-                    (go.components.OfType<UnityEngine.UI.Button>().FirstOrDefault() ?? go.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => CallUp(go, method, null));
+                Events.UnityEventBase ev = toggle != null ? toggle.onValueChanged
+                    : (Events.UnityEventBase)(go.components.OfType<UnityEngine.UI.Button>().FirstOrDefault() ?? go.AddComponent<UnityEngine.UI.Button>()).onClick;
+                ev.owner = go;
+                ev.persistent.Add(new KeyValuePair<string, object>(method, argument));
             }
             foreach (string path in inactive)
                 resolve(path).gameObject.SetActive(false);
@@ -545,19 +578,20 @@ namespace UnityEngine
                 root.SetActive(true);
         }
 
-        static FieldInfo FindField(Type type, string name)
+        static MemberInfo FindMember(Type type, string name)
         {
             for (Type t = type; t != null; t = t.BaseType)
             {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null)
-                    return f;
+                const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                MemberInfo m = (MemberInfo)t.GetField(name, flags) ?? t.GetProperty(name, flags);
+                if (m != null)
+                    return m;
             }
             return null;
         }
 
         // A persistent listener: the nearest script from the pressed object up that has the method.
-        static void CallUp(GameObject pressed, string method, object value)
+        internal static void CallUp(GameObject pressed, string method, object value)
         {
             for (Transform t = pressed.transform; t != null; t = t.parent)
                 foreach (MonoBehaviour mb in t.gameObject.components.OfType<MonoBehaviour>().ToList())

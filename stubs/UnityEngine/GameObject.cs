@@ -280,7 +280,7 @@ namespace UnityEngine
                     if (v is Object o && map.TryGetValue(o, out Object mapped))
                         f.SetValue(c, mapped);
                     else if (v is Events.UnityEventBase ev)
-                        f.SetValue(c, ev.CopyWithoutListeners());
+                        f.SetValue(c, ev.CopyWithoutListeners(c.gameObject));
                     else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
                     {
                         var na = (Array)a.Clone();

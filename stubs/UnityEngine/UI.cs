@@ -75,10 +75,25 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        // Instantiate copies an event without the listeners added at run time.
-        internal UnityEventBase CopyWithoutListeners()
+        // Listeners set in the editor (here: by a scene or prefab list): a method name, with its fixed
+        // argument or null, called on the nearest script from the event's object up.
+        internal readonly List<KeyValuePair<string, object>> persistent = new List<KeyValuePair<string, object>>();
+        internal GameObject owner;
+
+        // Instantiate copies an event without the listeners added at run time; the editor's stay,
+        // now on the copy's object.
+        internal UnityEventBase CopyWithoutListeners(GameObject newOwner)
         {
-            return (UnityEventBase)Activator.CreateInstance(GetType());
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+            copy.persistent.AddRange(persistent);
+            copy.owner = newOwner;
+            return copy;
+        }
+
+        protected void InvokePersistent(object value)
+        {
+            foreach (var call in persistent.ToList())
+                EngineHost.CallUp(owner, call.Key, call.Value ?? value);
         }
     }
 
@@ -92,6 +107,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent(null);
             foreach (UnityAction a in listeners.ToList())
                 a();
         }
@@ -107,6 +123,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(arg0);
             foreach (UnityAction<T0> a in listeners.ToList())
                 a(arg0);
         }
