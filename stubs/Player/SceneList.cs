@@ -15,6 +15,8 @@ public static class SceneList
             "UISplash",
             "DebugManager",
             "DebugManager AnalyticsWrapper",
+            "DebugManager DataManager",
+            "DebugManager GameLogicManager",
             "DebugManager/UIMessageBox UIMessageBox",
             "DebugManager/UIMessageBox.btnOk = DebugManager/UIMessageBox/promptWithOK/btnOk",
             "DebugManager/UIMessageBox.btnCancel = DebugManager/UIMessageBox/promptWithOK/btnCancel",

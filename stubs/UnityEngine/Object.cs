@@ -12,7 +12,20 @@ namespace UnityEngine
         int id = ++nextId;
         internal bool destroyed;
 
-        public string name { get; set; }
+        string objectName;
+
+        // A component's name is its object's, as in Unity.
+        public string name
+        {
+            get { return this is Component c && c.gameObject != null ? c.gameObject.name : objectName; }
+            set
+            {
+                if (this is Component c && c.gameObject != null)
+                    c.gameObject.name = value;
+                else
+                    objectName = value;
+            }
+        }
 
         public int GetInstanceID()
         {

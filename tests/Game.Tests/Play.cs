@@ -1,6 +1,10 @@
-// Test helper: a fresh run of the player loop with the host's scene list and its own prefs folder.
+// Test helper: a fresh run of the player loop with the host's scene list and its own prefs folder,
+// the stand-in server on free loopback ports, and the Player's typed commands.
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -8,18 +12,81 @@ using Xunit;
 
 public static class Play
 {
-    public static void Start(string scene = SceneList.First)
+    public static StandIn.GameServer Server;
+
+    public static void Start(string scene = SceneList.First, bool keepPrefs = false)
     {
+        SocketManager.Instance.Close();
+        TcpManager.Instance.Close();
         EngineHost.Reset();
-        string data = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("PLAYER_DATA", data);
+        // A new run of the program: the game's plain singletons start again.
+        foreach (Type type in typeof(UISplash).Assembly.GetTypes())
+        {
+            FieldInfo field = type.ContainsGenericParameters ? null : type.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
+            if (field != null && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType))
+                field.SetValue(null, null);
+        }
+        if (!keepPrefs)
+        {
+            string data = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("PLAYER_DATA", data);
+        }
         PlayerPrefs.Reload();
+        if (Server != null)
+            PointAtServer();
         SceneList.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+    }
+
+    // A new stand-in server, and the game pointed at it as the settings file would.
+    public static void StartServer()
+    {
+        Server?.Stop();
+        Server = new StandIn.GameServer(0, 0, 0, 0);
+        Server.Start();
+        PointAtServer();
+    }
+
+    static void PointAtServer()
+    {
+        ServerManager.s_httpUrl = "http://127.0.0.1:" + Server.HttpPort + "/";
+        SocketManager.Instance.CurrIP = "127.0.0.1";
+        SocketManager.Instance.CurrPort = Server.LobbyPort;
     }
 
     public static string Scene
     {
         get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+    }
+
+    // Plays frames (with real time for the network) until done, or fails after the given seconds.
+    public static void Until(Func<bool> done, float seconds = 10f)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
+            EngineHost.Frame(1f / 30f);
+            Thread.Sleep(5);
+        }
+        EngineHost.Frame(1f / 30f);
+    }
+
+    // A typed command of the Player: click NAME, type NAME TEXT.
+    public static void Do(string line)
+    {
+        Commands.Run(line, () => { });
+        EngineHost.Frame(1f / 30f);
+    }
+
+    public static bool Shown(string name)
+    {
+        var t = Commands.Find<Transform>(name);
+        return t != null && t.gameObject.activeInHierarchy;
+    }
+
+    public static string Text(string name)
+    {
+        return Commands.Find<UnityEngine.UI.Text>(name)?.text;
     }
 }

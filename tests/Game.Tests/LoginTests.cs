@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The login scene's jobs, from the Player's commands, against the stand-in server.
+public class LoginTests : IDisposable
+{
+    public LoginTests()
+    {
+        Play.StartServer();
+    }
+
+    public void Dispose()
+    {
+        SocketManager.Instance.Close();
+        Play.Server.Stop();
+    }
+
+    static void ToLogin(bool keepPrefs = false)
+    {
+        Play.Start(keepPrefs: keepPrefs);
+        Play.Until(() => Play.Scene == "PreBoot");
+        EngineHost.Frame(1f / 30f);
+    }
+
+    // Guest login and a new role, up to the lobby.
+    static void NewGuestInLobby(string name = null)
+    {
+        ToLogin();
+        Play.Do("click FastLoginButton");
+        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
+        if (name != null)
+            Play.Do("type playerName " + name);
+        Play.Do("click PlayButton");
+        Play.Until(() => Play.Scene == "Title");
+    }
+
+    static List<string> Log(Action run)
+    {
+        var log = new List<string>();
+        Debug.Output = line => { log.Add(line); Console.WriteLine(line); };
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Debug.Output = Console.WriteLine;
+        }
+        return log;
+    }
+
+    [Fact]
+    public void ForceUpdateBlocksWithTheUpdateLink()
+    {
+        ServerManager.s_needForceUpdate = 1;
+        try
+        {
+            var log = Log(() =>
+            {
+                ToLogin();
+                Assert.Equal(EldaTec.Localization.Get("IDS_DES_VERSION_UPDATE"), Play.Text("promptWithOK/Image/Text"));
+                Assert.False(Play.Shown("FastLoginButton"));
+                Play.Do("click btnOk");
+            });
+            Assert.Contains("OpenURL: " + ServerManager.s_forceUpdateUrl, log);
+        }
+        finally
+        {
+            ServerManager.s_needForceUpdate = 0;
+        }
+    }
+
+    [Fact]
+    public void NoticeShowsThenGoesOnToLogin()
+    {
+        ServerManager.showNotice = true;
+        ServerManager.serverNoticeTitle = "Maintenance";
+        ServerManager.serverNoticeContent = "Back at noon.";
+        try
+        {
+            ToLogin();
+            Assert.Equal("Maintenance", Play.Text("UINotice/Title"));
+            Assert.Equal("Back at noon.", Play.Text("UINotice/NoticeContent"));
+            Play.Do("click UINotice/CloseButton");
+            Assert.False(Play.Shown("UINotice"));
+            Assert.True(Play.Shown("FastLoginButton"));
+        }
+        finally
+        {
+            ServerManager.showNotice = false;
+        }
+    }
+
+    [Fact]
+    public void AgreementInAGdprCountryStoresConsent()
+    {
+        Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
+        try
+        {
+            ToLogin();
+            Assert.True(Play.Shown("gdprObj"));
+            Play.Do("click gdprObj/AgreeButton");
+            Assert.True(Play.Shown("UserAgreementPanel"));
+            Play.Do("click UserAgreementPanel/ContinueButton");
+            Assert.Equal(1, PlayerPrefs.GetInt("gdpr", 0));
+            Assert.False(Play.Shown("UserAgreementPanel"));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LC_ALL", null);
+        }
+    }
+
+    [Fact]
+    public void GuestCreatesARoleAndEntersTheLobby()
+    {
+        ToLogin();
+        Play.Do("click FastLoginButton");
+        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
+        string first = Commands.Find<UnityEngine.UI.InputField>("playerName").text;
+        Assert.False(string.IsNullOrEmpty(first));
+
+        Play.Do("type playerName bad@name");
+        Play.Do("click PlayButton");
+        EngineHost.Run(0.5f);
+        Assert.Equal("PreBoot", Play.Scene);
+
+        Play.Do("type playerName Rider");
+        Play.Do("click PlayButton");
+        Play.Until(() => Play.Scene == "Title");
+        Assert.Equal("Rider", PlayerData.Instance.role_mine.nickName);
+    }
+
+    [Fact]
+    public void ATakenNameShowsItsError()
+    {
+        NewGuestInLobby("Rider");
+        ToLogin();
+        Play.Do("click FastLoginButton");
+        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
+        Play.Do("type playerName Rider");
+        Play.Do("click PlayButton");
+        Play.Until(() => Play.Shown("prompt"));
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_NAME_REPETITION"), Play.Text("prompt/Image/Text"));
+        Assert.Equal("PreBoot", Play.Scene);
+    }
+
+    [Fact]
+    public void RegisterThenLogInWithTheAccount()
+    {
+        ToLogin();
+        Play.Do("click loginButton");
+        Play.Do("click uiLogin/RegistButton");
+        Play.Do("type uiRegisterAccount/accountInput rider@example.com");
+        Play.Do("type uiRegisterAccount/passwordInput secret1");
+        Play.Do("type uiRegisterAccount/retypeInput secret2");
+        Play.Do("click RegisterButton");
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_PLEASE_PASS"), Play.Text("retypeError"));
+
+        Play.Do("type uiRegisterAccount/retypeInput secret1");
+        Play.Do("click RegisterButton");
+        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
+        Play.Do("click PlayButton");
+        Play.Until(() => Play.Scene == "Title");
+
+        // The same account from a new install: bad input is refused, a wrong password shows the
+        // server's error, the right one enters the lobby.
+        ToLogin();
+        Play.Do("click loginButton");
+        Play.Do("type uiLogin/accountInput rider");
+        Play.Do("click uiLogin/LoginButton");
+        Assert.False(string.IsNullOrEmpty(Play.Text("uiLogin/accountError")));
+        Play.Do("type uiLogin/accountInput rider@example.com");
+        Play.Do("type uiLogin/passwordInput wrong12");
+        Play.Do("click uiLogin/LoginButton");
+        Play.Until(() => Play.Shown("promptWithOK"));
+        Assert.Equal(EldaTec.Localization.Get(Utils.GetErrorIDS(1002)), Play.Text("promptWithOK/Image/Text"));
+        Play.Do("click btnOk");
+        Play.Do("type uiLogin/passwordInput secret1");
+        Play.Do("click uiLogin/LoginButton");
+        Play.Until(() => Play.Scene == "Title");
+    }
+
+    [Fact]
+    public void ASavedLoginLogsInWithoutAClick()
+    {
+        NewGuestInLobby();
+        Play.Start(keepPrefs: true);
+        Play.Until(() => Play.Scene == "Title");
+    }
+
+    [Fact]
+    public void OldGoldIsUploadedOnceForARoleWithoutGold()
+    {
+        NewGuestInLobby();
+        int roleId = PlayerData.Instance.role_mine.roleID;
+        Play.Server.State.FindRole(roleId).Info.props[(int)EnumPlayerDataKey.EnumPlayerPropKey.Gold] = 0;
+        PlayerPrefs.SetInt("gold", 250);
+        Play.Start(keepPrefs: true);
+        Play.Until(() => Play.Scene == "Title");
+        Play.Until(() => Play.Server.State.FindRole(roleId).Info.props[(int)EnumPlayerDataKey.EnumPlayerPropKey.Gold] == 250);
+        Assert.False(PlayerPrefs.HasKey("gold"));
+    }
+}
