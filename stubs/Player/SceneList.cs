@@ -67,6 +67,12 @@ public static class SceneList
             "UIWelcome/UserAgreementPanel/ContinueButton -> ContinueBtnClick",
             "UIWelcome/UserAgreementPanel/CloseButton -> CloseBtnClick",
         };
-        EngineHost.Scenes["Title"] = new string[0];
+        // The lobby: its panel manager with the top bar and the guide; the lobby screen opens from it.
+        EngineHost.Scenes["Title"] = new[]
+        {
+            "UIManagerN EldaTec.UIFrame.UIManagerN",
+            "UIManagerN/uiPlayerInfo UIPlayerInfo",
+            "UIManagerN/guideManager GuideManager",
+        };
     }
 }

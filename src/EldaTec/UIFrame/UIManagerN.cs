@@ -52,6 +52,17 @@ namespace EldaTec.UIFrame
         }
 
         /// <summary>
+        /// The lobby scene's manager starts it with the lobby screen.
+        /// </summary>
+        private void Start()
+        {
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == Const.SceneTitle)
+            {
+                OpenUI(Const.ui_prefab_title, null, true);
+            }
+        }
+
+        /// <summary>
         /// Opens the panel prefab at path (or shows its hidden copy again), puts it on top and passes param to its
         /// Refresh. A prefab with no UIBase opens nothing and gives null.
         /// </summary>
