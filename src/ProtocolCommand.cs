@@ -73,4 +73,11 @@ public enum ProtocolCommand
     protobuf_GenerateSkillBuff = 60,
     protobuf_RemoveSkillBuff = 61,
     protobuf_RemoveDurativeBuffHit = 62,
+
+    // Friends (lobby TCP).
+    protobuf_QueryFriendLists = 63,
+    protobuf_DeleteFriend = 64,
+
+    // Vitality rules and state (lobby TCP).
+    protobuf_QueryVitality = 65,
 }

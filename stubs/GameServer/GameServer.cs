@@ -38,6 +38,9 @@ namespace StandIn
         public ServerState State { get; private set; }
         public GameTables Tables { get; private set; }
 
+        /// <summary>Raised when a TCP connection ends, under the handlers' lock, after it left the open list.</summary>
+        public event Action<TcpConnection> ConnectionClosed;
+
         public GameServer(int httpPort, int lobbyPort, int mapPort, int udpPort)
         {
             HttpPort = httpPort;
@@ -49,6 +52,11 @@ namespace StandIn
 
             new LoginHandlers(this);
             new LobbyHandlers(this);
+            new SocialHandlers(this);
+            new ProfileHandlers(this);
+            new StoreHandlers(this);
+            new RoomHandlers(this);
+            new MapHandlers(this);
         }
 
         /// <summary>The repository: the nearest folder above the working directory that holds Game.sln.</summary>
@@ -72,6 +80,36 @@ namespace StandIn
         public void OnUdp(UdpProtocolCommand command, UdpHandler handler)
         {
             _udpHandlers[command] = handler;
+        }
+
+        /// <summary>Runs work that no request started (a room's timer) under the handlers' lock.</summary>
+        public void RunLocked(Action work)
+        {
+            lock (_gate)
+            {
+                work();
+            }
+        }
+
+        /// <summary>Sends one datagram from the map UDP port: command, sequence number, protobuf.</summary>
+        public void SendUdp(IPEndPoint to, UdpProtocolCommand command, uint seq, byte[] payload)
+        {
+            byte[] datagram = new byte[6 + payload.Length];
+            datagram[0] = (byte)((int)command >> 8);
+            datagram[1] = (byte)command;
+            datagram[2] = (byte)(seq >> 24);
+            datagram[3] = (byte)(seq >> 16);
+            datagram[4] = (byte)(seq >> 8);
+            datagram[5] = (byte)seq;
+            Array.Copy(payload, 0, datagram, 6, payload.Length);
+            try
+            {
+                _udp.Send(datagram, datagram.Length, to);
+            }
+            catch (Exception)
+            {
+                // The port was closed by Stop.
+            }
         }
 
         public void Start()
@@ -197,7 +235,23 @@ namespace StandIn
             {
                 _connections.Remove(conn);
             }
+            lock (_gate)
+            {
+                if (ConnectionClosed != null)
+                {
+                    ConnectionClosed(conn);
+                }
+            }
             Log(conn + " closed");
+        }
+
+        /// <summary>The open TCP connections of a link ("lobby" or "map").</summary>
+        public List<TcpConnection> OpenConnections(string link)
+        {
+            lock (_connections)
+            {
+                return _connections.FindAll(conn => conn.Link == link);
+            }
         }
 
         private void HttpLoop()

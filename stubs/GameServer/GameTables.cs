@@ -48,7 +48,7 @@ namespace StandIn
         }
 
         // A table is a JSON object of rows keyed by their id.
-        private static Dictionary<string, T> Read<T>(string rawFolder, string file)
+        public static Dictionary<string, T> Read<T>(string rawFolder, string file)
         {
             DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(Dictionary<string, T>),
                 new DataContractJsonSerializerSettings { UseSimpleDictionaryFormat = true });

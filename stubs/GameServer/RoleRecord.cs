@@ -13,6 +13,14 @@ namespace StandIn
         public RoleInfo Info;
         /// <summary>What EnterGame sends; a hero's itemType is 1 when it is the equipped one.</summary>
         public readonly List<ItemInfo> Items = new List<ItemInfo>();
+        /// <summary>The role ids of its friends; a friendship is kept on both sides.</summary>
+        public readonly List<int> Friends = new List<int>();
+        /// <summary>When its last lobby link closed (Unix seconds), 0 before that.</summary>
+        public int LastSeen;
+        /// <summary>Finished matches as BattleEnd reports them, oldest first (the rank boards count them).</summary>
+        public readonly List<StoreHandlers.Battle> Battles = new List<StoreHandlers.Battle>();
+        /// <summary>Vitality recovery, the day's vitality buys and videos, videos awaiting their finish.</summary>
+        public readonly StoreHandlers.StoreRecord Store = new StoreHandlers.StoreRecord();
 
         public ItemInfo FindItem(string itemID)
         {

@@ -11,6 +11,9 @@ namespace StandIn
         private int _nextAccountId = 10001;
         private int _nextRoleId = 100001;
 
+        /// <summary>The match rooms by id; a role's ended room stays until its next GetRoom replaces it.</summary>
+        public readonly Dictionary<int, Room> Rooms = new Dictionary<int, Room>();
+
         public AccountRecord FindLogin(string loginName)
         {
             AccountRecord account;
@@ -27,6 +30,12 @@ namespace StandIn
         {
             RoleRecord role;
             return _roles.TryGetValue(roleId, out role) ? role : null;
+        }
+
+        /// <summary>Every role of the run.</summary>
+        public IEnumerable<RoleRecord> Roles
+        {
+            get { return _roles.Values; }
         }
 
         public AccountRecord CreateAccount(string loginName, string password, bool isGuest)
