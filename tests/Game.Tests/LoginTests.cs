@@ -114,6 +114,26 @@ public class LoginTests : IDisposable
     }
 
     [Fact]
+    public void DecliningTheAgreementQuits()
+    {
+        Environment.SetEnvironmentVariable("LC_ALL", "fr_FR.UTF-8");
+        try
+        {
+            var log = Log(() =>
+            {
+                ToLogin();
+                Play.Do("click gdprObj/ExitButton");
+            });
+            Assert.Contains("Application.Quit", log);
+            Assert.Equal(0, PlayerPrefs.GetInt("gdpr", 0));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LC_ALL", null);
+        }
+    }
+
+    [Fact]
     public void GuestCreatesARoleAndEntersTheLobby()
     {
         ToLogin();
