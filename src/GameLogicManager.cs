@@ -56,6 +56,7 @@ public class GameLogicManager : Singleton<GameLogicManager>
         Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_GetRoles, CallBack_Protobuf_GetRoles);
         Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_EnterGame, CallBack_Protobuf_ReconnectionGame);
         Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_UpdateInfo, CallBack_Protobuf_UpdateInfo);
+        Singleton<MessageCenter>.Instance.addObsever(ProtocolCommand.protobuf_QueryVitality, CallBack_Protobuf_QueryVitality);
         Singleton<TimerManager>.Instance.OnTimerBySecond += OnTimerBySecond;
     }
 
@@ -68,6 +69,7 @@ public class GameLogicManager : Singleton<GameLogicManager>
         Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_GetRoles, CallBack_Protobuf_GetRoles);
         Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_EnterGame, CallBack_Protobuf_ReconnectionGame);
         Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_UpdateInfo, CallBack_Protobuf_UpdateInfo);
+        Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_QueryVitality, CallBack_Protobuf_QueryVitality);
         Singleton<TimerManager>.Instance.OnTimerBySecond -= OnTimerBySecond;
     }
 
@@ -364,6 +366,24 @@ public class GameLogicManager : Singleton<GameLogicManager>
             string des = Utils.GetErrorIDS(errorCode.errorCode);
             Singleton<UIMessageBox>.Instance.ShowMessageContent(Localization.Get(des), MB_TYPE.MB_SCALE_TEXT, 1.3f);
         }
+    }
+
+    // The vitality rules and state that the panel, the refill and a match's cost read.
+    private void CallBack_Protobuf_QueryVitality(byte[] _msgData)
+    {
+        ProtoCode.S2CQueryVitality sc = SocketManager.ProtoBuf_Deserialize<ProtoCode.S2CQueryVitality>(_msgData);
+        PlayerData.Instance.maxCanBuyCount = sc.maxCanBuyCount;
+        PlayerData.Instance.hasBuyCount = sc.hasBuyCount;
+        PlayerData.Instance.nextCostSc = sc.nextCostSc;
+        PlayerData.Instance.nextGotVit = sc.nextGotVit;
+        PlayerData.Instance.vitRecoveryTime = sc.vitRecoveryTime;
+        PlayerData.Instance.vitRecoveryPoint = sc.vitRecoveryPoint;
+        PlayerData.Instance.vitMaxValue = sc.vitMaxValue;
+        PlayerData.Instance.gameConsumeVit = sc.gameConsumeVit;
+        PlayerData.Instance.canSeeAdCount = sc.adSeeCount;
+        PlayerData.Instance.vitRemainTime = sc.remVitRocTime;
+        PlayerData.Instance.vitality = sc.vitality;
+        Broadcast();
     }
 
     private void CallBack_Protobuf_UpProps(byte[] _msgData)

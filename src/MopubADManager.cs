@@ -288,5 +288,13 @@ public class MopubADManager : Singleton<MopubADManager>
 
     void Start()
     {
+        MoPubManager.OnSdkInitializedEvent += adUnitId => SdkInitialized();
+        MoPubManager.OnInterstitialLoadedEvent += AdLoaded;
+        MoPubManager.OnInterstitialDismissedEvent += AdDismissed;
+        MoPubManager.OnRewardedVideoLoadedEvent += AdLoaded;
+        MoPubManager.OnRewardedVideoFailedToPlayEvent += (adUnitId, error) => AdFailed(error);
+        MoPubManager.OnRewardedVideoReceivedRewardEvent += ShowRewardedVideoFinish;
+        MoPubManager.OnRewardedVideoClosedEvent += AdDismissed;
+        InitData();
     }
 }

@@ -411,6 +411,7 @@ public class UITitle : UIBase
         headFrame.sprite = Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headFrame).icon, typeof(Sprite)) as Sprite;
         draggableRotateTarget.target = preObj.transform;
         GetCurrentRankInfo();
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_QueryVitality, new C2SQueryVitality());
         // A flagged restart goes straight back into matchmaking and clears the flag so it runs
         // once.
         if (Singleton<GameLogicManager>.Instance.isRestGame)
@@ -595,6 +596,7 @@ public class UITitle : UIBase
     /// </summary>
     public void VitalityOnClick()
     {
+        GetComponentInChildren<UIGetVitality>(true).gameObject.SetActive(true);
     }
 
     /// <summary>

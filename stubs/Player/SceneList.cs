@@ -17,6 +17,7 @@ public static class SceneList
             "DebugManager AnalyticsWrapper",
             "DebugManager DataManager",
             "DebugManager GameLogicManager",
+            "DebugManager MopubADManager",
             "DebugManager/UIMessageBox UIMessageBox",
             "DebugManager/UIMessageBox.btnOk = DebugManager/UIMessageBox/promptWithOK/btnOk",
             "DebugManager/UIMessageBox.btnCancel = DebugManager/UIMessageBox/promptWithOK/btnCancel",
@@ -73,6 +74,8 @@ public static class SceneList
             "UIManagerN EldaTec.UIFrame.UIManagerN",
             "UIManagerN/uiPlayerInfo UIPlayerInfo",
             "UIManagerN/guideManager GuideManager",
+            "UIManagerN/uiPlayerInfo/goldBtn -> ShopGoldOnClick",
+            "UIManagerN/uiPlayerInfo/diamondsBtn -> ShopDiamondOnClick",
         };
     }
 }

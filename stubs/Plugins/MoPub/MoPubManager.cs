@@ -20,7 +20,7 @@ public class MoPubManager : MonoBehaviour
 
     internal static void EmitSdkInitialized(string adUnitId)
     {
-        Later(() => OnSdkInitializedEvent?.Invoke(adUnitId));
+        Later(() => Raise(OnSdkInitializedEvent, e => e(adUnitId)));
     }
 
     internal static void EmitInterstitialLoaded(string adUnitId, Action markLoaded)
@@ -28,13 +28,13 @@ public class MoPubManager : MonoBehaviour
         Later(() =>
         {
             markLoaded();
-            OnInterstitialLoadedEvent?.Invoke(adUnitId);
+            Raise(OnInterstitialLoadedEvent, e => e(adUnitId));
         });
     }
 
     internal static void EmitInterstitialDismissed(string adUnitId)
     {
-        Later(() => OnInterstitialDismissedEvent?.Invoke(adUnitId));
+        Later(() => Raise(OnInterstitialDismissedEvent, e => e(adUnitId)));
     }
 
     internal static void EmitRewardedVideoLoaded(string adUnitId, Action markLoaded)
@@ -42,13 +42,13 @@ public class MoPubManager : MonoBehaviour
         Later(() =>
         {
             markLoaded();
-            OnRewardedVideoLoadedEvent?.Invoke(adUnitId);
+            Raise(OnRewardedVideoLoadedEvent, e => e(adUnitId));
         });
     }
 
     internal static void EmitRewardedVideoFailedToPlay(string adUnitId, string error)
     {
-        Later(() => OnRewardedVideoFailedToPlayEvent?.Invoke(adUnitId, error));
+        Later(() => Raise(OnRewardedVideoFailedToPlayEvent, e => e(adUnitId, error)));
     }
 
     // The video played to its end: the reward, then the close.
@@ -56,9 +56,19 @@ public class MoPubManager : MonoBehaviour
     {
         Later(() =>
         {
-            OnRewardedVideoReceivedRewardEvent?.Invoke(adUnitId, label, amount);
-            OnRewardedVideoClosedEvent?.Invoke(adUnitId);
+            Raise(OnRewardedVideoReceivedRewardEvent, e => e(adUnitId, label, amount));
+            Raise(OnRewardedVideoClosedEvent, e => e(adUnitId));
         });
+    }
+
+    // Listeners on objects destroyed with an earlier run of the player (tests) hear nothing.
+    static void Raise<T>(T handler, Action<T> call) where T : Delegate
+    {
+        if (handler == null)
+            return;
+        foreach (T d in handler.GetInvocationList())
+            if (!(d.Target is UnityEngine.Object o) || o != null)
+                call(d);
     }
 
     static void Later(Action action)
