@@ -205,4 +205,21 @@ public class StoreTests : IDisposable
         Play.Until(() => Play.Scene == "Title");
         Assert.NotEqual(EldaTec.Localization.Get("IDS_DES_CLAIM_GOLD"), Play.Text("UITitle(Clone)/adText"));
     }
+
+    [Fact]
+    public void RankTasksAndPanelsOpen()
+    {
+        NewGuestInLobby();
+        Play.Do("click RankButton");
+        Assert.True(Play.Shown("UIRank(Clone)"));
+        Play.Do("click TaskButton");
+        Assert.Equal("1000", Play.Text("UITask(Clone)/goldNumber"));
+        Assert.Equal("50", Play.Text("UITask(Clone)/masonryNumber"));
+        Play.Do("click BagButton");
+        Play.Do("click EmailButton");
+        Play.Do("click SevenSignButton");
+        Assert.True(Play.Shown("UIBag(Clone)"));
+        Assert.True(Play.Shown("UIEmail(Clone)"));
+        Assert.True(Play.Shown("UIActivitySevenSigin(Clone)"));
+    }
 }
