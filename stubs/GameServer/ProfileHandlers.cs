@@ -49,6 +49,23 @@ namespace StandIn
             server.On(ProtocolCommand.protobuf_GetHeadFrameInfo, GetHeadFrameInfo);
             server.On(ProtocolCommand.protobuf_ChangeHeadFrame, ChangeHeadFrame);
             server.On(ProtocolCommand.protobuf_GetCurrentRank, GetCurrentRank);
+            server.On(ProtocolCommand.protobuf_ClearRole, ClearRole);
+        }
+
+        // The player's data is deleted: the role is gone; the client then clears its prefs and quits (DeletePanel).
+        private void ClearRole(Connection conn, byte[] data)
+        {
+            RoleRecord role = conn.Role;
+            if (role == null)
+            {
+                conn.SendError(ErrorCodes.RoleNotFound);
+                return;
+            }
+            _server.State.RemoveRole(role);
+            conn.Role = null;
+            conn.Note("role " + role.Info.roleID + " deleted");
+            // The client reads nothing from the reply: an empty body.
+            conn.Send(ProtocolCommand.protobuf_ClearRole, null);
         }
 
         /// <summary>As the client's Utils.ValidateNewplayerName: more than blanks, and none of the bad-character rules.</summary>

@@ -73,5 +73,12 @@ namespace StandIn
             account.Roles.Add(role);
             return role;
         }
+
+        /// <summary>Takes the role from its account and the server (DeletePanel's data deletion).</summary>
+        public void RemoveRole(RoleRecord role)
+        {
+            _roles.Remove(role.Info.roleID);
+            role.Account?.Roles.Remove(role);
+        }
     }
 }

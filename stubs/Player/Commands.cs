@@ -57,6 +57,8 @@ public static class Commands
         Console.WriteLine("-- screen: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         foreach (UITexture t in Active<UITexture>())
             Console.WriteLine("image  " + PathOf(t.transform) + ": " + (t.mainTexture == null ? "(none)" : t.mainTexture.name));
+        foreach (Image i in Active<Image>().Where(i => i.enabled && i.sprite != null))
+            Console.WriteLine("image  " + PathOf(i.transform) + ": " + i.sprite.name);
         foreach (Text t in Active<Text>().Where(t => t.enabled && t.text.Length > 0))
             Console.WriteLine("text   " + PathOf(t.transform) + ": " + t.text);
         foreach (InputField f in Active<InputField>())
@@ -71,6 +73,13 @@ public static class Commands
     {
         Button button = Find<Button>(name);
         Toggle toggle = Find<Toggle>(name);
+        // A touch on a part of a button or toggle reaches the nearest one above it.
+        Transform part = button == null && toggle == null ? Find<Transform>(name) : null;
+        for (; part != null && button == null && toggle == null; part = part.parent)
+        {
+            button = part.GetComponents<Component>().OfType<Button>().FirstOrDefault();
+            toggle = part.GetComponents<Component>().OfType<Toggle>().FirstOrDefault();
+        }
         if (button != null && button.interactable)
             button.onClick.Invoke();
         else if (toggle != null && toggle.interactable)

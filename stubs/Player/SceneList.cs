@@ -73,6 +73,8 @@ public static class SceneList
             "UIManagerN EldaTec.UIFrame.UIManagerN",
             "UIManagerN/uiPlayerInfo UIPlayerInfo",
             "UIManagerN/guideManager GuideManager",
+            "UIManagerN/uiPlayerInfo/goldBtn -> ShopGoldOnClick",
+            "UIManagerN/uiPlayerInfo/diamondsBtn -> ShopDiamondOnClick",
         };
     }
 }

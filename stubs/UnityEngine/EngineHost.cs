@@ -451,7 +451,8 @@ namespace UnityEngine
         //                         the object at other; "a, b" fills an array or list; true, false, a number
         //                         or "text" is a plain value
         //   "path -> Method"      the button (or toggle) at path calls Method on the nearest script above
-        //                         it; "Method(2)" passes a fixed argument
+        //                         it; "Method(2)" passes a fixed argument; "other.SetActive(true)" shows
+        //                         the object at other
         //   "!path"               the object at path starts inactive
         // A scene's paths begin with a root object's name, and a bare "Class" is a root named after it;
         // a prefab's paths are below its root ("/" is the root), and a bare "Class" is on the root.
@@ -564,7 +565,7 @@ namespace UnityEngine
                 {
                     string text = method.Substring(method.IndexOf('(') + 1).TrimEnd(')');
                     method = method.Substring(0, method.IndexOf('('));
-                    argument = int.TryParse(text, out int number) ? number : (object)text.Trim('"');
+                    argument = int.TryParse(text, out int number) ? number : bool.TryParse(text, out bool flag) ? flag : (object)text.Trim('"');
                 }
                 var toggle = go.components.OfType<UnityEngine.UI.Toggle>().FirstOrDefault();
                 Events.UnityEventBase ev = toggle != null ? toggle.onValueChanged
@@ -593,6 +594,24 @@ namespace UnityEngine
         // A persistent listener: the nearest script from the pressed object up that has the method.
         internal static void CallUp(GameObject pressed, string method, object value)
         {
+            // "other.SetActive(true)": GameObject.SetActive on the object at the path other, found below the
+            // nearest object up from the pressed one that holds it.
+            int dot = method.LastIndexOf('.');
+            if (dot > 0)
+            {
+                string[] path = method.Substring(0, dot).Split('/');
+                for (Transform t = pressed.transform; t != null; t = t.parent)
+                {
+                    Transform target = t;
+                    foreach (string part in path)
+                        target = target?.children.FirstOrDefault(c => c.name == part);
+                    if (target != null)
+                    {
+                        target.gameObject.SetActive((bool)value);
+                        return;
+                    }
+                }
+            }
             for (Transform t = pressed.transform; t != null; t = t.parent)
                 foreach (MonoBehaviour mb in t.gameObject.components.OfType<MonoBehaviour>().ToList())
                 {

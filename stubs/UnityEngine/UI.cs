@@ -393,6 +393,8 @@ namespace UnityEngine.UI
         string value = "";
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+        // The label that shows the typed text.
+        public Text textComponent { get; set; }
 
         public string text
         {
@@ -402,6 +404,8 @@ namespace UnityEngine.UI
                 if (this.value == (value ?? ""))
                     return;
                 this.value = value ?? "";
+                if (textComponent != null)
+                    textComponent.text = this.value;
                 onValueChanged.Invoke(this.value);
             }
         }

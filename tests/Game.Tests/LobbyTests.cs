@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using PropKey = EnumPlayerDataKey.EnumPlayerPropKey;
+
+// The lobby's profile jobs (issue 7), from the Player's commands, against the stand-in server.
+public class LobbyTests : IDisposable
+{
+    public LobbyTests()
+    {
+        Play.StartServer();
+    }
+
+    public void Dispose()
+    {
+        SocketManager.Instance.Close();
+        Play.Server.Stop();
+    }
+
+    // Guest login and a new role, up to the lobby, with the guide prompt declined.
+    static void NewGuestInLobby(string name = null)
+    {
+        Play.Start();
+        Play.Until(() => Play.Scene == "PreBoot");
+        EngineHost.Frame(1f / 30f);
+        Play.Do("click FastLoginButton");
+        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
+        if (name != null)
+            Play.Do("type playerName " + name);
+        Play.Do("click PlayButton");
+        Play.Until(() => Play.Scene == "Title");
+        Play.Until(() => Play.Shown("UIGuide(Clone)/OldPlayerButton"));
+        Play.Do("click OldPlayerButton");
+        Play.Do("click OKButton");
+    }
+
+    static void ToSettings()
+    {
+        Play.Do("click UITitle(Clone)/headIcon");
+        Assert.True(Play.Shown("UIPlayerSetting(Clone)"));
+    }
+
+    static string Sprite(string name)
+    {
+        return Commands.Find<Image>(name)?.sprite?.name;
+    }
+
+    static List<string> Log(Action run)
+    {
+        var log = new List<string>();
+        Debug.Output = line => { log.Add(line); Console.WriteLine(line); };
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Debug.Output = Console.WriteLine;
+        }
+        return log;
+    }
+
+    int[] Props()
+    {
+        return Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.props.ToArray();
+    }
+
+    [Fact]
+    public void TheLobbyShowsTheProfileAndTheTopBarOpensTheMarket()
+    {
+        NewGuestInLobby("Rider");
+        int[] props = Props();
+        Assert.Equal("Rider", Play.Text("UITitle(Clone)/nameText"));
+        Assert.Equal("Lv." + props[(int)PropKey.Level], Play.Text("UITitle(Clone)/lvText"));
+        Assert.Equal("boy", Sprite("UITitle(Clone)/headIcon"));
+        Assert.Equal("touxiangkuang_lv0", Sprite("UITitle(Clone)/headFrame"));
+        Assert.NotNull(Commands.Find<Transform>("UITitle(Clone)/modelPreview").GetComponentInChildren<PlayerPreview>());
+        Assert.Equal(props[(int)PropKey.Gold].ToString(), Play.Text("uiPlayerInfo/goldText"));
+        Assert.Equal(props[(int)PropKey.Hc].ToString(), Play.Text("uiPlayerInfo/diamondsText"));
+        Assert.Equal(PlayerData.Instance.vitality.ToString(), Play.Text("uiPlayerInfo/allVitality"));
+
+        // The market's tabs are its own (issue 8): here only that each button opens it on its tab.
+        Play.Do("click uiPlayerInfo/goldBtn");
+        Assert.True(Play.Shown("UIMarket(Clone)/uiGetGold"));
+        Play.Do("click UIMarket(Clone)/CloseButton");
+        Assert.False(Play.Shown("UIMarket(Clone)"));
+        Play.Do("click uiPlayerInfo/diamondsBtn");
+        Assert.True(Play.Shown("UIMarket(Clone)/uiGetDiamond"));
+    }
+
+    [Fact]
+    public void ANewNicknameCostsGold()
+    {
+        NewGuestInLobby("Rider");
+        int gold = Props()[(int)PropKey.Gold];
+        int cost = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("fix_name_need_gold");
+        ToSettings();
+        Play.Do("click ChangeNameButton");
+        Assert.Contains("Rider", Play.Text("ChangeNamePanel/PlayerName"));
+        Assert.Equal(cost.ToString(), Play.Text("ChangeNamePanel/GoldText"));
+
+        Play.Do("type ChangeNamePanel/Inputfield bad@name");
+        Play.Do("click ChangeNamePanel/ConfirmButton");
+        Assert.False(Play.Shown("ChangeNamePanel/Confirmpanel"));
+
+        Play.Do("type ChangeNamePanel/Inputfield Knight");
+        Play.Do("click ChangeNamePanel/ConfirmButton");
+        Assert.Contains("Knight", Play.Text("Confirmpanel/Text"));
+        Play.Do("click Confirmpanel/ChangeButton");
+        Play.Until(() => Play.Text("UIPlayerSetting(Clone)/PlayerName") == "Knight");
+        Assert.Equal("Knight", Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.nickName);
+        Assert.Equal((gold - cost).ToString(), Play.Text("uiPlayerInfo/goldText"));
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_NEW_NICK_SUCCEED"), Play.Text("prompt/Image/Text"));
+
+        // Without the gold the server refuses with 1011, whose message shows.
+        Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.props[(int)PropKey.Gold] = cost - 1;
+        Play.Do("type ChangeNamePanel/Inputfield Lancer");
+        Play.Do("click ChangeNamePanel/ConfirmButton");
+        Play.Do("click Confirmpanel/ChangeButton");
+        Play.Until(() => Play.Text("prompt/Image/Text") == EldaTec.Localization.Get(Utils.GetErrorIDS(1011)));
+        Assert.Equal("Knight", Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.nickName);
+    }
+
+    [Fact]
+    public void TheHeadPageListsOwnedPortraitsFirstAndChangesTheHead()
+    {
+        NewGuestInLobby();
+        ToSettings();
+        Play.Do("click UIPlayerSetting(Clone)/headIcon");
+        Play.Until(() => Sprite("headItemPrefab(Clone)/head2/headIcon") != null);
+        Assert.Equal("boy", Sprite("headItemPrefab(Clone)/head0/headIcon"));
+        Assert.Equal("girl", Sprite("headItemPrefab(Clone)/head1/headIcon"));
+        Assert.Equal("head_soldier", Sprite("headItemPrefab(Clone)/head2/headIcon"));
+
+        Play.Do("click headItemPrefab(Clone)/head2");
+        Play.Do("click ChangeHead/OKButton");
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_AVATAR_UNLOCK"), Play.Text("prompt/Image/Text"));
+
+        Play.Do("click headItemPrefab(Clone)/head1");
+        Play.Do("click ChangeHead/OKButton");
+        Play.Until(() => PlayerData.Instance.role_mine.headIcon == "girl");
+        Assert.Equal("girl", Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.headIcon);
+        Assert.Equal(EldaTec.Localization.Get("IDS_NAME_AlTER_SUCCESS"), Play.Text("prompt/Image/Text"));
+    }
+
+    [Fact]
+    public void TheHeadListChangesTheHead()
+    {
+        NewGuestInLobby();
+        ToSettings();
+        Play.Do("click UIPlayerSetting(Clone)/ChangeButton");
+        Play.Until(() => Play.Shown("HeadPanel/head_soldier(Clone)"));
+        Play.Do("click HeadPanel/head_soldier(Clone)");
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_ITEM_HEAD_SOLDIER"), Play.Text("ChangePanel/Conditiontext"));
+        Play.Do("click ChangeHeadButton");
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_AVATAR_UNLOCK"), Play.Text("prompt/Image/Text"));
+
+        Play.Do("click HeadPanel/girl(Clone)");
+        Play.Do("click ChangeHeadButton");
+        Play.Until(() => PlayerData.Instance.role_mine.headIcon == "girl");
+        Assert.Equal("girl", Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.headIcon);
+        Play.Do("click ChangePanel/BackButton");
+        Assert.Equal("girl", Sprite("UIPlayerSetting(Clone)/headIcon"));
+    }
+
+    [Fact]
+    public void TheFramePageListsOwnedFramesFirstAndChangesTheFrame()
+    {
+        NewGuestInLobby();
+        // Level 10 unlocks the second frame.
+        Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.props[(int)PropKey.Level] = 10;
+        ToSettings();
+        Play.Do("click UIPlayerSetting(Clone)/headFrame");
+        Play.Until(() => Sprite("headItemPrefab(Clone)/frame2/headFrame") != null);
+        Assert.Equal("touxiangkuang_lv0", Sprite("headItemPrefab(Clone)/frame0/headFrame"));
+        Assert.Equal("touxiangkuang_lv1", Sprite("headItemPrefab(Clone)/frame1/headFrame"));
+        Assert.Equal("touxiangkuang_lv2", Sprite("headItemPrefab(Clone)/frame2/headFrame"));
+
+        Play.Do("click headItemPrefab(Clone)/frame2");
+        Play.Do("click ChangeHeadFrame/OKButton");
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_AVATAR_UNLOCK"), Play.Text("prompt/Image/Text"));
+
+        Play.Do("click headItemPrefab(Clone)/frame1");
+        Play.Do("click ChangeHeadFrame/OKButton");
+        Play.Until(() => PlayerData.Instance.role_mine.headFrame == "touxiangkuang_lv1");
+        Assert.Equal("touxiangkuang_lv1", Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.headFrame);
+    }
+
+    [Fact]
+    public void TheFrameListChangesTheFrame()
+    {
+        NewGuestInLobby();
+        Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.props[(int)PropKey.Level] = 10;
+        ToSettings();
+        Play.Do("click UIPlayerSetting(Clone)/ChangeButton");
+        Play.Do("click ChangePanel/HeadFrameTab");
+        Play.Until(() => Play.Shown("HeadFramePanel/touxiangkuang_lv2(Clone)"));
+        Play.Do("click HeadFramePanel/touxiangkuang_lv2(Clone)");
+        Play.Do("click ChangeHeadFrameButton");
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_AVATAR_UNLOCK"), Play.Text("prompt/Image/Text"));
+
+        Play.Do("click HeadFramePanel/touxiangkuang_lv1(Clone)");
+        Play.Do("click ChangeHeadFrameButton");
+        Play.Until(() => PlayerData.Instance.role_mine.headFrame == "touxiangkuang_lv1");
+        Assert.Equal("touxiangkuang_lv1", Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.headFrame);
+        Play.Do("click ChangePanel/BackButton");
+        Assert.Equal("touxiangkuang_lv1", Sprite("UIPlayerSetting(Clone)/headFrame"));
+    }
+
+    [Fact]
+    public void AGuestBindsAnAccount()
+    {
+        NewGuestInLobby();
+        ToSettings();
+        Play.Do("click BindPanel/BindButton");
+        Play.Do("type UIAcountBind(Clone)/accountInput rider");
+        Play.Do("type UIAcountBind(Clone)/passwordInput secret1");
+        Play.Do("type UIAcountBind(Clone)/confirmPasswordInput secret1");
+        Play.Do("click UIAcountBind(Clone)/BindButton");
+        Assert.False(string.IsNullOrEmpty(Play.Text("UIAcountBind(Clone)/accountError")));
+
+        Play.Do("type UIAcountBind(Clone)/accountInput rider@example.com");
+        Play.Do("type UIAcountBind(Clone)/confirmPasswordInput secret2");
+        Play.Do("click UIAcountBind(Clone)/BindButton");
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_PLEASE_PASS"), Play.Text("UIAcountBind(Clone)/confirmPasswordError"));
+
+        Play.Do("type UIAcountBind(Clone)/confirmPasswordInput secret1");
+        Play.Do("click UIAcountBind(Clone)/BindButton");
+        Play.Until(() => Play.Text("prompt/Image/Text") == EldaTec.Localization.Get("IDS_DES_BOUND_SUCCESS"));
+        string saved = PlayerPrefs.GetString("LastLoginInfo");
+        Assert.Contains("rider@example.com", saved);
+        Assert.Contains(U8SDKInterface.LoginMethod.Account_InJoy_UI.ToString(), saved);
+
+        // The saved login is now the account's: a new start logs in with it.
+        Play.Start(keepPrefs: true);
+        Play.Until(() => Play.Scene == "Title");
+    }
+
+    [Fact]
+    public void TheAboutLinksOpenTheirUrls()
+    {
+        var log = Log(() =>
+        {
+            NewGuestInLobby();
+            ToSettings();
+            Play.Do("click AboutButton");
+            Play.Do("click about/item1");
+            Play.Do("click about/item2");
+            Play.Do("click about/item3");
+        });
+        Assert.Contains("OpenURL: " + ServerManager.termsServiceUrl, log);
+        Assert.Contains("OpenURL: " + ServerManager.privacyPolicyUrl, log);
+        Assert.Contains("OpenURL: " + ServerManager.adChoicesUrl, log);
+        Assert.False(Play.Shown("about/item4"));
+    }
+
+    [Fact]
+    public void DeletingMyDataClearsTheRoleAndThePrefsThenQuits()
+    {
+        Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
+        try
+        {
+            List<string> log = null;
+            int roleId = 0;
+            log = Log(() =>
+            {
+                NewGuestInLobby();
+                roleId = PlayerData.Instance.role_mine.roleID;
+                ToSettings();
+                Play.Do("click AboutButton");
+                Play.Do("click about/item4");
+                Assert.True(Play.Shown("dataManager"));
+                Play.Do("click dataManager/ClearButton");
+                Play.Do("click deletePanel/ReStoreButton");
+                Play.Until(() => !PlayerPrefs.HasKey("LastLoginInfo"));
+            });
+            Assert.Contains("Application.Quit", log);
+            Assert.Null(Play.Server.State.FindRole(roleId));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LC_ALL", null);
+        }
+    }
+
+    [Fact]
+    public void TheCollectChoiceQuits()
+    {
+        Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
+        try
+        {
+            var log = Log(() =>
+            {
+                NewGuestInLobby();
+                ToSettings();
+                Play.Do("click AboutButton");
+                Play.Do("click about/item4");
+                Play.Do("click dataManager/CollectButton");
+                Play.Do("click collectPanel/ReStoreButton");
+            });
+            Assert.Contains("Application.Quit", log);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LC_ALL", null);
+        }
+    }
+}
