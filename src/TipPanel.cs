@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using EldaTec.UIFrame;
 
 /// <summary>
-/// Asks to confirm deleting a friend, shown with the friend's name. Confirm takes the friend off the
-/// local friend list; either button closes the panel.
+/// Asks to confirm deleting a friend, shown with the friend's name. Confirm tells the server and takes
+/// the friend off the local friend list; either button closes the panel.
 /// </summary>
 public class TipPanel : UIBase
 {
@@ -19,8 +19,7 @@ public class TipPanel : UIBase
     }
 
     /// <summary>
-    /// The friend is found by name, since that is all the row passes. The server is not told:
-    /// ProtocolCommand has no command for C2SDeleteFriend.
+    /// The friend is found by name, since that is all the row passes.
     /// </summary>
     public void OnClickConfirm()
     {
@@ -28,6 +27,7 @@ public class TipPanel : UIBase
         {
             if (data.name == _name)
             {
+                SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_DeleteFriend, new ProtoCode.C2SDeleteFriend { id = data.roleID });
                 PlayerData.Instance.FriendDataDic.Remove(data.roleID);
                 break;
             }
