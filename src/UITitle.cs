@@ -59,6 +59,7 @@ public class UITitle : UIBase
         }
         Singleton<GameLogicManager>.Instance.IsShowAwardUI = true;
         btnGetGold.gameObject.SetActive(ServerManager.s_adIsOpen);
+        InitDropdownData((int)_curRegion);
         dropdown.onValueChanged.AddListener((int a) => { DropdownValueChanage(dropdown); });
         SetADText();
         if (PlayerData.Instance.isShowSevenSign)

@@ -1,4 +1,4 @@
-// The typed commands that stand in for touch and the screen: screen, click, type, wait, quit.
+// The typed commands that stand in for touch and the screen: screen, click, type, select, wait, quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,13 +24,16 @@ public static class Commands
             case "type" when words.Length > 1:
                 Type(words[1], words.Length > 2 ? words[2] : "");
                 break;
+            case "select" when words.Length > 2 && int.TryParse(words[2], out int index):
+                Select(words[1], index);
+                break;
             case "wait" when words.Length > 1 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds):
                 return seconds;
             case "quit":
                 quit();
                 break;
             default:
-                Console.WriteLine("? commands: screen | click NAME | type NAME TEXT | wait SECONDS | quit");
+                Console.WriteLine("? commands: screen | click NAME | type NAME TEXT | select NAME INDEX | wait SECONDS | quit");
                 break;
         }
         return 0;
@@ -86,6 +89,15 @@ public static class Commands
             toggle.isOn = !toggle.isOn;
         else
             Console.WriteLine("? no active button or toggle " + name);
+    }
+
+    static void Select(string name, int index)
+    {
+        Dropdown dropdown = Find<Dropdown>(name);
+        if (dropdown == null || !dropdown.interactable)
+            Console.WriteLine("? no active dropdown " + name);
+        else
+            dropdown.value = index;
     }
 
     static void Type(string name, string text)

@@ -81,13 +81,34 @@ public class LobbyTests : IDisposable
         Assert.Equal(props[(int)PropKey.Hc].ToString(), Play.Text("uiPlayerInfo/diamondsText"));
         Assert.Equal(PlayerData.Instance.vitality.ToString(), Play.Text("uiPlayerInfo/allVitality"));
 
-        // The market's tabs are its own (issue 8): here only that each button opens it on its tab.
+        // Each button opens the market on its own tab, with the other tabs hidden.
         Play.Do("click uiPlayerInfo/goldBtn");
         Assert.True(Play.Shown("UIMarket(Clone)/uiGetGold"));
+        Assert.True(Commands.Find<Toggle>("UIMarket(Clone)/tabs/GoldToggle").isOn);
+        Assert.False(Play.Shown("UIMarket(Clone)/uiGetDiamond"));
+        Assert.False(Play.Shown("UIMarket(Clone)/uiStore"));
+        Assert.False(Play.Shown("UIMarket(Clone)/uiBox"));
         Play.Do("click UIMarket(Clone)/CloseButton");
         Assert.False(Play.Shown("UIMarket(Clone)"));
         Play.Do("click uiPlayerInfo/diamondsBtn");
         Assert.True(Play.Shown("UIMarket(Clone)/uiGetDiamond"));
+        Assert.True(Commands.Find<Toggle>("UIMarket(Clone)/tabs/DiamondToggle").isOn);
+        Assert.False(Commands.Find<Toggle>("UIMarket(Clone)/tabs/GoldToggle").isOn);
+        Assert.False(Play.Shown("UIMarket(Clone)/uiGetGold"));
+        Assert.False(Play.Shown("UIMarket(Clone)/uiStore"));
+        Assert.False(Play.Shown("UIMarket(Clone)/uiBox"));
+    }
+
+    [Fact]
+    public void ChoosingARegionSetsTheCurrentRegion()
+    {
+        NewGuestInLobby();
+        Assert.Equal(EldaTec.Localization.Get("IDS_NAME_SEVER_EU"), Play.Text("UITitle(Clone)/dropdown/Label"));
+        Play.Do("select UITitle(Clone)/dropdown 2");
+        Assert.Equal(EldaTec.Localization.Get("IDS_NAME_SEVER_ASIA"), Play.Text("UITitle(Clone)/dropdown/Label"));
+        UITitle title = Commands.Find<UITitle>("UITitle(Clone)");
+        object region = typeof(UITitle).GetField("_curRegion", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(title);
+        Assert.Equal((EnumPhotonRegion)2, region);
     }
 
     [Fact]
