@@ -37,7 +37,7 @@ public class UIGuideDialog : MonoBehaviour
     {
         if (_buttonClicked != null)
         {
-            // Reports LEFT when the guide was chosen and RIGHT otherwise. The callback is then
+            // Reports OK when the guide was chosen and CANCEL otherwise. The callback is then
             // cleared, so it fires at most once.
             _buttonClicked((isShowGuide == true ? ID_BUTTON.ID_OK : ID_BUTTON.ID_CANCEL));
         }

@@ -125,6 +125,13 @@ namespace EldaTec.UIFrame
             {
                 Destroy(panel.ui.gameObject);
             }
+            // The panel shown again on top redraws, as it does each time it is enabled.
+            Panel top = _stack.FindLast(p => p.ui != null && p.ui.gameObject.activeSelf);
+            if (top != null)
+            {
+                top.ui.gameObject.SetActive(false);
+                top.ui.gameObject.SetActive(true);
+            }
         }
 
         /// <summary>
