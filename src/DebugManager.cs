@@ -161,6 +161,7 @@ public class DebugManager : Singleton<DebugManager>
     void Awake()
     {
         DontDestroyOnLoad(gameObject);
+        Application.RegisterLogCallback(LogHandler);
     }
 
 

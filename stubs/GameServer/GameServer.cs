@@ -37,6 +37,8 @@ namespace StandIn
 
         public ServerState State { get; private set; }
         public GameTables Tables { get; private set; }
+        /// <summary>The log uploads and hot-update bundles (plain HTTP paths); made by Start.</summary>
+        public WebFiles Web { get; private set; }
 
         /// <summary>Raised when a TCP connection ends, under the handlers' lock, after it left the open list.</summary>
         public event Action<TcpConnection> ConnectionClosed;
@@ -131,6 +133,7 @@ namespace StandIn
                 HttpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
                 probe.Stop();
             }
+            Web = new WebFiles(Path.Combine(Path.GetTempPath(), "gameserver-" + HttpPort), Path.Combine(FindRoot(), "Assets", "Data", "Raw"));
             _http = new HttpListener();
             _http.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", HttpPort));
             _http.Start();
@@ -272,6 +275,7 @@ namespace StandIn
         }
 
         // The body is a TCP frame (length, command, protobuf); the reply body is the bare protobuf.
+        // The plain paths (WebFiles) are answered first.
         private void ServeHttp(HttpListenerContext context)
         {
             HttpListenerResponse response = context.Response;
@@ -282,6 +286,10 @@ namespace StandIn
                 {
                     context.Request.InputStream.CopyTo(stream);
                     body = stream.ToArray();
+                }
+                if (Web.Serve(context.Request, body, response))
+                {
+                    return;
                 }
                 HttpConnection conn = new HttpConnection(NextConnectionId(), context.Request.RemoteEndPoint.Address.ToString());
                 if (context.Request.HttpMethod != "POST" || body.Length < Constants.HEAD_LEN || BitConverterBigEndian.ToInt32(body, 0) != body.Length)

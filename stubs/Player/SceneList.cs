@@ -17,6 +17,7 @@ public static class SceneList
             "DebugManager AnalyticsWrapper",
             "DebugManager DataManager",
             "DebugManager GameLogicManager",
+            "DebugManager EldaTec.FpsCounter",
             "DebugManager/UIMessageBox UIMessageBox",
             "DebugManager/UIMessageBox.btnOk = DebugManager/UIMessageBox/promptWithOK/btnOk",
             "DebugManager/UIMessageBox.btnCancel = DebugManager/UIMessageBox/promptWithOK/btnCancel",

@@ -50,21 +50,32 @@ namespace UnityEngine
     {
     }
 
-    // The game's data comes from its own tables here: no bundle holds anything.
+    // A bundle in its plain form here: a JSON object of asset name -> {"type": the asset's class,
+    // "fields": its JsonUtility JSON}. Loading an asset makes a new object of that class with those fields.
     public class AssetBundle : Object
     {
-        internal AssetBundle()
+        readonly Dictionary<string, object> assets;
+
+        internal AssetBundle(string json)
         {
+            assets = JsonUtility.ParseObject(json);
         }
 
         public bool Contains(string name)
         {
-            return false;
+            return assets.ContainsKey(name);
         }
 
         public Object LoadAsset(string name)
         {
-            return null;
+            if (!assets.TryGetValue(name, out object entry))
+                return null;
+            var asset = (Dictionary<string, object>)entry;
+            Type type = EngineHost.GameAssembly.GetType((string)asset["type"], true);
+            var loaded = ScriptableObject.CreateInstance(type);
+            loaded.name = Path.GetFileNameWithoutExtension(name);
+            JsonUtility.Overwrite(loaded, (Dictionary<string, object>)asset["fields"]);
+            return loaded;
         }
     }
 

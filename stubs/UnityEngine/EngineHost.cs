@@ -19,6 +19,8 @@ namespace UnityEngine
         // Called once per fixed step after FixedUpdate: the physics stand-in's trigger pass.
         public static Action PhysicsStep = Physics.Step;
         public static event Action<string> SceneLoaded;
+        // The thread that plays the frames.
+        internal static System.Threading.Thread MainThread;
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -63,6 +65,7 @@ namespace UnityEngine
 
         public static void Frame(float deltaTime)
         {
+            MainThread = System.Threading.Thread.CurrentThread;
             Time.BeginFrame(deltaTime);
             LoadPendingScene();
             StartPending();

@@ -49,14 +49,35 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(LogType.Log, message); }
         public static void Log(object message, Object context) { Write(LogType.Log, message); }
-        public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
+        public static void LogError(object message) { Write(LogType.Error, message, GameStack()); }
+        public static void LogError(object message, Object context) { Write(LogType.Error, message, GameStack()); }
+
+        // An error carries the game's frames that led to it, down to the player loop, one a line as Unity
+        // hands them to the log handlers ("Class:Method(Types) (at file:line)").
+        static string GameStack()
+        {
+            var lines = new List<string>();
+            bool inGame = false;
+            foreach (StackFrame frame in new StackTrace(1, true).GetFrames() ?? new StackFrame[0])
+            {
+                var method = frame.GetMethod();
+                bool engine = method?.DeclaringType != null && (method.DeclaringType.Assembly == typeof(Debug).Assembly || method.DeclaringType.Namespace == "System.Reflection");
+                if (engine && inGame)
+                    break;
+                if (engine || method == null)
+                    continue;
+                inGame = true;
+                string at = frame.GetFileName() == null ? "" : " (at " + frame.GetFileName() + ":" + frame.GetFileLineNumber() + ")";
+                lines.Add(method.DeclaringType + ":" + method.Name + "(" + string.Join(",", method.GetParameters().Select(p => p.ParameterType.Name)) + ")" + at);
+            }
+            return string.Join("\n", lines);
+        }
 
         public static void LogException(Exception exception)
         {
             // The game's own frame where it failed, as Unity's console shows the top of the trace.
             string at = (exception.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim();
-            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message + (string.IsNullOrEmpty(at) ? "" : " " + at), exception.StackTrace);
+            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message + (string.IsNullOrEmpty(at) ? "" : " " + at), exception.StackTrace ?? "");
         }
 
         static void Write(LogType type, object message, string stackTrace = "")
@@ -89,8 +110,11 @@ namespace UnityEngine
                 logCallbacks.Add(handler);
         }
 
+        // As in Unity, the handler hears the main thread's messages only.
         internal static void Report(string condition, string stackTrace, LogType type)
         {
+            if (System.Threading.Thread.CurrentThread != EngineHost.MainThread)
+                return;
             foreach (LogCallback cb in logCallbacks.ToList())
                 cb(condition, stackTrace, type);
         }

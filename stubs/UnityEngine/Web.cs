@@ -1,4 +1,5 @@
 // Stand-in of the Unity engine: WWW and WWWForm, real HTTP requests on a background thread that a coroutine can wait for.
+// Asset bundles are downloaded each time (no cache) and read in their plain form (AssetBundle in Assets.cs).
 using System;
 using System.Collections;
 using System.IO;
@@ -73,24 +74,24 @@ namespace UnityEngine
         bool done;
         string failure;
         byte[] received = new byte[0];
+        AssetBundle bundle;
 
         // Posts the form to the url.
         public WWW(string url, WWWForm form)
         {
             byte[] body = form.data;
-            new Thread(() => Post(url, body)) { IsBackground = true }.Start();
+            new Thread(() => Request(url, body)) { IsBackground = true }.Start();
         }
 
-        WWW(string failure)
+        // Gets the url.
+        WWW(string url)
         {
-            this.failure = failure;
-            done = true;
+            new Thread(() => Request(url, null)) { IsBackground = true }.Start();
         }
 
-        // No asset bundles are served here: the download fails at once.
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
-            return new WWW("Cannot load AssetBundle from " + url + ": no asset bundles in this player");
+            return new WWW(url);
         }
 
         public override bool keepWaiting
@@ -119,23 +120,42 @@ namespace UnityEngine
             get { return Encoding.UTF8.GetString(bytes); }
         }
 
+        // The downloaded bundle; null (with an error logged) when the bytes are not one.
         public AssetBundle assetBundle
         {
-            get { return null; }
+            get
+            {
+                if (bundle == null && error == null)
+                {
+                    try
+                    {
+                        bundle = new AssetBundle(text);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogError("The AssetBundle can't be loaded because it is not a valid bundle: " + e.Message);
+                    }
+                }
+                return bundle;
+            }
         }
 
-        void Post(string url, byte[] body)
+        // A POST of the body, or a GET when there is none.
+        void Request(string url, byte[] body)
         {
             string fail = null;
             byte[] got = new byte[0];
             try
             {
                 var request = (HttpWebRequest)WebRequest.Create(url);
-                request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                request.ContentLength = body.Length;
-                using (Stream s = request.GetRequestStream())
-                    s.Write(body, 0, body.Length);
+                request.Method = body == null ? "GET" : "POST";
+                if (body != null)
+                {
+                    request.ContentType = "application/x-www-form-urlencoded";
+                    request.ContentLength = body.Length;
+                    using (Stream s = request.GetRequestStream())
+                        s.Write(body, 0, body.Length);
+                }
                 using (var response = (HttpWebResponse)request.GetResponse())
                     got = ReadAll(response);
             }

@@ -50,6 +50,8 @@ public static class Play
     static void PointAtServer()
     {
         ServerManager.s_httpUrl = "http://127.0.0.1:" + Server.HttpPort + "/";
+        ServerManager.s_logServerUrl = "http://127.0.0.1:" + Server.HttpPort + "/log";
+        ServerManager.s_web_root = "http://127.0.0.1:" + Server.HttpPort + "/web";
         SocketManager.Instance.CurrIP = "127.0.0.1";
         SocketManager.Instance.CurrPort = Server.LobbyPort;
     }
