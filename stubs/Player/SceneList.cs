@@ -18,6 +18,7 @@ public static class SceneList
             "DebugManager DataManager",
             "DebugManager GameLogicManager",
             "DebugManager MopubADManager",
+            "DebugManager EldaTec.FpsCounter",
             "DebugManager/UIMessageBox UIMessageBox",
             "DebugManager/UIMessageBox.btnOk = DebugManager/UIMessageBox/promptWithOK/btnOk",
             "DebugManager/UIMessageBox.btnCancel = DebugManager/UIMessageBox/promptWithOK/btnCancel",
