@@ -184,6 +184,9 @@ public class LobbyTests : IDisposable
         Assert.Equal("girl", Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.headIcon);
         Play.Do("click ChangePanel/BackButton");
         Assert.Equal("girl", Sprite("UIPlayerSetting(Clone)/headIcon"));
+        // Back in the lobby, its head is the new one.
+        Play.Do("click UIPlayerSetting(Clone)/BackButton");
+        Assert.Equal("girl", Sprite("UITitle(Clone)/headIcon"));
     }
 
     [Fact]
