@@ -149,6 +149,8 @@ namespace StandIn
         {
             _running = false;
             _http.Close();
+            if (Directory.Exists(Web.Folder))
+                Directory.Delete(Web.Folder, true);
             _lobby.Stop();
             _map.Stop();
             _udp.Close();
