@@ -80,4 +80,8 @@ public enum ProtocolCommand
 
     // Vitality rules and state (lobby TCP).
     protobuf_QueryVitality = 65,
+
+    // Treasure boxes (lobby TCP).
+    protobuf_OpenPieceBox = 66,
+    protobuf_PieceBoxQuery = 67,
 }

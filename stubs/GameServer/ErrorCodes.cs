@@ -21,6 +21,7 @@ namespace StandIn
         public const int NotFriend = 1017;          // IDS_DES_ERROR_NOT_FRIEND
         public const int VitalityBuysUsed = 1018;   // IDS_DES_VIT_BUY_MAX
         public const int VitalityVideosUsed = 1019; // IDS_DES_VIT_ADS_COUNT_NOT_ENOUGH
+        public const int BoxNotReady = 1020;        // IDS_DES_ERROR_BOX_NOT_READY
         public const int RoomNotFound = 10000;      // IDS_DES_ERROR_ROOM_NOT_FOUND (map links)
         public const int FightOver = 10001;         // IDS_DES_ERROR_FIGHT_OVER (map links)
     }

@@ -1,5 +1,5 @@
 // Part of the stand-in game server: the lobby link's store and reward requests (heroes, gold for diamonds,
-// vitality, rewarded videos, the end of a match). Every balance change reaches the client as an S2CUpdateInfo
+// vitality, rewarded videos, treasure boxes, the end of a match). Every balance change reaches the client as an S2CUpdateInfo
 // with the new values.
 using System;
 using System.Collections.Generic;
@@ -45,6 +45,7 @@ namespace StandIn
         private readonly Dictionary<int, int> _rankGold = new Dictionary<int, int>();
         /// <summary>Experience that fills each level (playerlevel.json).</summary>
         private readonly Dictionary<int, int> _levelExp = new Dictionary<int, int>();
+        private readonly SortedDictionary<int, BoxRow> _boxes = new SortedDictionary<int, BoxRow>();
         private readonly AdSettings _ads;
 
         public StoreHandlers(GameServer server)
@@ -69,6 +70,10 @@ namespace StandIn
             {
                 _levelExp.Add(row.id, row.exp);
             }
+            foreach (BoxRow row in GameTables.Read<BoxRow>(raw, "box.json").Values)
+            {
+                _boxes.Add(row.id, row);
+            }
             // The video rewards are the client's own settings (ServerManager).
             using (FileStream stream = File.OpenRead(Path.Combine(root, "Assets", "Resources", "ServerSettings.json")))
             {
@@ -84,6 +89,8 @@ namespace StandIn
             server.On(ProtocolCommand.protobuf_UnityAD, UnityAD);
             server.On(ProtocolCommand.protobuf_UnityADFinish, UnityADFinish);
             server.On(ProtocolCommand.protobuf_BattleEnd, BattleEnd);
+            server.On(ProtocolCommand.protobuf_PieceBoxQuery, PieceBoxQuery);
+            server.On(ProtocolCommand.protobuf_OpenPieceBox, OpenPieceBox);
         }
 
         // Buys the hero of a shop entry, paying for the missing share of its material (UIStoreDialog's price:
@@ -411,6 +418,90 @@ namespace StandIn
             conn.Send(ProtocolCommand.protobuf_BattleEnd, new S2CBattleEnd { sc = gold });
         }
 
+        // The boxes of box.json as the role sees them: a free box (type 1) with the seconds until it opens again,
+        // a bought one with its gold cost (UIBoxItem shows remTime as either).
+        private void PieceBoxQuery(Connection conn, byte[] data)
+        {
+            RoleRecord role = conn.Role;
+            if (role == null)
+            {
+                conn.SendError(ErrorCodes.RoleNotFound);
+                return;
+            }
+            S2CPieceBoxQuery reply = new S2CPieceBoxQuery();
+            foreach (BoxRow row in _boxes.Values)
+            {
+                reply.boxData.Add(Box(role, row));
+            }
+            conn.Note(reply.boxData.Count + " boxes");
+            conn.Send(ProtocolCommand.protobuf_PieceBoxQuery, reply);
+        }
+
+        // Opens a box: a free one when its time has come (and again after box.json's time), a bought one for its
+        // cost in gold. What it holds (box.json item and count) comes in the update, then the box's new state.
+        private void OpenPieceBox(Connection conn, byte[] data)
+        {
+            C2SOpenPieceBox request = Connection.Read<C2SOpenPieceBox>(data);
+            RoleRecord role = conn.Role;
+            if (role == null)
+            {
+                conn.SendError(ErrorCodes.RoleNotFound);
+                return;
+            }
+            BoxRow row;
+            if (!_boxes.TryGetValue(request.boxID, out row))
+            {
+                conn.SendError(ErrorCodes.ItemNotOwned);
+                return;
+            }
+            List<UpdateInfo> updates = new List<UpdateInfo>();
+            if (row.type == 1)
+            {
+                if (Box(role, row).remTime > 0)
+                {
+                    conn.SendError(ErrorCodes.BoxNotReady);
+                    return;
+                }
+                role.Store.FreeBoxAt[row.id] = DateTime.Now.AddSeconds(row.time);
+            }
+            else
+            {
+                if (role.Info.props[(int)PropKey.Gold] < row.cost)
+                {
+                    conn.SendError(ErrorCodes.NoGold);
+                    return;
+                }
+                role.Info.props[(int)PropKey.Gold] -= row.cost;
+                updates.Add(Props(role, PropKey.Gold));
+            }
+            ItemInfo item = role.FindItem(row.item);
+            if (item == null)
+            {
+                item = new ItemInfo { itemID = row.item, itemCount = row.count };
+                role.Items.Add(item);
+                updates.Add(new UpdateInfo { type = (int)Updatekey.ItemNew, var = new UpdateVar { var4 = new UpdateVar4 { item = item } } });
+            }
+            else
+            {
+                item.itemCount += row.count;
+                updates.Add(new UpdateInfo { type = (int)Updatekey.ItemChange, var = new UpdateVar { var3 = new UpdateVar3 { itemID = item.itemID, itemCount = item.itemCount } } });
+            }
+            conn.Note("box " + row.id + ": " + row.item + " x" + row.count + (row.type == 1 ? ", free" : " for " + row.cost + " gold"));
+            SendUpdate(conn, updates.ToArray());
+            conn.Send(ProtocolCommand.protobuf_OpenPieceBox, new S2COpenPieceBox { boxData = Box(role, row) });
+        }
+
+        private static BoxData Box(RoleRecord role, BoxRow row)
+        {
+            BoxData box = new BoxData { boxID = row.id, boxType = row.type, remTime = row.cost };
+            if (row.type == 1)
+            {
+                DateTime at;
+                box.remTime = role.Store.FreeBoxAt.TryGetValue(row.id, out at) ? Math.Max(0, (int)Math.Ceiling((at - DateTime.Now).TotalSeconds)) : 0;
+            }
+            return box;
+        }
+
         /// <summary>Adds the points that came back since the last count, up to the maximum.</summary>
         public static void RecoverVitality(RoleRecord role)
         {
@@ -543,6 +634,8 @@ namespace StandIn
             public int VitalityAds;
             /// <summary>Video types asked for whose finish has not come yet.</summary>
             public readonly HashSet<int> PendingAds = new HashSet<int>();
+            /// <summary>When each free box opens again, once it has been opened.</summary>
+            public readonly Dictionary<int, DateTime> FreeBoxAt = new Dictionary<int, DateTime>();
         }
 
         [DataContract]
@@ -568,6 +661,19 @@ namespace StandIn
             [DataMember] public int id;
             [DataMember] public int costDiamond;
             [DataMember] public int getMoney;
+        }
+
+        // box.json: the columns of the client's table plus type (1 free), time (seconds a free box takes to come
+        // back), cost (gold of a bought box), and what a box holds (item, count).
+        [DataContract]
+        private class BoxRow
+        {
+            [DataMember] public int id;
+            [DataMember] public int type;
+            [DataMember] public int time;
+            [DataMember] public int cost;
+            [DataMember] public string item;
+            [DataMember] public int count;
         }
 
         [DataContract]

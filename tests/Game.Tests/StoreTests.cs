@@ -222,4 +222,105 @@ public class StoreTests : IDisposable
         Assert.True(Play.Shown("UIEmail(Clone)"));
         Assert.True(Play.Shown("UIActivitySevenSigin(Clone)"));
     }
+
+    [Fact]
+    public void BoxesListOpenAndShowTheirTip()
+    {
+        NewGuestInLobby();
+        Play.Do("click StoreButton");
+        Play.Do("click BoxToggle");
+        UIBox page = Commands.Find<UIBox>("uiBox");
+        Play.Until(() => page.itemList.Count == 3);
+        Assert.True(page.itemList[0].btnFree.gameObject.activeSelf);
+        Assert.Equal("500", page.itemList[1].costText.text);
+        Assert.Equal("2000", page.itemList[2].costText.text);
+
+        // The free box gives its pieces, shown in the award panel, and counts down again.
+        Click(page.itemList[0].btnFree);
+        Play.Until(() => Play.Shown("UIAward(Clone)"));
+        Assert.Equal("X2", Play.Text("UIAward(Clone)/grid/itemPrefab(Clone)/num"));
+        Assert.Equal(2, PlayerData.Instance.itemDict["piece_normal_man"].itemCount);
+        Play.Until(() => page.itemList[0].timeText.text.StartsWith("03:59:"));
+        Assert.False(page.itemList[0].btnFree.gameObject.activeSelf);
+        Play.Do("click UIAward(Clone)/CloseButton");
+
+        // A bought box costs its gold; the gold one is too dear for what is left.
+        Click(page.itemList[1].btnBuy);
+        Play.Until(() => Play.Shown("UIAward(Clone)"));
+        Assert.Equal("X5", Play.Text("UIAward(Clone)/grid/itemPrefab(Clone)/num"));
+        Assert.Equal("500", Play.Text("uiPlayerInfo/goldText"));
+        Assert.Equal(5, Role.FindItem("piece_normal_woman").itemCount);
+        Play.Do("click UIAward(Clone)/CloseButton");
+        Click(page.itemList[2].btnBuy);
+        Play.Until(() => Message() == EldaTec.Localization.Get("IDS_DES_NO_MONEY"));
+        Assert.Equal(500, Role.Info.props[(int)PropKey.Gold]);
+
+        // Holding a box shows its tip until let go.
+        page.itemList[2].touchEvent.OnPointerDown(null);
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_BOX_HELP_3"), Play.Text("TouchItemTips"));
+        page.itemList[2].touchEvent.OnPointerUp(null);
+        Assert.False(Play.Shown("TouchItemTips"));
+    }
+
+    // The end of a match as the result screen closes it. The match scene is not built here, so its
+    // pieces stand bare: a game whose room is over and the sound it stops; CloseGame then goes
+    // straight to CloseGameLogic, which loads the lobby again.
+    static void CloseGameResult()
+    {
+        var sound = new GameObject("SoundManager");
+        SoundManager soundManager = sound.AddComponent<SoundManager>();
+        soundManager.bgAudioSource = sound.AddComponent<AudioSource>();
+        soundManager.sfxAudioPlayerRunSource = sound.AddComponent<AudioSource>();
+        var game = new GameObject("GameMain");
+        game.SetActive(false);
+        GameMain main = game.AddComponent<GameMain>();
+        main.isRoomOver = true;
+        typeof(GameMain).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
+        var result = new GameObject("UIGameResult");
+        result.SetActive(false);
+        result.AddComponent<UIGameResult>().OnCloseOnClick();
+        Play.Until(() => sound == null && Play.Shown("UITitle(Clone)"));
+    }
+
+    [Fact]
+    public void InterstitialAfterEveryAdGameNumMatches()
+    {
+        NewGuestInLobby();
+        Assert.Equal(3, ServerManager.s_adGameNum);
+        var requested = new List<string>();
+        var shown = new List<string>();
+        Action<string> onLoaded = unit => requested.Add(unit);
+        Action<string> onDismissed = unit => shown.Add(unit);
+        MoPubManager.OnInterstitialLoadedEvent += onLoaded;
+        MoPubManager.OnInterstitialDismissedEvent += onDismissed;
+        try
+        {
+            CloseGameResult();
+            CloseGameResult();
+            EngineHost.Run(0.5f);
+            Assert.Empty(requested);
+            Assert.Equal(3, PlayerData.Instance.curAdGameNum);
+
+            // The third match: none is loaded yet, so one is asked for, and the count starts again.
+            CloseGameResult();
+            Play.Until(() => requested.Count == 1);
+            Assert.Empty(shown);
+            Assert.Equal(1, PlayerData.Instance.curAdGameNum);
+
+            // Three more: the loaded one shows.
+            CloseGameResult();
+            CloseGameResult();
+            EngineHost.Run(0.5f);
+            Assert.Empty(shown);
+            CloseGameResult();
+            Play.Until(() => shown.Count == 1);
+            Assert.Equal(new[] { "interstitial" }, shown);
+            Assert.Equal(1, PlayerData.Instance.curAdGameNum);
+        }
+        finally
+        {
+            MoPubManager.OnInterstitialLoadedEvent -= onLoaded;
+            MoPubManager.OnInterstitialDismissedEvent -= onDismissed;
+        }
+    }
 }
