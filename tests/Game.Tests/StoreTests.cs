@@ -323,4 +323,30 @@ public class StoreTests : IDisposable
             MoPubManager.OnInterstitialDismissedEvent -= onDismissed;
         }
     }
+
+    [Fact]
+    public void LivenessChestsShowTheirRewards()
+    {
+        NewGuestInLobby();
+        Play.Do("click TaskButton");
+        var chests = new UnityEngine.EventSystems.IPointerDownHandler[]
+        {
+            Commands.Find<ActiveBox>("activeBox1"), Commands.Find<Active2Box>("activeBox2"),
+            Commands.Find<Active3Box>("activeBox3"), Commands.Find<Active4Box>("activeBox4"),
+        };
+        // liveness.json: gold first, then the other award.
+        string[] gold = { "200", "400", "600", "1000" };
+        string[] other = { "1", "2", "3", "5" };
+        for (int i = 0; i < 4; i++)
+        {
+            string des = "activeBox" + (i + 1) + "/award" + (i + 1) + "Des";
+            Assert.False(Play.Shown(des));
+            chests[i].OnPointerDown(null);
+            Assert.True(Play.Shown(des));
+            Assert.Equal(gold[i], Play.Text(des + "/award3Text"));
+            Assert.Equal(other[i], Play.Text(des + "/award1Text"));
+            ((UnityEngine.EventSystems.IPointerUpHandler)chests[i]).OnPointerUp(null);
+            Assert.False(Play.Shown(des));
+        }
+    }
 }
