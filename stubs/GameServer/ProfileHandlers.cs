@@ -1,5 +1,5 @@
 // Part of the stand-in game server: the lobby link's profile requests (nickname, head icon and frame, the
-// role's current places on the rank boards).
+// role's current places on the rank boards, with the red dot of the boards whose place has an award).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,6 +23,8 @@ namespace StandIn
         private readonly int _changeNameGold;
         /// <summary>global_config rank_player_count: how many places a rank board has.</summary>
         private readonly int _rankPlaces;
+        /// <summary>rank.json: the places 1 to this have an award.</summary>
+        private readonly int _awardPlaces;
         /// <summary>The client's own name rules (Resources/Data/NicknameRule/BadCharacters, split on commas).</summary>
         private readonly string[] _badCharacters;
 
@@ -41,6 +43,7 @@ namespace StandIn
             }
             _changeNameGold = config["fix_name_need_gold"];
             _rankPlaces = config["rank_player_count"];
+            _awardPlaces = GameTables.Read<RankRow>(raw, "rank.json").Count;
             _badCharacters = File.ReadAllText(Path.Combine(GameServer.FindRoot(), "Assets", "Resources", "Data", "NicknameRule", "BadCharacters.txt")).Split(',');
 
             server.On(ProtocolCommand.protobuf_ChangeNickName, ChangeNickName);
@@ -211,6 +214,9 @@ namespace StandIn
             reply.rank.AddRange(Places(role));
             conn.Note("places " + string.Join(",", reply.rank));
             conn.Send(ProtocolCommand.protobuf_GetCurrentRank, reply);
+            // The red dot: 1 on each board whose place has an award waiting.
+            int[] dots = reply.rank.ConvertAll(place => place > 0 && place <= _awardPlaces ? 1 : 0).ToArray();
+            conn.Send(ProtocolCommand.protobuf_RedDot, new S2CGetRankRedPoint { todayEat = dots[0], todaykill = dots[1], weekEat = dots[2], weekKill = dots[3] });
         }
 
         /// <summary>
@@ -302,6 +308,12 @@ namespace StandIn
         {
             [DataMember] public string name;
             [DataMember] public int intValue;
+        }
+
+        [DataContract]
+        private class RankRow
+        {
+            [DataMember] public int id;
         }
     }
 }

@@ -349,4 +349,30 @@ public class StoreTests : IDisposable
             Assert.False(Play.Shown(des));
         }
     }
+
+    [Fact]
+    public void RankBoardsWithAwardsAndRedDot()
+    {
+        NewGuestInLobby();
+        Play.Do("click RankButton");
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_RANK_NO_NUMBER"), Play.Text("UIRank(Clone)/board1/PlayerRankText"));
+        Assert.Equal("0", Play.Text("UIRank(Clone)/board4/PlayerAwardText"));
+        Assert.False(Play.Shown("UITitle(Clone)/redRank"));
+
+        // A won match on the server: first on every board, an award waits (rank.json row 1).
+        Role.Battles.Add(new StandIn.StoreHandlers.Battle { Time = DateTime.Now, Rank = 1, Kills = 3 });
+        Play.Start(keepPrefs: true);
+        Play.Until(() => Play.Scene == "Title");
+        Play.Until(() => Play.Shown("UITitle(Clone)/redRank"));
+        Play.Do("click RankButton");
+        string[] awards = { "60", "60", "300", "300" };
+        for (int i = 0; i < 4; i++)
+        {
+            string board = "UIRank(Clone)/board" + (i + 1);
+            Assert.Equal("1", Play.Text(board + "/PlayerRankText"));
+            Assert.Equal(awards[i], Play.Text(board + "/PlayerAwardText"));
+            Assert.True(Play.Shown(board + "/redDot"));
+        }
+        Assert.True(Play.Shown("UIRank(Clone)/rankAwardButton/redDot"));
+    }
 }
