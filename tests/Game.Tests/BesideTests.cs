@@ -183,7 +183,9 @@ public class BesideTests : IDisposable
         Assert.Contains(listeners, d => d.Target == (object)DataManager.Instance);
         Assert.Contains(listeners, d => d.Target == (object)GameLogicManager.Instance);
 
-        // As the server's vitality reply would set them: 2 points every 2 seconds, up to 100.
+        // After the server's vitality reply, other values as such a reply would set them: 2 points
+        // every 2 seconds, up to 100.
+        Play.Until(() => PlayerData.Instance.vitMaxValue > 0);
         PlayerData.Instance.vitMaxValue = 100;
         PlayerData.Instance.vitRecoveryPoint = 2;
         PlayerData.Instance.vitRecoveryTime = 2;
