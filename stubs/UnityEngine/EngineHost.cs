@@ -77,6 +77,7 @@ namespace UnityEngine
             ResumeCoroutines(ReadyAfterUpdate);
             RunInvokes();
             UnityEngine.AI.NavMeshAgent.Step();
+            Animator.Step();
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
             ResumeCoroutines(co => co.Waiting is WaitForEndOfFrame);
@@ -449,7 +450,7 @@ namespace UnityEngine
         //   "path Class"          the script Class on the object at path
         //   "path.field = other"  a reference: that field (or property) of the components at path holds
         //                         the object at other; "a, b" fills an array or list; true, false, a number
-        //                         or "text" is a plain value
+        //                         or "text" is a plain value, "(x, y, z)" a Vector3
         //   "path -> Method"      the button (or toggle) at path calls Method on the nearest script above
         //                         it; "Method(2)" passes a fixed argument
         //   "!path"               the object at path starts inactive
@@ -524,6 +525,11 @@ namespace UnityEngine
                     Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
                     Func<string, Type, object> value = (text, t) =>
                     {
+                        if (t == typeof(Vector3))
+                        {
+                            float[] xyz = text.Trim('(', ')').Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                            return new Vector3(xyz[0], xyz[1], xyz[2]);
+                        }
                         if (!typeof(Object).IsAssignableFrom(t))
                             return text.StartsWith("\"") ? text.Trim('"') : Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
                         GameObject go = resolve(text).gameObject;

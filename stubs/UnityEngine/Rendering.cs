@@ -1,4 +1,5 @@
-// Stand-in of the Unity engine: renderers, camera, animator, particles and the immediate GUI; they keep state and draw nothing.
+// Stand-in of the Unity engine: renderers, camera, animator, particles and the immediate GUI; they keep state and draw
+// nothing (the animator sends its clips' animation events).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,12 +64,47 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
+        // The clips' animation events, as the host lists the controllers: for a value of an integer
+        // parameter, the messages that the state's clip sends to the animator's object, at their times.
+        public static readonly Dictionary<string, Dictionary<int, KeyValuePair<float, string>[]>> ClipEvents =
+            new Dictionary<string, Dictionary<int, KeyValuePair<float, string>[]>>();
+
         readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+        KeyValuePair<float, string>[] clip;
+        float clipTime;
+        int nextEvent;
 
         public void SetInteger(string name, int value)
         {
+            bool changed = !integers.TryGetValue(name, out int old) || old != value;
             integers[name] = value;
+            // A new value enters its state: its clip plays from the start.
+            if (changed && ClipEvents.TryGetValue(name, out var states))
+            {
+                states.TryGetValue(value, out clip);
+                clipTime = 0;
+                nextEvent = 0;
+            }
+        }
+
+        // Plays the clips a frame further and sends the events they pass.
+        internal static void Step()
+        {
+            foreach (GameObject go in EngineHost.SceneObjects())
+            {
+                if (!go.activeInHierarchy)
+                    continue;
+                foreach (Animator animator in go.components.OfType<Animator>().ToList())
+                {
+                    if (!animator.enabled || animator.destroyed || animator.clip == null)
+                        continue;
+                    animator.clipTime += Time.deltaTime;
+                    KeyValuePair<float, string>[] playing = animator.clip;
+                    while (animator.clip == playing && animator.nextEvent < playing.Length && playing[animator.nextEvent].Key <= animator.clipTime)
+                        go.SendMessage(playing[animator.nextEvent++].Value, null, SendMessageOptions.DontRequireReceiver);
+                }
+            }
         }
 
         public void SetLayerWeight(int layerIndex, float weight)
