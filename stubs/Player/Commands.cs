@@ -1,4 +1,4 @@
-// The typed commands that stand in for touch and the screen: screen, click, type, select, wait, quit.
+// The typed commands that stand in for touch and the screen: screen, click, type, select, drag, wait, quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,13 +27,15 @@ public static class Commands
             case "select" when words.Length > 2 && int.TryParse(words[2], out int index):
                 Select(words[1], index);
                 break;
+            case "drag" when words.Length > 2:
+                return Drag(words[1], words[2]);
             case "wait" when words.Length > 1 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds):
                 return seconds;
             case "quit":
                 quit();
                 break;
             default:
-                Console.WriteLine("? commands: screen | click NAME | type NAME TEXT | select NAME INDEX | wait SECONDS | quit");
+                Console.WriteLine("? commands: screen | click NAME | type NAME TEXT | select NAME INDEX | drag NAME DX DY [SECONDS] | wait SECONDS | quit");
                 break;
         }
         return 0;
@@ -84,11 +86,51 @@ public static class Commands
             toggle = part.GetComponents<Component>().OfType<Toggle>().FirstOrDefault();
         }
         if (button != null && button.interactable)
-            button.onClick.Invoke();
+            UnityEngine.EventSystems.PointerInput.Click(button.gameObject);
         else if (toggle != null && toggle.interactable)
             toggle.isOn = !toggle.isOn;
         else
             Console.WriteLine("? no active button or toggle " + name);
+    }
+
+    // drag NAME DX DY [SECONDS]: a finger pressed on NAME moves DX, DY pixels over a few frames,
+    // stays down until the seconds have passed, then lifts (a joystick held, a skill aimed).
+    static float Drag(string name, string rest)
+    {
+        string[] args = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        var culture = System.Globalization.CultureInfo.InvariantCulture;
+        Transform target = Find<Transform>(name);
+        float dx, dy, seconds = 0;
+        if (target == null || args.Length < 2 || !float.TryParse(args[0], System.Globalization.NumberStyles.Float, culture, out dx)
+            || !float.TryParse(args[1], System.Globalization.NumberStyles.Float, culture, out dy)
+            || args.Length > 2 && !float.TryParse(args[2], System.Globalization.NumberStyles.Float, culture, out seconds))
+        {
+            Console.WriteLine("? drag NAME DX DY [SECONDS] on an active object");
+            return 0;
+        }
+        var finger = new GameObject("finger").AddComponent<Finger>();
+        UnityEngine.Object.DontDestroyOnLoad(finger.gameObject);
+        finger.StartCoroutine(finger.Drag(target.gameObject, new Vector2(dx, dy), seconds));
+        return seconds;
+    }
+
+    class Finger : MonoBehaviour
+    {
+        public System.Collections.IEnumerator Drag(GameObject target, Vector2 delta, float seconds)
+        {
+            const int moves = 5;
+            UnityEngine.EventSystems.PointerInput.Down(target, UnityEngine.EventSystems.PointerInput.ScreenPoint(target));
+            float start = Time.time;
+            for (int i = 0; i < moves; i++)
+            {
+                yield return null;
+                UnityEngine.EventSystems.PointerInput.Move(delta / moves);
+            }
+            while (Time.time - start < seconds)
+                yield return null;
+            UnityEngine.EventSystems.PointerInput.Up();
+            Destroy(gameObject);
+        }
     }
 
     static void Select(string name, int index)

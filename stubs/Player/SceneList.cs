@@ -122,6 +122,16 @@ public static class SceneList
             "!GameMain/uiGameResult",
             "GameMain/uiGameResult/btnRestart -> OnRestartClick",
             "GameMain/uiGameResult/btnClose -> OnCloseOnClick",
+            // The guided match: the player's and the bot's spots, the item spot (item_refresh id 0)
+            // between them, the move joystick and the skill slot that UIGuideInMapStep2 finds by path.
+            "GameMain/guidePlayerBirthInfo PlayerBirthInfo",
+            "GameMain/guidePlayerBirthInfo.localPosition = (190, 15.23, 190)",
+            "GameMain/guideItemInfo GuideItemInfo",
+            "GameMain/guideItemInfo.localPosition = (190, 15.23, 198)",
+            "GameMain/guideAIBirthInfo PlayerBirthInfo",
+            "GameMain/guideAIBirthInfo.localPosition = (190, 15.23, 208)",
+            "GameMain/UI/Canvas/Joystick/Joystick Joystick",
+            "GameMain/UI/Canvas/GameInfo/SkillInfo/Skill5 UnityEngine.UI.Image",
             "GameMain/uiSkillInfo UISkillInfo",
             "GameMain/uiSkillInfo.iconList = GameMain/uiSkillInfo/icon0, GameMain/uiSkillInfo/icon1, GameMain/uiSkillInfo/icon2, GameMain/uiSkillInfo/icon3, GameMain/uiSkillInfo/icon4, GameMain/uiSkillInfo/icon5, GameMain/uiSkillInfo/icon6, GameMain/uiSkillInfo/icon7",
             "GameMain/playerPosRoot/slot00 PlayerBirthInfo",

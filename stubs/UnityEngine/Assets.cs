@@ -17,6 +17,12 @@ namespace UnityEngine
 
         public string text { get; internal set; }
         public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
+
+        // As Unity's: a text asset's string is its text.
+        public override string ToString()
+        {
+            return text;
+        }
     }
 
     public class Texture : Object
