@@ -124,17 +124,18 @@ public class GuideTests : IDisposable
         EngineHost.Frame(1f / 30f);
         Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == "guidePath(Clone)"));
         // The bot waits where it is while the guide runs.
-        Vector3 botAt = main.serverPlayerActorDict[1].transform.position;
+        Role bot = main.serverPlayerActorDict[1];
+        Vector3 botAt = bot.transform.position;
 
         // The joystick up walks the player to the item, which it picks up.
         Play.Do("drag UI/Canvas/Joystick/Joystick 0 100 1.5");
-        Frames(() => { Console.WriteLine("DBG " + main.localPlayerActor.transform.position + " axis " + GameObject.Find("Joystick").transform.Find("Joystick").GetComponent<Joystick>().joystickAxis + " holding " + GameObject.Find("Joystick").transform.Find("Joystick").GetComponent<Joystick>().IsHolding + " mask " + UIGuideInMap.Instance.guideStep2.IsCanMove()); return UIGuideInMap.Instance.isFindAIRole; });
+        Frames(() => UIGuideInMap.Instance.isFindAIRole);
         Assert.True(main.localPlayerActor.roleData.uiButtonDict.ContainsKey("handgun"));
         Assert.False(UIGuideInMap.Instance.isFindItem);
         // The bot is locked: the path now leads to it, and the skill button is shown.
         Frames(() => UIGuideInMap.Instance.isCanSkillButton && Play.Shown("Skill5/handRightEffect(Clone)"));
         Assert.Equal(EldaTec.Localization.Get("IDS_MESSAGE_GUIDE_10"), Play.Text("guideStep2/titleText"));
-        Assert.Equal(botAt, main.serverPlayerActorDict[1].transform.position);
+        Assert.Equal(botAt, bot.transform.position);
 
         // The handgun's skill joystick aimed at the bot, until the bot dies: the win.
         string gun = Commands.PathOf(main.localPlayerActor.roleData.uiButtonDict["handgun"].joystick.transform);
@@ -145,6 +146,8 @@ public class GuideTests : IDisposable
             return Play.Shown("uiGameResult");
         }, 60);
         Assert.False(Play.Shown("guideStep2"));
+        Assert.True(bot.roleData.isDead);
+        Assert.False(main.serverPlayerActorDict.ContainsKey(1));
         Assert.Equal("1", Play.Text("uiGameResult/curRankText"));
         Assert.Equal("/2", Play.Text("uiGameResult/playerNumText"));
         Assert.Equal(0, PlayerPrefs.GetInt("guide_finish", 0));
