@@ -14,10 +14,32 @@ public class MatchTests : IDisposable
 
     public void Dispose()
     {
+        if (console != null)
+            Console.SetOut(console);
         SocketManager.Instance.Close();
         TcpManager.Instance.Close();
         UdpManager.Instance.Close();
         Play.Server.Stop();
+    }
+
+    System.IO.TextWriter console;
+
+    // The stand-in server's log lines (and the game's) from here on.
+    System.IO.StringWriter Listen()
+    {
+        var output = new System.IO.StringWriter();
+        console = Console.Out;
+        Console.SetOut(System.IO.TextWriter.Synchronized(output));
+        return output;
+    }
+
+    // The server's matchmaking holds each GetRoom without an answer, as while no room is found yet;
+    // answers how many it holds.
+    static Func<int> HoldRooms()
+    {
+        int asked = 0;
+        Play.Server.On(ProtocolCommand.protobuf_GetRoom, (conn, data) => System.Threading.Interlocked.Increment(ref asked));
+        return () => System.Threading.Volatile.Read(ref asked);
     }
 
     // Guest login and a new role, up to the lobby, declining the tutorial.
@@ -132,5 +154,97 @@ public class MatchTests : IDisposable
         Play.Until(() => Play.Scene == "Title");
         Play.Until(() => Play.Shown("PlayButton"));
         Assert.False(Play.Shown("needWaitTimeText"));
+    }
+
+    [Fact]
+    public void TheWaitCountsUpAndBackLeavesTheQueue()
+    {
+        NewGuestInLobby();
+        Func<int> asked = HoldRooms();
+        var output = Listen();
+        Play.Do("click PlayButton");
+        Play.Until(() => asked() == 1);
+        Assert.True(Play.Shown("needWaitTimeText"));
+        Play.Until(() => Play.Text("needWaitTimeText") == Utils.GetTimeStr(3));
+        Play.Do("click BackButton");
+        Assert.False(Play.Shown("needWaitTimeText"));
+        Play.Until(() => output.ToString().Contains("protobuf_LeaveQueue -> protobuf_LeaveQueue"));
+        // No room comes and no message shows: the lobby stays.
+        EngineHost.Run(1f);
+        Assert.Equal("Title", Play.Scene);
+        Assert.True(Play.Shown("PlayButton"));
+        Assert.False(Play.Shown("prompt"));
+        Assert.Equal(1, asked());
+    }
+
+    [Fact]
+    public void ATimeoutShowsItsMessageAndAsksAgain()
+    {
+        NewGuestInLobby();
+        Func<int> asked = HoldRooms();
+        var output = Listen();
+        Play.Do("click PlayButton");
+        // wait_time_player_max (30 s) and 5 s more of frame time, then the queue is left and joined again.
+        float limit = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("wait_time_player_max") + 5;
+        float waited = 0;
+        Play.Until(() =>
+        {
+            waited += Time.deltaTime;
+            return asked() == 2;
+        }, 30);
+        Assert.InRange(waited, limit, limit + 1);
+        Assert.Equal(EldaTec.Localization.Get("IDS_DES_HINT_MATCH_TIMEOUT"), Play.Text("prompt/Image/Text"));
+        Assert.Contains("protobuf_LeaveQueue -> protobuf_LeaveQueue", output.ToString());
+        Assert.True(Play.Shown("needWaitTimeText"));
+        Assert.Equal(Utils.GetTimeStr(0), Play.Text("needWaitTimeText"));
+    }
+
+    [Fact]
+    public void ARefusedConnectionShowsItsMessage()
+    {
+        NewGuestInLobby();
+        // A room whose map server nobody listens on.
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int closed = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Play.Server.On(ProtocolCommand.protobuf_GetRoom, (conn, data) => conn.Send(ProtocolCommand.protobuf_GetRoom,
+            new ProtoCode.S2CGetRoom { roomID = 1, key = "k", ip = "127.0.0.1", tcpPort = closed, udpPort = closed }));
+        Play.Do("click PlayButton");
+        Play.Until(() => Play.Shown("prompt"));
+        Assert.Equal(EldaTec.Localization.Get("IDS_MESSAGE_RECONNECT_MISTAKE"), Play.Text("prompt/Image/Text"));
+        Assert.False(Play.Shown("needWaitTimeText"));
+        Assert.Equal("Title", Play.Scene);
+        Assert.True(Play.Shown("PlayButton"));
+    }
+
+    [Fact]
+    public void TheRoomShowsTheLoadingThenTheMap()
+    {
+        NewGuestInLobby();
+        Assert.False(Play.Shown("uiRoom"));
+        Play.Do("click PlayButton");
+        UIRoomNew room = Commands.Find<UITitle>("UITitle(Clone)").uiRoom;
+        var shown = new List<string>();
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (Play.Scene != "Map")
+        {
+            Assert.True(clock.Elapsed.TotalSeconds < 10, "timed out");
+            if (Play.Shown("uiRoom"))
+            {
+                // Bot mode: a plain background instead of the players.
+                Assert.True(Play.Shown("uiRoom/loadingBG"));
+                Assert.False(Play.Shown("uiRoom/scrollRect"));
+                Assert.True(Play.Shown("uiRoom/loadingInfo"));
+                Assert.False(Play.Shown("mainRoot"));
+                if (shown.LastOrDefault() != room.loadingText.text)
+                    shown.Add(room.loadingText.text);
+                Assert.Equal(int.Parse(room.loadingText.text.TrimEnd('%')) / 100f, room.loadingBar.fillAmount);
+            }
+            EngineHost.Frame(1f / 30f);
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.Equal(new[] { "0%", "30%", "60%", "100%" }, shown);
+        Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
     }
 }
