@@ -19,6 +19,17 @@ public static class ClipList
             EnumRoleAction.ATK_THROW_OPERATION,
         })
             states[(int)attack] = Clip("EventOpenFire", 0.15f, "EventOpenFireOver", 0.45f);
+        // The AWM's aim: the shot leaves at EventOpenFire (once released: Actor.isOpenFire holds it back
+        // until then), EventOpenFireOver does not end an aim, EventActionOver returns to idle.
+        states[(int)EnumRoleAction.ATK_SNIPER_START] = Clip("EventOpenFire", 0.3f, "EventOpenFireOver", 0.6f, "EventActionOver", 0.7f);
+        // Held weapons (flamethrower, laser, gatling): EventActionStart turns the start into the
+        // upper body's loop with its muzzle effect (the local player); a bot's shot leaves at
+        // EventOpenFire and EventOpenFireOver ends it. Their end returns to idle.
+        foreach (EnumRoleAction held in new[] { EnumRoleAction.ATK_FLAMERS_START, EnumRoleAction.ATK_LASER_START, EnumRoleAction.ATK_GATLIN_START })
+            states[(int)held] = Clip("EventActionStart", 0.1f, "EventOpenFire", 0.2f, "EventOpenFireOver", 0.5f);
+        states[(int)EnumRoleAction.ATK_FLAMERS_END] = Clip("EventActionOver", 0.2f);
+        // Drinking: the raise (EventCure) turns into the drinking loop.
+        states[(int)EnumRoleAction.CURE] = Clip("EventCure", 0.3f);
         Animator.ClipEvents["state"] = states;
     }
 

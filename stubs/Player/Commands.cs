@@ -1,4 +1,4 @@
-// The typed commands that stand in for touch and the screen: screen, click, type, select, wait, quit.
+// The typed commands that stand in for touch and the screen: screen, click, type, select, drag, hold, wait, quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,13 +27,17 @@ public static class Commands
             case "select" when words.Length > 2 && int.TryParse(words[2], out int index):
                 Select(words[1], index);
                 break;
+            case "drag" when words.Length > 2:
+                return Drag(words[1], words[2]);
+            case "hold" when words.Length > 2 && float.TryParse(words[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float held):
+                return Touch(words[1], Vector2.zero, held);
             case "wait" when words.Length > 1 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds):
                 return seconds;
             case "quit":
                 quit();
                 break;
             default:
-                Console.WriteLine("? commands: screen | click NAME | type NAME TEXT | select NAME INDEX | wait SECONDS | quit");
+                Console.WriteLine("? commands: screen | click NAME | type NAME TEXT | select NAME INDEX | drag NAME DX DY [SECONDS] | hold NAME SECONDS | wait SECONDS | quit");
                 break;
         }
         return 0;
@@ -89,6 +93,77 @@ public static class Commands
             toggle.isOn = !toggle.isOn;
         else
             Console.WriteLine("? no active button or toggle " + name);
+    }
+
+    // "drag NAME DX DY [SECONDS]": presses on NAME, moves by (DX, DY) pixels over a few frames, holds
+    // until SECONDS have passed (none: at once) and releases.
+    static float Drag(string name, string rest)
+    {
+        var inv = System.Globalization.CultureInfo.InvariantCulture;
+        string[] n = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (n.Length < 2 || !float.TryParse(n[0], System.Globalization.NumberStyles.Float, inv, out float dx)
+            || !float.TryParse(n[1], System.Globalization.NumberStyles.Float, inv, out float dy))
+        {
+            Console.WriteLine("? drag NAME DX DY [SECONDS]");
+            return 0;
+        }
+        float seconds = 0;
+        if (n.Length > 2)
+            float.TryParse(n[2], System.Globalization.NumberStyles.Float, inv, out seconds);
+        return Touch(name, new Vector2(dx, dy), seconds);
+    }
+
+    // A finger on NAME (or on the first touch handler below it) for some frames; answers the seconds
+    // it stays down.
+    static float Touch(string name, Vector2 delta, float seconds)
+    {
+        Transform part = Find<Transform>(name);
+        GameObject target = part == null ? null : Handles(part) ? part.gameObject
+            : part.GetComponentsInChildren<MonoBehaviour>().Where(m => m is UnityEngine.EventSystems.IPointerDownHandler).Select(m => m.gameObject).FirstOrDefault();
+        if (target == null)
+        {
+            Console.WriteLine("? nothing to touch at " + name);
+            return 0;
+        }
+        var finger = new GameObject("finger").AddComponent<Finger>();
+        finger.StartCoroutine(finger.Press(target, delta, seconds));
+        return Math.Max(seconds, Finger.MoveFrames / 30f);
+    }
+
+    static bool Handles(Transform t)
+    {
+        for (; t != null; t = t.parent)
+            if (t.GetComponents<Component>().Any(c => c is UnityEngine.EventSystems.IPointerDownHandler || c is UnityEngine.EventSystems.IDragHandler))
+                return true;
+        return false;
+    }
+
+    // One touch held over frames: pressed, moved in equal steps a frame apart, released.
+    class Finger : MonoBehaviour
+    {
+        public const int MoveFrames = 5;
+        static readonly HashSet<int> down = new HashSet<int>();
+
+        public System.Collections.IEnumerator Press(GameObject target, Vector2 delta, float seconds)
+        {
+            int id = 0;
+            while (down.Contains(id))
+                id++;
+            down.Add(id);
+            float start = Time.time;
+            UnityEngine.EventSystems.PointerInput.Down(target, UnityEngine.EventSystems.PointerInput.ScreenPoint(target), id);
+            for (int i = 0; delta != Vector2.zero && i < MoveFrames; i++)
+            {
+                yield return null;
+                UnityEngine.EventSystems.PointerInput.Move(delta / MoveFrames, id);
+            }
+            yield return null;
+            while (Time.time - start < seconds)
+                yield return null;
+            UnityEngine.EventSystems.PointerInput.Up(id);
+            down.Remove(id);
+            Destroy(gameObject);
+        }
     }
 
     static void Select(string name, int index)

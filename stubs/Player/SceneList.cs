@@ -122,6 +122,8 @@ public static class SceneList
             "!GameMain/uiGameResult",
             "GameMain/uiGameResult/btnRestart -> OnRestartClick",
             "GameMain/uiGameResult/btnClose -> OnCloseOnClick",
+            "GameMain/UI/Canvas/Joystick/Joystick Joystick",
+            "GameMain.joystick = GameMain/UI/Canvas/Joystick",
             "GameMain/uiSkillInfo UISkillInfo",
             "GameMain/uiSkillInfo.iconList = GameMain/uiSkillInfo/icon0, GameMain/uiSkillInfo/icon1, GameMain/uiSkillInfo/icon2, GameMain/uiSkillInfo/icon3, GameMain/uiSkillInfo/icon4, GameMain/uiSkillInfo/icon5, GameMain/uiSkillInfo/icon6, GameMain/uiSkillInfo/icon7",
             "GameMain/playerPosRoot/slot00 PlayerBirthInfo",

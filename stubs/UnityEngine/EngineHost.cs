@@ -453,7 +453,7 @@ namespace UnityEngine
         //   "path Class"          the script Class on the object at path
         //   "path.field = other"  a reference: that field (or property) of the components at path holds
         //                         the object at other; "a, b" fills an array or list; true, false, a number
-        //                         or "text" is a plain value, "(x, y, z)" a Vector3
+        //                         or "text" is a plain value, an enum by its name, "(x, y, z)" a Vector3
         //   "path -> Method"      the button (or toggle) at path calls Method on the nearest script above
         //                         it; "Method(2)" passes a fixed argument; "other.SetActive(true)" shows
         //                         the object at other
@@ -534,6 +534,8 @@ namespace UnityEngine
                             float[] xyz = text.Trim('(', ')').Split(',').Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                             return new Vector3(xyz[0], xyz[1], xyz[2]);
                         }
+                        if (t.IsEnum)
+                            return Enum.Parse(t, text);
                         if (!typeof(Object).IsAssignableFrom(t))
                             return text.StartsWith("\"") ? text.Trim('"') : Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
                         GameObject go = resolve(text).gameObject;
