@@ -1,9 +1,9 @@
 /// <summary>
-/// What the progress circle of CureInfo is counting down: healing, opening a box, or a supply.
+/// What the progress circle of CureInfo is counting down: healing (a supply) or opening a box.
 /// </summary>
 public enum EnumLoadItemType
 {
     Cure,
     Box,
-    SUPPLY,
+    SUPPLY = Cure,
 }

@@ -685,6 +685,12 @@ namespace UnityEngine
                     f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
                 return;
             }
+            // Unity's serializer makes a null string field empty.
+            if (value == null && type == typeof(string))
+            {
+                f.SetValue(c, "");
+                return;
+            }
             // Unity's serializer makes an instance of a null list or serializable game class field.
             if (value == null && (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)
                 || type.Assembly == GameAssembly && type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null))

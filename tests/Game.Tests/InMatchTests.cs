@@ -63,4 +63,137 @@ public class InMatchTests : IDisposable
         Assert.InRange(walked.x, 0.7f * me.roleData.MoveSpeed, 1.1f * me.roleData.MoveSpeed);
         Assert.Equal(EnumRoleAction.IDLE, me.actor.curAction);
     }
+
+    // The bot nearest to the player, moved to stand at the offset from it.
+    static AIActor BotAt(PlayerActor me, Vector3 offset)
+    {
+        AIActor bot = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().First();
+        bot.transform.position = me.transform.position + offset;
+        bot.agentObj.transform.position = bot.transform.position;
+        return bot;
+    }
+
+    static int Hp(Role role)
+    {
+        return (int)role.roleData.propDict[RolePropKey.Hp];
+    }
+
+    // An item put on the map where the player stands: it walks over it.
+    static void ItemUnder(PlayerActor me, string itemId, int num, int id)
+    {
+        GameMain.Instance.PutItemToMapRPCLoc(id, itemId, me.transform.position, num, false);
+        Frames(0.2f);
+    }
+
+    [Fact]
+    public void RollMovesThePlayerAlongItsRange()
+    {
+        PlayerActor me = ToFight();
+        Vector3 from = me.transform.position;
+        Play.Do("drag icon4 0 100");
+        Frames(1f);
+        Vector3 rolled = me.transform.position - from;
+        int range = DataManager.Instance.skillInfoList.GetData(5000).atkRangeVar;
+        Assert.InRange(rolled.z, range * 0.8f, range * 1.2f);
+        Assert.InRange(Math.Abs(rolled.x), 0, 0.01f);
+        Assert.Equal(EnumRoleAction.IDLE, me.actor.curAction);
+    }
+
+    [Fact]
+    public void TheFistHitsABotInFrontLessItsLife()
+    {
+        PlayerActor me = ToFight();
+        AIActor bot = BotAt(me, new Vector3(0.8f, 0, 0));
+        int hp = Hp(bot);
+        Play.Do("drag icon0 100 0");
+        Frames(1f);
+        Assert.Equal(hp - int.Parse(DataManager.Instance.skillInfoList.GetData(1001).atk), Hp(bot));
+    }
+
+    [Fact]
+    public void APickedUpGunShootsItsAmmunitionAtABotAndCoolsDown()
+    {
+        PlayerActor me = ToFight();
+        ItemUnder(me, "handgun", 15, 90001);
+        Assert.Equal(15, (int)me.roleData.itemNumDict["handgun"]);
+        Assert.Equal("15/60", Play.Text("icon1/UISkillButton(Clone)/numText"));
+        AIActor bot = BotAt(me, new Vector3(6, 0, 0));
+        int hp = Hp(bot);
+        Play.Do("drag icon1 100 0");
+        Frames(1f);
+        Assert.Equal("14/60", Play.Text("icon1/UISkillButton(Clone)/numText"));
+        Assert.Equal(hp - 15, Hp(bot));
+        // Released again at once: the cooldown holds the second shot back.
+        Play.Do("drag icon1 100 0");
+        Frames(0.3f);
+        Play.Do("drag icon1 100 0");
+        Frames(0.3f);
+        Assert.True((int)me.roleData.itemNumDict["handgun"] >= 12);
+    }
+
+    [Fact]
+    public void ReleasingOverTheCancelAreaCancelsTheShot()
+    {
+        PlayerActor me = ToFight();
+        ItemUnder(me, "handgun", 15, 90001);
+        Vector2 cancel = GameMain.Instance.cancelSkillPos + GameMain.Instance.cancelSkillSize / 2;
+        Vector2 at = UnityEngine.EventSystems.PointerInput.ScreenPoint(Commands.Find<Joystick>("icon1/UISkillButton(Clone)/joystick")?.gameObject ?? Commands.Find<Transform>("icon1").GetComponentInChildren<Joystick>().gameObject);
+        Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag icon1 {0} {1}", cancel.x - at.x, cancel.y - at.y));
+        Frames(1f);
+        Assert.Equal(15, (int)me.roleData.itemNumDict["handgun"]);
+        Assert.False(GameMain.Instance.skillAssist.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void APotionCountsDownAndHealsUnlessMoving()
+    {
+        PlayerActor me = ToFight();
+        ItemUnder(me, "potion_hp_1", 2, 90002);
+        GameMain.Instance.RefreshHp(me.roleData.id, 0, 50, "");
+        Play.Do("click icon7/UISkillButton(Clone)/btnSkill");
+        Assert.True(Play.Shown("cureInfo"));
+        Frames(1f);
+        // Walking interrupts it: no heal, the potion kept.
+        Play.Do("drag Joystick/Joystick 100 0 0.5");
+        Frames(3.5f);
+        Assert.Equal(50, Hp(me));
+        Assert.Equal(2, (int)me.roleData.itemNumDict["potion_hp_1"]);
+        Play.Do("click icon7/UISkillButton(Clone)/btnSkill");
+        Frames(3.5f);
+        Assert.Equal(50 + DataManager.Instance.itemDataList.itemDict["potion_hp_1"].var3, Hp(me));
+        Assert.Equal(1, (int)me.roleData.itemNumDict["potion_hp_1"]);
+        Assert.False(Play.Shown("cureInfo"));
+    }
+
+    [Fact]
+    public void ADeadBotDropsABoxThatOpensAndSpreadsItsItems()
+    {
+        PlayerActor me = ToFight();
+        AIActor bot = BotAt(me, new Vector3(0, 0, 0));
+        int cells = GameMain.Instance.mapCellDict.Count;
+        GameMain.Instance.PlayerDead(bot.roleData.id, me.roleData.id, 1001, "", me.roleData.nickName);
+        Frames(0.5f);
+        MapCell box = GameMain.Instance.mapCellDict.Values.Single(c => c.itemData.id == "die_box");
+        Assert.True(Play.Shown("cureInfo"));
+        Frames((float)DataManager.Instance.CurGlobalConfig.getConfig("open_box_time") + 2f);
+        Assert.DoesNotContain(box, GameMain.Instance.mapCellDict.Values);
+        Assert.True(GameMain.Instance.mapCellDict.Count > cells);
+    }
+
+    [Fact]
+    public void TheHudCountsAliveAndKillsAndFeedsOneLineASecond()
+    {
+        PlayerActor me = ToFight();
+        var bots = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().Take(2).ToList();
+        foreach (AIActor bot in bots)
+            GameMain.Instance.PlayerDead(bot.roleData.id, me.roleData.id, 1001, "", me.roleData.nickName);
+        Frames(0.1f);
+        Assert.Equal("18", Play.Text("aliveNumText"));
+        Frames(1f);
+        var lines = GameMain.Instance.killInfoLabelQuene.ToList();
+        Frames(1f);
+        Assert.True(GameMain.Instance.killInfoLabelQuene.Count > lines.Count);
+        Assert.Contains(bots[0].roleData.nickName, GameMain.Instance.killInfoLabelQuene.First().GetComponent<UnityEngine.UI.Text>().text);
+        Assert.EndsWith("ms", Play.Text("pingLabelText"));
+    }
 }
