@@ -132,6 +132,7 @@ public static class SceneList
             "GameMain/guideAIBirthInfo.localPosition = (190, 15.23, 208)",
             "GameMain/UI/Canvas/Joystick/Joystick Joystick",
             "GameMain/UI/Canvas/GameInfo/SkillInfo/Skill5 UnityEngine.UI.Image",
+            "GameMain.joystick = GameMain/UI/Canvas/Joystick",
             "GameMain/uiSkillInfo UISkillInfo",
             "GameMain/uiSkillInfo.iconList = GameMain/uiSkillInfo/icon0, GameMain/uiSkillInfo/icon1, GameMain/uiSkillInfo/icon2, GameMain/uiSkillInfo/icon3, GameMain/uiSkillInfo/icon4, GameMain/uiSkillInfo/icon5, GameMain/uiSkillInfo/icon6, GameMain/uiSkillInfo/icon7",
             "GameMain/playerPosRoot/slot00 PlayerBirthInfo",
