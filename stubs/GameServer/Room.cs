@@ -34,6 +34,8 @@ namespace StandIn
         public const int AirdropRolls = 3;
         /// <summary>The server's map cell ids; a client numbers its own from roomPos * 10000 + 1.</summary>
         public const int FirstCellId = 1000000;
+        /// <summary>Test hook: the timeline's delays are multiplied by it (1: real seconds).</summary>
+        public static double TimeScale = 1;
 
         public enum RoomState
         {
@@ -287,7 +289,7 @@ namespace StandIn
             {
                 udpSeqNum = (int)(LastUdpSeq + 1),
                 mapPoisonRing = _ring,
-                mapPoisonRingTime = _ring == null ? 0f : (float)(Now - _ringStartedAt),
+                mapPoisonRingTime = _ring == null ? 0f : (float)((Now - _ringStartedAt) / TimeScale),
             };
             foreach (int index in Players.Keys.Where(index => !_dead.Contains(index)))
             {
@@ -470,7 +472,7 @@ namespace StandIn
 
         private void After(double seconds, Action action)
         {
-            _due.Add(new KeyValuePair<double, Action>(Now + seconds, action));
+            _due.Add(new KeyValuePair<double, Action>(Now + seconds * TimeScale, action));
             Arm();
         }
 
