@@ -332,6 +332,8 @@ public class GameMain : MonoBehaviour
                 case MapState.Ready:
                     break;
                 case MapState.Fight:
+                    // What happened while the link was away comes back as the map snapshot.
+                    Singleton<SenderProxy>.Instance.SendRequestMap(PlayerData.Instance.role_mine.roleID, PlayerData.Instance.cdKey);
                     break;
                 default:
                     break;
@@ -477,6 +479,13 @@ public class GameMain : MonoBehaviour
 
     public void MapPoisonRingHandler(S2CPoisonRing mapPoisonRing, float mapPoisonRingTime)
     {
+        // A phase missed while the link was away starts late by the time it has run.
+        if (mapPoisonRing != null && (PoisonRingManager.Instance.bigRingInfoData == null || PoisonRingManager.Instance.bigRingInfoData.id != mapPoisonRing.id))
+        {
+            mapPoisonRing.motionlessTime = Mathf.Max(0, mapPoisonRing.motionlessTime - (int)mapPoisonRingTime);
+            PoisonRingManager.Instance.StartPoisonRing(mapPoisonRing);
+            DoAirdropLogic(mapPoisonRing.airdropID, mapPoisonRing.airdropPos, mapPoisonRing.startFlyPos, mapPoisonRing.endFlyPos);
+        }
     }
 
     private void InitAIPlayerInRoom()
