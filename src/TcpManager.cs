@@ -357,6 +357,11 @@ public class TcpManager
                     }
                 }
             }
+            catch (ThreadAbortException)
+            {
+                // Closed on purpose: the link may already be a new one, which this thread must not close.
+                break;
+            }
             catch (Exception e)
             {
                 UnityEngine.Debug.LogError(string.Format("[TcpManager] Connection error: {0}. Disconnect it.", e.Message));

@@ -47,12 +47,12 @@ public class FightTimelineTests : IDisposable
     }
 
     // Frames with little real time between them: the client's timers run in frame time.
-    static void Frames(Func<bool> done, float seconds = 30f)
+    static void Frames(Func<bool> done, float seconds = 30f, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
     {
         var clock = System.Diagnostics.Stopwatch.StartNew();
         while (!done())
         {
-            Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
+            Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out at line " + line);
             EngineHost.Frame(1f / 30f);
             System.Threading.Thread.Sleep(1);
         }
@@ -104,5 +104,118 @@ public class FightTimelineTests : IDisposable
         Assert.Equal(MELMEMEX.Conflict.Model.MapDefine.hidePosition.y, Me.transform.position.y);
         Assert.Equal(EnumRoleAction.IDLE, Me.actor.curAction);
         Assert.True(GameMain.Instance.uiSkillInfo.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ThePoisonRingCountsDownShrinksAndKillsOutsideIt()
+    {
+        NewGuestInLobby();
+        ToFight();
+        Frames(Landed);
+        PoisonRingManager ring = PoisonRingManager.Instance;
+        Frames(() => ring.isStart);
+        // The first phase: the map's ring, the next safe ring inside it, on the small map too.
+        Assert.Equal(200f, ring.CurScale);
+        Assert.Equal(140, ring.smallRingInfoData.radius);
+        Assert.Equal(new Vector3(140, 140, 0), GameMain.Instance.smallMap.smallRing.transform.localScale);
+        Assert.Equal(new Vector3(200, 200, 0), GameMain.Instance.smallMap.bigRing.transform.localScale);
+        string countdown = EldaTec.Localization.Get("IDS_DES_RESTRICTING_1");
+        Assert.StartsWith(countdown.Substring(0, countdown.IndexOf("{0}")), Play.Text("PoisonRingManager/shrinkText"));
+        // 30.5 beyond the safe edge, inside the poison ring: the distance shows, no damage.
+        Vector3 safe = ring.sPosSpr.transform.position;
+        Me.transform.position = new Vector3(safe.x + 140 + 30.5f, Me.transform.position.y, safe.z);
+        Frames(() => Play.Text("PoisonRingManager/distanceText") == "30");
+        Assert.False(GameMain.Instance.poisonEffect.activeSelf);
+        // Outside the poison ring: the poison shows and the life goes down.
+        Vector3 big = ring.bPosSpr.transform.position;
+        Me.transform.position = new Vector3(big.x - 250, Me.transform.position.y, big.z);
+        float hp = Me.roleData.propDict[RolePropKey.Hp];
+        Frames(() => Me.roleData.propDict[RolePropKey.Hp] < hp);
+        Assert.True(GameMain.Instance.poisonEffect.activeSelf);
+        // After the countdown the ring moves and shrinks toward the safe ring.
+        Frames(() => Play.Text("PoisonRingManager/shrinkText") == EldaTec.Localization.Get("IDS_DES_RESTRICTING_2"), 60);
+        Frames(() => ring.CurScale < 200f);
+        Assert.True(GameMain.Instance.smallMap.bigRing.transform.localScale.x < 200f);
+        // The poison kills: the result names it.
+        Frames(() => Play.Shown("uiGameResult"), 60);
+        Assert.Equal(string.Format(EldaTec.Localization.Get("IDS_DES_BE_KILLED_REMINDER"), EldaTec.Localization.Get("IDS_NAME_POISON")), Play.Text("uiGameResult/loseText"));
+    }
+
+    [Fact]
+    public void AnAirdropFliesFallsAndOpensIntoItems()
+    {
+        NewGuestInLobby();
+        ToFight();
+        // The supply plane's route on the small map.
+        Frames(() => GameMain.Instance.airDropManager.airDropDataDict.ContainsKey(1));
+        Airliner liner = Commands.Find<Airliner>("airdropSmallMap/airLiner_1");
+        Assert.NotNull(liner);
+        Assert.True(liner.airplane.gameObject.activeSelf);
+        AirDropData data = GameMain.Instance.airDropManager.airDropDataDict[1];
+        Vector3 at = liner.airplane.rectTransform.anchoredPosition3D;
+        Assert.Equal(Vector3.Distance(data.startFlyPos, data.endFlyPos), Vector3.Distance(data.startFlyPos, at) + Vector3.Distance(at, data.endFlyPos), 1);
+        // The crate falls over its point, then lands; its icon shows on the small map.
+        Frames(() => GameMain.Instance.mapCellDict.Values.Any(c => c.GetComponent<AirDrop>() != null));
+        MapCell crate = GameMain.Instance.mapCellDict.Values.First(c => c.GetComponent<AirDrop>() != null);
+        Assert.Equal("airdrop", crate.itemData.id);
+        Assert.True(liner.airdropIcon.gameObject.activeSelf);
+        Assert.True(crate.transform.position.y > 15.8f);
+        Assert.Equal(data.airdropPos.x, crate.transform.position.x);
+        Assert.Equal(data.airdropPos.y, crate.transform.position.z);
+        Frames(() => !crate.GetComponent<AirDrop>().umbrella.activeSelf);
+        Assert.Equal(15.8f, crate.transform.position.y, 1);
+        Frames(Landed);
+        // Standing at the crate opens it after its countdown: it goes, its items lie around it.
+        int crateId = crate.id;
+        Me.transform.position = crate.transform.position;
+        Frames(() => GameMain.Instance.cureInfo.gameObject.activeSelf);
+        Frames(() => !GameMain.Instance.mapCellDict.ContainsKey(crateId));
+        Frames(() => GameMain.Instance.mapCellDict.Keys.Any(id => id > crateId));
+        Assert.False(liner.airdropIcon.gameObject.activeSelf);
+        Assert.All(GameMain.Instance.mapCellDict.Where(c => c.Key > crateId).Select(c => c.Value.transform.position),
+            p => Assert.InRange(Vector3.Distance(new Vector3(p.x, 0, p.z), new Vector3(data.airdropPos.x, 0, data.airdropPos.y)), 1f, 2f));
+    }
+
+    // The server loses the human's map link: the client hears no heartbeat.
+    static StandIn.Room DropMapLink()
+    {
+        StandIn.Room room = null;
+        Play.Server.RunLocked(() =>
+        {
+            room = StandIn.Room.Find(Play.Server.State, r => r.Conn != null);
+            ((StandIn.TcpConnection)room.Conn).Close();
+        });
+        return room;
+    }
+
+    [Fact]
+    public void ASilentMapLinkReconnectsAndCatchesUp()
+    {
+        NewGuestInLobby();
+        ToFight();
+        Frames(Landed);
+        StandIn.Room room = DropMapLink();
+        // While the link is away, a loot cell goes on the server.
+        int gone = GameMain.Instance.mapCellDict.Keys.First(id => id >= StandIn.Room.FirstCellId);
+        Play.Server.RunLocked(() => room.RemoveItem(gone));
+        Frames(() => Play.Text("UIMessageBox/prompt/Image/Text") == "Reconnecting...");
+        Frames(() => Play.Text("UIMessageBox/prompt/Image/Text") == EldaTec.Localization.Get("IDS_DES_HINT_CONNECTED"));
+        Assert.False(Singleton<MapStateManager>.Instance.currentMapStateItem.isDisconnected);
+        // The snapshot replaces the map's loot.
+        Frames(() => !GameMain.Instance.mapCellDict.ContainsKey(gone));
+        Assert.Equal(Play.Server.State.Rooms.Values.Single().Items.Count, GameMain.Instance.mapCellDict.Count(c => c.Key >= StandIn.Room.FirstCellId));
+        Assert.Equal("Map", Play.Scene);
+    }
+
+    [Fact]
+    public void AMapErrorOnReconnectEndsTheMatch()
+    {
+        NewGuestInLobby();
+        ToFight();
+        Frames(Landed);
+        StandIn.Room room = DropMapLink();
+        Play.Server.RunLocked(() => room.Close());
+        Frames(() => Play.Text("UIMessageBox/prompt/Image/Text") == "Reconnecting...");
+        Frames(() => Play.Scene == "Title");
     }
 }
