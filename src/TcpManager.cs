@@ -357,13 +357,11 @@ public class TcpManager
                     }
                 }
             }
-            catch (ThreadAbortException)
-            {
-                // Closed on purpose: the link may already be a new one, which this thread must not close.
-                break;
-            }
             catch (Exception e)
             {
+                // A thread closed on purpose leaves the link alone: it may already be a new one.
+                if (Thread.CurrentThread != _receiveThread)
+                    break;
                 UnityEngine.Debug.LogError(string.Format("[TcpManager] Connection error: {0}. Disconnect it.", e.Message));
                 OnConnectFail();
                 break;

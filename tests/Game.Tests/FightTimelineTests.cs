@@ -44,6 +44,8 @@ public class FightTimelineTests : IDisposable
         Play.Do("click PlayButton");
         Play.Until(() => Play.Scene == "Map", 20);
         Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
+        // The bots hunt from the start: the human outlives them while its job is watched.
+        GameMain.Instance.localPlayerActor.roleData.propDict[RolePropKey.Hp] = 100000;
     }
 
     // Frames with little real time between them: the client's timers run in frame time.
@@ -121,9 +123,11 @@ public class FightTimelineTests : IDisposable
         Assert.Equal(new Vector3(200, 200, 0), GameMain.Instance.smallMap.bigRing.transform.localScale);
         string countdown = EldaTec.Localization.Get("IDS_DES_RESTRICTING_1");
         Assert.StartsWith(countdown.Substring(0, countdown.IndexOf("{0}")), Play.Text("PoisonRingManager/shrinkText"));
-        // 30.5 beyond the safe edge, inside the poison ring: the distance shows, no damage.
+        // 30.5 beyond the safe edge toward the poison ring's centre, inside it: the distance shows, no damage.
         Vector3 safe = ring.sPosSpr.transform.position;
-        Me.transform.position = new Vector3(safe.x + 140 + 30.5f, Me.transform.position.y, safe.z);
+        Vector3 toCentre = ring.bPosSpr.transform.position - safe;
+        toCentre = toCentre.magnitude < 1 ? Vector3.right : toCentre.normalized;
+        Me.transform.position = new Vector3(safe.x + toCentre.x * 170.5f, Me.transform.position.y, safe.z + toCentre.z * 170.5f);
         Frames(() => Play.Text("PoisonRingManager/distanceText") == "30");
         Assert.False(GameMain.Instance.poisonEffect.activeSelf);
         // Outside the poison ring: the poison shows and the life goes down.
@@ -131,6 +135,7 @@ public class FightTimelineTests : IDisposable
         Me.transform.position = new Vector3(big.x - 250, Me.transform.position.y, big.z);
         float hp = Me.roleData.propDict[RolePropKey.Hp];
         Frames(() => Me.roleData.propDict[RolePropKey.Hp] < hp);
+        Me.roleData.propDict[RolePropKey.Hp] = 20;
         Assert.True(GameMain.Instance.poisonEffect.activeSelf);
         // After the countdown the ring moves and shrinks toward the safe ring.
         Frames(() => Play.Text("PoisonRingManager/shrinkText") == EldaTec.Localization.Get("IDS_DES_RESTRICTING_2"), 60);
