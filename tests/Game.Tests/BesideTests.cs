@@ -21,8 +21,7 @@ public class BesideTests : IDisposable
     public void Dispose()
     {
         Debug.Output = Console.WriteLine;
-        SocketManager.Instance.Close();
-        Play.Server.Stop();
+        Play.End();
     }
 
     static void ToLogin(bool keepPrefs = false)

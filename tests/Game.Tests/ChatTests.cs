@@ -21,8 +21,7 @@ public class ChatTests : IDisposable
     public void Dispose()
     {
         bob.Dispose();
-        SocketManager.Instance.Close();
-        Play.Server.Stop();
+        Play.End();
     }
 
     // Guest login and a new role, up to the lobby.

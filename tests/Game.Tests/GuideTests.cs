@@ -13,10 +13,7 @@ public class GuideTests : IDisposable
 
     public void Dispose()
     {
-        SocketManager.Instance.Close();
-        TcpManager.Instance.Close();
-        UdpManager.Instance.Close();
-        Play.Server.Stop();
+        Play.End();
     }
 
     // Guest login and a new role (level 1), up to the lobby with the tutorial offered.

@@ -15,10 +15,7 @@ public class InMatchTests : IDisposable
 
     public void Dispose()
     {
-        SocketManager.Instance.Close();
-        TcpManager.Instance.Close();
-        UdpManager.Instance.Close();
-        Play.Server.Stop();
+        Play.End();
     }
 
     // Guest login and a new role, up to the lobby, declining the tutorial; then Play, up to the fight.
@@ -187,8 +184,7 @@ public class InMatchTests : IDisposable
         var bots = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().Take(2).ToList();
         foreach (AIActor bot in bots)
             GameMain.Instance.PlayerDead(bot.roleData.id, me.roleData.id, 1001, "", me.roleData.nickName);
-        Frames(0.1f);
-        Assert.Equal("18", Play.Text("aliveNumText"));
+        Play.Until(() => Play.Text("aliveNumText") == "18");
         Frames(1f);
         var lines = GameMain.Instance.killInfoLabelQuene.ToList();
         Frames(1f);

@@ -15,8 +15,7 @@ public class LobbyTests : IDisposable
 
     public void Dispose()
     {
-        SocketManager.Instance.Close();
-        Play.Server.Stop();
+        Play.End();
     }
 
     // Guest login and a new role, up to the lobby, with the guide prompt declined.

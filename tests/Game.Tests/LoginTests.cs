@@ -13,8 +13,7 @@ public class LoginTests : IDisposable
 
     public void Dispose()
     {
-        SocketManager.Instance.Close();
-        Play.Server.Stop();
+        Play.End();
     }
 
     static void ToLogin(bool keepPrefs = false)

@@ -16,10 +16,7 @@ public class MatchTests : IDisposable
     {
         if (console != null)
             Console.SetOut(console);
-        SocketManager.Instance.Close();
-        TcpManager.Instance.Close();
-        UdpManager.Instance.Close();
-        Play.Server.Stop();
+        Play.End();
     }
 
     System.IO.TextWriter console;

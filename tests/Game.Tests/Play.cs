@@ -16,8 +16,7 @@ public static class Play
 
     public static void Start(string scene = SceneList.First, bool keepPrefs = false)
     {
-        SocketManager.Instance.Close();
-        TcpManager.Instance.Close();
+        CloseLinks();
         EngineHost.Reset();
         // A new run of the program: the game's plain singletons start again.
         foreach (Type type in typeof(UISplash).Assembly.GetTypes())
@@ -36,6 +35,31 @@ public static class Play
             PointAtServer();
         SceneList.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+    }
+
+    // Ends a test's run: the game's links closed, its objects gone, the server stopped.
+    public static void End()
+    {
+        CloseLinks();
+        EngineHost.Reset();
+        Server?.Stop();
+    }
+
+    // Closes the game's links as quitting would. A link whose own threads are closing it at the same
+    // moment may throw (the game's close is not made for two callers at once); at the end of a run
+    // that does not matter.
+    static void CloseLinks()
+    {
+        foreach (Action close in new Action[] { SocketManager.Instance.Close, TcpManager.Instance.Close, UdpManager.Instance.Close })
+        {
+            try
+            {
+                close();
+            }
+            catch (NullReferenceException)
+            {
+            }
+        }
     }
 
     // A new stand-in server, and the game pointed at it as the settings file would.

@@ -15,8 +15,7 @@ public class StoreTests : IDisposable
 
     public void Dispose()
     {
-        SocketManager.Instance.Close();
-        Play.Server.Stop();
+        Play.End();
     }
 
     // Guest login and a new role, up to the lobby, with the first-run guide closed.
