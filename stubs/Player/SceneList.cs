@@ -88,6 +88,9 @@ public static class SceneList
             "SkillManager",
             "SkillCacheManager",
             "PoisonRingManager",
+            // the match's senders and receivers of the roles' state, gone with the scene
+            "ReceiverProxy MELMEMEX.Conflict.Model.ReceiverProxy",
+            "SenderProxy MELMEMEX.Conflict.Model.SenderProxy",
             "SkillCacheManager/handGun0 MuzzleEffect",
             "!SkillCacheManager/handGun0",
             "SkillCacheManager/handGun1 MuzzleEffect",

@@ -247,4 +247,73 @@ public class MatchTests : IDisposable
         Assert.Equal(new[] { "0%", "30%", "60%", "100%" }, shown);
         Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
     }
+
+    // The human falls, and the result screen shows.
+    static void Lose()
+    {
+        GameMain.Instance.PlayerDead(PlayerData.Instance.roomPos);
+        Fight(() => Play.Shown("uiGameResult"), 20);
+    }
+
+    [Fact]
+    public void RestartWithEnoughVitalityRequeuesFromTheLobby()
+    {
+        NewGuestInLobby();
+        int vitality = PlayerData.Instance.vitality;
+        ToFight();
+        int room = PlayerData.Instance.roomID;
+        Lose();
+        Play.Do("click uiGameResult/btnRestart");
+        // The lobby asks for a room at once, and the next match loads.
+        Play.Until(() => PlayerData.Instance.roomID != room && Play.Scene == "Map", 20);
+        Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
+        Assert.NotEqual(room, PlayerData.Instance.roomID);
+        Assert.Equal(vitality - 2 * PlayerData.Instance.gameConsumeVit, PlayerData.Instance.vitality);
+    }
+
+    [Fact]
+    public void RestartShortOfVitalityShowsItsMessage()
+    {
+        NewGuestInLobby();
+        // The role has vitality for one match only.
+        Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.vatality = StandIn.StoreHandlers.GameConsumeVit;
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_QueryVitality, new ProtoCode.C2SQueryVitality());
+        Play.Until(() => PlayerData.Instance.vitality == StandIn.StoreHandlers.GameConsumeVit);
+        ToFight();
+        Lose();
+        Play.Do("click uiGameResult/btnRestart");
+        Assert.Equal(EldaTec.Localization.Get("IDS_MESSAGE_VATALITY_SHORT"), Play.Text("prompt/Image/Text"));
+        EngineHost.Run(1f);
+        Assert.Equal("Map", Play.Scene);
+        Assert.True(Play.Shown("uiGameResult"));
+    }
+
+    [Fact]
+    public void TheInterstitialAfterEveryAdGameNumMatches()
+    {
+        NewGuestInLobby();
+        Assert.Equal(3, ServerManager.s_adGameNum);
+        var requested = new List<string>();
+        Action<string> onLoaded = unit => requested.Add(unit);
+        MoPubManager.OnInterstitialLoadedEvent += onLoaded;
+        try
+        {
+            for (int match = 1; match <= 3; match++)
+            {
+                Assert.Empty(requested);
+                ToFight();
+                Lose();
+                Play.Do("click uiGameResult/btnClose");
+                Play.Until(() => Play.Scene == "Title");
+                Play.Until(() => Play.Shown("PlayButton"));
+            }
+            // The third match asks for one (none is loaded yet), and the count starts again.
+            Play.Until(() => requested.Count == 1);
+            Assert.Equal(1, PlayerData.Instance.curAdGameNum);
+        }
+        finally
+        {
+            MoPubManager.OnInterstitialLoadedEvent -= onLoaded;
+        }
+    }
 }
