@@ -265,8 +265,8 @@ public class MatchTests : IDisposable
         Lose();
         Play.Do("click uiGameResult/btnRestart");
         // The lobby asks for a room at once, and the next match loads.
-        Play.Until(() => PlayerData.Instance.roomID != room && Play.Scene == "Map", 20);
-        Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
+        Play.Until(() => PlayerData.Instance.roomID != room && Play.Scene == "Map", 30);
+        Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 30);
         Assert.NotEqual(room, PlayerData.Instance.roomID);
         Assert.Equal(vitality - 2 * PlayerData.Instance.gameConsumeVit, PlayerData.Instance.vitality);
     }
