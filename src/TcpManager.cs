@@ -98,6 +98,8 @@ public class TcpManager
     }
 
     // socket write & read thread
+    // One close at a time: a failing receive thread closes too, while the main thread does.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     private void _close()
     {
         // Thread references are set to null after the abort, so a repeated close finds nothing
