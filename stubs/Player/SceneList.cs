@@ -100,6 +100,9 @@ public static class SceneList
             "GameMain/airDropManager.airdropSmallMap = GameMain/smallMap/airdropSmallMap",
             "GameMain/smallMap/airdropSmallMap/airLinePrefab Airliner",
             "!GameMain/smallMap/airdropSmallMap/airLinePrefab",
+            // the match's senders and receivers of the roles' state, gone with the scene
+            "ReceiverProxy MELMEMEX.Conflict.Model.ReceiverProxy",
+            "SenderProxy MELMEMEX.Conflict.Model.SenderProxy",
             "SkillCacheManager/handGun0 MuzzleEffect",
             "!SkillCacheManager/handGun0",
             "SkillCacheManager/handGun1 MuzzleEffect",
