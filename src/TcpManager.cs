@@ -359,8 +359,9 @@ public class TcpManager
             }
             catch (Exception e)
             {
-                // A thread closed on purpose leaves the link alone: it may already be a new one.
-                if (Thread.CurrentThread != _receiveThread)
+                // A thread closed on purpose (aborted: _close clears the field only after the abort)
+                // leaves the link alone: it may already be a new one.
+                if (e is ThreadAbortException || Thread.CurrentThread != _receiveThread)
                     break;
                 UnityEngine.Debug.LogError(string.Format("[TcpManager] Connection error: {0}. Disconnect it.", e.Message));
                 OnConnectFail();
