@@ -34,7 +34,7 @@ namespace StandIn
             server.On(ProtocolCommand.protobuf_RemoveSkillBuff, Echo<S2CRemoveSkillBuffer>(ProtocolCommand.protobuf_RemoveSkillBuff));
             server.On(ProtocolCommand.protobuf_RemoveDurativeBuffHit, Echo<S2CRemoveDurativeBuffHit>(ProtocolCommand.protobuf_RemoveDurativeBuffHit));
             server.On(ProtocolCommand.protobuf_SetPartModel, Relay);
-            server.On(ProtocolCommand.protobuf_PlayerFly, Relay);
+            server.On(ProtocolCommand.protobuf_PlayerFly, Fly);
 
             server.OnUdp(UdpProtocolCommand.protobuf_PlayerUdpInfo, UdpInfo);
             server.OnUdp(UdpProtocolCommand.protobuf_PlayerPing, UdpPing);
@@ -231,6 +231,14 @@ namespace StandIn
         private void Relay(Connection conn, byte[] data)
         {
             conn.Note(RoomOf(conn) == null ? "no room on this link" : "no other human to tell");
+        }
+
+        // A falling human's steering and fall, noted for the log; told to no one else.
+        private void Fly(Connection conn, byte[] data)
+        {
+            C2SPlayerFly fly = Connection.Read<C2SPlayerFly>(data);
+            conn.Note(string.Format(System.Globalization.CultureInfo.InvariantCulture, "heading {0:0} at {1:0.#}, falling at {2:0.#}", fly.horMoveEuler, fly.horMoveSpeed, fly.verMoveSpeed));
+            Relay(conn, data);
         }
 
         // The UDP probe: the server learns where the human's datagrams come from. A wrong room or an ended

@@ -93,6 +93,12 @@ public class FightTimelineTests : IDisposable
             float high = Me.transform.position.y;
             Frames(() => Me.transform.position.y < high);
             Play.Until(() => output.ToString().Contains("protobuf_PlayerFly"));
+            // Steering with the move joystick while falling: the player drifts sideways, the steering told.
+            Vector3 at = Me.transform.position;
+            Play.Do("drag Canvas/Joystick/Joystick 60 0 1");
+            Frames(() => Me.transform.position.x > at.x + 1);
+            Assert.Equal(EnumRoleAction.PARACHUTING, Me.actor.curAction);
+            Play.Until(() => output.ToString().Contains("protobuf_PlayerFly no reply (heading 90 at " + ParachuteManager.Instance.parachuteMoveSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture)));
         }
         finally
         {
@@ -190,7 +196,7 @@ public class FightTimelineTests : IDisposable
         return room;
     }
 
-    [Fact(Skip = "Reconnecting fails now and then: the map link's threads race on close (open in issue 12)")]
+    [Fact]
     public void ASilentMapLinkReconnectsAndCatchesUp()
     {
         NewGuestInLobby();
@@ -209,7 +215,7 @@ public class FightTimelineTests : IDisposable
         Assert.Equal("Map", Play.Scene);
     }
 
-    [Fact(Skip = "Reconnecting fails now and then: the map link's threads race on close (open in issue 12)")]
+    [Fact]
     public void AMapErrorOnReconnectEndsTheMatch()
     {
         NewGuestInLobby();
