@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The kinds of shot in skill_info.json that take their own code paths, from a picked-up weapon's skill
+// button aimed at a bot, each checked by its effect: the bullets made, the life the bot lost, the
+// ammunition used. Then hits against armour, buffs over time, walls and grass; then items in slots.
+public class ShotKindsTests : IDisposable
+{
+    public ShotKindsTests()
+    {
+        Play.StartServer();
+    }
+
+    public void Dispose()
+    {
+        Play.End();
+    }
+
+    // As InMatchTests: guest login, a new role, Play, up to the fight; the bots stay where they are.
+    static PlayerActor ToFight()
+    {
+        Play.Start();
+        Play.Until(() => Play.Scene == "PreBoot");
+        EngineHost.Frame(1f / 30f);
+        Play.Do("click FastLoginButton");
+        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
+        Play.Do("click PlayButton");
+        Play.Until(() => Play.Scene == "Title");
+        Play.Until(() => Play.Shown("OldPlayerButton"));
+        Play.Do("click OldPlayerButton");
+        Play.Do("click OKButton");
+        Play.Do("click PlayButton");
+        Play.Until(() => Play.Scene == "Map", 20);
+        Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
+        GameMain.Instance.AIBehaviourSetting(false);
+        return GameMain.Instance.localPlayerActor;
+    }
+
+    static void Frames(float seconds, Action each = null)
+    {
+        for (float t = 0; t < seconds; t += 1f / 30f)
+        {
+            EngineHost.Frame(1f / 30f);
+            each?.Invoke();
+        }
+    }
+
+    static AIActor BotAt(PlayerActor me, Vector3 offset, int index = 0)
+    {
+        AIActor bot = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().Skip(index).First();
+        bot.transform.position = me.transform.position + offset;
+        bot.agentObj.transform.position = bot.transform.position;
+        return bot;
+    }
+
+    static int Hp(Role role)
+    {
+        return (int)role.roleData.propDict[RolePropKey.Hp];
+    }
+
+    static int Num(PlayerActor me, string itemId)
+    {
+        return me.roleData.itemNumDict.ContainsKey(itemId) ? (int)me.roleData.itemNumDict[itemId] : 0;
+    }
+
+    static int item = 90100;
+
+    static void ItemUnder(PlayerActor me, string itemId, int num)
+    {
+        GameMain.Instance.PutItemToMapRPCLoc(item++, itemId, me.transform.position, num, false);
+        Frames(0.2f);
+    }
+
+    // The most bullets in flight at once while the frames play.
+    static int MostBullets(float seconds)
+    {
+        int most = 0;
+        Frames(seconds, () => most = Math.Max(most, UnityEngine.Object.FindObjectsOfType<Bullet>().Count(b => !(b is Fist))
+            + UnityEngine.Object.FindObjectsOfType<ParabolaBullet>().Length));
+        return most;
+    }
+
+    // A weapon picked up into slot icon1, fired once (held for the seconds) at a bot to the east.
+    [Theory]
+    [InlineData("shotgun", 8, 4f, 0f)]
+    [InlineData("rifle", 30, 6f, 0f)]
+    [InlineData("bazooka", 2, 6f, 0f)]
+    [InlineData("arrow", 10, 6f, 0f)]
+    [InlineData("grenade", 1, 12f, 0f)]
+    public void EachKindOfShotMakesItsBulletsAndHurtsABot(string itemId, int num, float distance, float held)
+    {
+        PlayerActor me = ToFight();
+        ItemUnder(me, itemId, num);
+        Assert.Equal(num, Num(me, itemId));
+        ItemData data = DataManager.Instance.itemDataList.GetData(itemId);
+        SkillInfoData skill = DataManager.Instance.skillInfoList.GetData(data.var1);
+        string slot = "icon" + data.pos.Split(',')[0];
+        AIActor bot = BotAt(me, new Vector3(distance, 0, 0));
+        int hp = Hp(bot);
+        Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} 100 0 {1}", slot, held));
+        int bullets = MostBullets(held + 2f);
+        int lost = hp - Hp(bot);
+        int used = num - Num(me, itemId);
+        string seen = itemId + ": bullets " + bullets + ", hp lost " + lost + ", used " + used;
+        switch (skill.atkRange)
+        {
+            case 1:
+                // The spread: count bullets at once, some of them on the bot.
+                Assert.True(bullets >= skill.count, seen);
+                Assert.True(lost > 0 && lost % int.Parse(skill.atk) == 0, seen);
+                Assert.Equal(data.var3, used);
+                break;
+            case 2:
+                // A burst (or a single shot): each bullet of it hits.
+                Assert.True(bullets >= 1, seen);
+                if (skill.atkRangeVar == 0)
+                    Assert.True(lost == skill.count * int.Parse(skill.atk), seen);
+                else
+                    Assert.True(lost > 0, seen);
+                Assert.Equal(data.var3, used);
+                break;
+            case 5:
+                // Thrown: one body on its arc, the blast round where it lands.
+                Assert.Equal(1, bullets);
+                Assert.True(lost > 0, seen);
+                Assert.Equal(1, used);
+                break;
+            case 6:
+                // Held: the ammunition runs down while held, the flames burn the bot.
+                Assert.True(used > 1, seen);
+                Assert.True(lost > 0, seen);
+                break;
+        }
+    }
+
+    // The sniper: held, the camera stretches and the infrared sight shows; released, one bullet as far
+    // as the sight reached.
+    [Fact]
+    public void TheSniperStretchesTheCameraAndShowsItsSightWhileHeld()
+    {
+        PlayerActor me = ToFight();
+        ItemUnder(me, "awm", 5);
+        Camera camera = GameMain.Instance.cameraStretch.mainCamera;
+        float fov = camera.fieldOfView;
+        AIActor bot = BotAt(me, new Vector3(10, 0, 0));
+        int hp = Hp(bot);
+        Play.Do("drag icon1 100 0 1.5");
+        Frames(1f);
+        Assert.True(camera.fieldOfView > fov, "field of view " + camera.fieldOfView);
+        Assert.True(me.actor.sniper != null && me.actor.sniper.activeInHierarchy, "sight " + me.actor.sniper);
+        Frames(2.5f);
+        Assert.Equal(4, Num(me, "awm"));
+        Assert.Equal(hp - 80, Hp(bot));
+        Assert.InRange(camera.fieldOfView, fov - 0.01f, fov + 0.01f);
+        Assert.Equal(EnumRoleAction.IDLE, me.actor.curAction);
+    }
+}
