@@ -439,6 +439,10 @@ public class Actor : MonoBehaviour {
 
         //射击动作结束后的起始点不能为 IDLE
         if (curAction == EnumRoleAction.ATK_SNIPER_START) {
+            // The aim keeps its action, but the shot is over for whoever waits on it (a bot's attack).
+            if (OnOpenFireOverCallback != null) {
+                OnOpenFireOverCallback.Invoke();
+            }
             return;
         }
                 

@@ -101,7 +101,10 @@ public class ShotKindsTests : IDisposable
         AIActor bot = BotAt(me, new Vector3(distance, 0, 0));
         int hp = Hp(bot);
         Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} 100 0 {1}", slot, held));
-        int bullets = MostBullets(held + 2f);
+        int bullets = MostBullets(held + 1f);
+        // The shots go by way of the server: real time for their echo.
+        Play.Until(() => Hp(bot) < hp, 5);
+        bullets = Math.Max(bullets, MostBullets(1.5f));
         int lost = hp - Hp(bot);
         int used = num - Num(me, itemId);
         string seen = itemId + ": bullets " + bullets + ", hp lost " + lost + ", used " + used;
@@ -145,16 +148,37 @@ public class ShotKindsTests : IDisposable
         ItemUnder(me, "awm", 5);
         Camera camera = GameMain.Instance.cameraStretch.mainCamera;
         float fov = camera.fieldOfView;
-        AIActor bot = BotAt(me, new Vector3(10, 0, 0));
+        AIActor bot = BotAt(me, new Vector3(5, 0, 0));
         int hp = Hp(bot);
         Play.Do("drag icon1 100 0 1.5");
         Frames(1f);
         Assert.True(camera.fieldOfView > fov, "field of view " + camera.fieldOfView);
         Assert.True(me.actor.sniper != null && me.actor.sniper.activeInHierarchy, "sight " + me.actor.sniper);
-        Frames(2.5f);
-        Assert.Equal(4, Num(me, "awm"));
+        // The shot goes by way of the server: real time for its echo.
+        Play.Until(() => Hp(bot) < hp, 5);
+        Frames(1.5f);
         Assert.Equal(hp - 80, Hp(bot));
+        Assert.Equal(4, Num(me, "awm"));
         Assert.InRange(camera.fieldOfView, fov - 0.01f, fov + 0.01f);
         Assert.Equal(EnumRoleAction.IDLE, me.actor.curAction);
+    }
+
+    // A bot that aims the AWM shoots once and goes back to its next decision.
+    [Fact]
+    public void ABotWithTheSniperShootsAndIsFreeAgain()
+    {
+        PlayerActor me = ToFight();
+        AIActor bot = BotAt(me, new Vector3(-6, 0, 0));
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        if (!bot.weaponDataDict.ContainsKey("awm"))
+            bot.PushWeaponData("awm", 5);
+        typeof(AIActor).GetField("currentUseWeaponID", flags).SetValue(bot, "awm");
+        Vector3 target = bot.transform.position + new Vector3(-10, 0, 0);
+        typeof(AIActor).GetMethod("ReadyOpenFireLoc", flags).Invoke(bot, new object[] { new Vector3(-1, 0, 0), DataManager.Instance.skillInfoList.GetData(3003), 10f, target });
+        Assert.Equal(EnumAIAction.Attack, bot.action);
+        int bullets = MostBullets(1.5f);
+        Assert.Equal(1, bullets);
+        Assert.Equal(EnumAIAction.Idel, bot.action);
+        Assert.Equal(EnumRoleAction.IDLE, bot.actor.curAction);
     }
 }
