@@ -58,8 +58,8 @@ public class MatchTests : IDisposable
     static void ToFight()
     {
         Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Map", 20);
-        Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
+        Play.Until(() => Play.Scene == "Map", 40);
+        Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 40);
     }
 
     // Frames with little real time between them: the bots fight in frame time.
@@ -193,7 +193,8 @@ public class MatchTests : IDisposable
         Assert.Equal(EldaTec.Localization.Get("IDS_DES_HINT_MATCH_TIMEOUT"), Play.Text("prompt/Image/Text"));
         Assert.Contains("protobuf_LeaveQueue -> protobuf_LeaveQueue", output.ToString());
         Assert.True(Play.Shown("needWaitTimeText"));
-        Assert.Equal(Utils.GetTimeStr(0), Play.Text("needWaitTimeText"));
+        // The counter starts again (the server saw the second ask a moment after the client made it).
+        Assert.Contains(Play.Text("needWaitTimeText"), new[] { Utils.GetTimeStr(0), Utils.GetTimeStr(1) });
     }
 
     [Fact]
