@@ -137,8 +137,10 @@ public static class SceneList
             "SkillCacheManager/bazooka1 MuzzleEffect",
             "!SkillCacheManager/bazooka1",
             "SkillCacheManager.bazookaMuzzleCache = SkillCacheManager/bazooka0, SkillCacheManager/bazooka1",
-            // The flamethrower's flames: cloned under the muzzle, a trigger as long as its reach.
+            // The flamethrower's flames: cloned under the muzzle, a trigger as long as its reach; a
+            // stopped bullet, so roles leave it to its own trigger.
             "SkillCacheManager/Weapon_Gun_Flamethrower DurativeBullet",
+            "SkillCacheManager/Weapon_Gun_Flamethrower.isStop = true",
             "SkillCacheManager/Weapon_Gun_Flamethrower UnityEngine.BoxCollider",
             "SkillCacheManager/Weapon_Gun_Flamethrower.isTrigger = true",
             "SkillCacheManager/Weapon_Gun_Flamethrower.center = (0, 0, 2.5)",

@@ -160,14 +160,15 @@ namespace UnityEngine
                 rotation = Quaternion.LookRotation(d, worldUp);
         }
 
-        // A child by name or path; a blank placeholder answers with a blank child of that name.
+        // A child by name or path; a blank placeholder answers with a blank child of that name, except
+        // for a clone's name (clones are made while playing, never part of the art).
         public Transform Find(string path)
         {
             Transform t = this;
             foreach (string part in path.Split('/'))
             {
                 Transform next = t.children.FirstOrDefault(c => c.name == part);
-                if (next == null && t.gameObject.isPlaceholder)
+                if (next == null && t.gameObject.isPlaceholder && !part.EndsWith("(Clone)"))
                     next = EngineHost.BlankChild(t, part);
                 if (next == null)
                     return null;

@@ -185,6 +185,7 @@ public class InMatchTests : IDisposable
         foreach (AIActor bot in bots)
             GameMain.Instance.PlayerDead(bot.roleData.id, me.roleData.id, 1001, "", me.roleData.nickName);
         Play.Until(() => Play.Text("aliveNumText") == "18");
+        Assert.Equal("2", Play.Text("killNumText"));
         Frames(1f);
         var lines = GameMain.Instance.killInfoLabelQuene.ToList();
         Frames(1f);

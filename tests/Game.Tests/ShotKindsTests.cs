@@ -90,6 +90,7 @@ public class ShotKindsTests : IDisposable
     [InlineData("bazooka", 2, 6f, 0f)]
     [InlineData("arrow", 10, 6f, 0f)]
     [InlineData("grenade", 1, 12f, 0f)]
+    [InlineData("flamethrower", 100, 3f, 4f)]
     public void EachKindOfShotMakesItsBulletsAndHurtsABot(string itemId, int num, float distance, float held)
     {
         PlayerActor me = ToFight();
@@ -99,6 +100,9 @@ public class ShotKindsTests : IDisposable
         SkillInfoData skill = DataManager.Instance.skillInfoList.GetData(data.var1);
         string slot = "icon" + data.pos.Split(',')[0];
         AIActor bot = BotAt(me, new Vector3(distance, 0, 0));
+        // The flames burn by the bot's own buff ticks, which begin after its idle time: this bot keeps
+        // its update.
+        bot.enabled = skill.atkRange == 6;
         int hp = Hp(bot);
         Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} 100 0 {1}", slot, held));
         int bullets = MostBullets(held + 1f);
