@@ -206,6 +206,30 @@ public static class SceneList
             "GameMain/playerPosRoot/slot19.localPosition = (220, 15.23, 210)",
             "GameMain/playerPosRoot/slot20 PlayerBirthInfo",
             "GameMain/playerPosRoot/slot20.localPosition = (230, 15.23, 210)",
+            // West of the slots, one of each part of the scenery: a river strip, a wall that stops
+            // bullets, a patch of grass, a house whose roof hides while the player is inside.
+            "Scenery/river River",
+            "Scenery/river UnityEngine.BoxCollider",
+            "Scenery/river.isTrigger = true",
+            "Scenery/river.size = (10, 4, 60)",
+            "Scenery/river.localPosition = (150, 15.23, 200)",
+            "Scenery/wall Wall",
+            "Scenery/wall UnityEngine.BoxCollider",
+            "Scenery/wall.size = (1, 4, 20)",
+            "Scenery/wall.localPosition = (135, 15.23, 200)",
+            "Scenery/grass Grass",
+            "Scenery/grass UnityEngine.BoxCollider",
+            "Scenery/grass.isTrigger = true",
+            "Scenery/grass.size = (8, 4, 8)",
+            "Scenery/grass.localPosition = (120, 15.23, 200)",
+            "Scenery/grass.id = 1",
+            "Scenery/house House",
+            "Scenery/house UnityEngine.BoxCollider",
+            "Scenery/house.isTrigger = true",
+            "Scenery/house.size = (10, 4, 10)",
+            "Scenery/house.localPosition = (100, 15.23, 200)",
+            "Scenery/house.id = 1",
+            "Scenery/house.roof = Scenery/house/roof",
         };
     }
 }

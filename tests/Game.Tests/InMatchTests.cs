@@ -61,6 +61,23 @@ public class InMatchTests : IDisposable
         Assert.Equal(EnumRoleAction.IDLE, me.actor.curAction);
     }
 
+    [Fact]
+    public void InTheRiverThePlayerWalksSlowerUntilItIsOut()
+    {
+        PlayerActor me = ToFight();
+        me.transform.position = new Vector3(148, 15.23f, 200);
+        Frames(0.2f);
+        float water = (float)DataManager.Instance.CurGlobalConfig.getConfig("moveSpeed_water");
+        Vector3 from = me.transform.position;
+        Play.Do("drag Joystick/Joystick 100 0 1");
+        Frames(1.2f);
+        float walked = me.transform.position.x - from.x;
+        Assert.InRange(walked, 0.7f * water * me.roleData.MoveSpeed, 1.1f * water * me.roleData.MoveSpeed);
+        me.transform.position = new Vector3(165, 15.23f, 200);
+        Frames(0.2f);
+        Assert.Equal(1f, (float)me.roleData.MoveSpeedPercent);
+    }
+
     // The bot nearest to the player, moved to stand at the offset from it.
     static AIActor BotAt(PlayerActor me, Vector3 offset)
     {

@@ -167,18 +167,100 @@ public class ShotKindsTests : IDisposable
         Assert.Equal(EnumRoleAction.IDLE, me.actor.curAction);
     }
 
+    // The bot's attack decision with the weapon at the point: it aims, and its clip fires.
+    static void BotShoots(AIActor bot, string itemId, Vector3 at)
+    {
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        if (!bot.weaponDataDict.ContainsKey(itemId))
+            bot.PushWeaponData(itemId, 5);
+        typeof(AIActor).GetField("currentUseWeaponID", flags).SetValue(bot, itemId);
+        SkillInfoData skill = DataManager.Instance.skillInfoList.GetData(DataManager.Instance.itemDataList.GetData(itemId).var1);
+        Vector3 to = at - bot.transform.position;
+        typeof(AIActor).GetMethod("ReadyOpenFireLoc", flags).Invoke(bot, new object[] { to.normalized, skill, to.magnitude, at });
+    }
+
+    // A bot's bullet: the player's armour takes its share and loses durability, both shown; a wall
+    // between them stops the next bullet.
+    [Fact]
+    public void ABotsBulletHurtsThePlayerLessItsArmourAndAWallStopsIt()
+    {
+        PlayerActor me = ToFight();
+        ItemUnder(me, "armor_1", 50);
+        ItemData armour = DataManager.Instance.itemDataList.GetData("armor_1");
+        int atk = int.Parse(DataManager.Instance.skillInfoList.GetData(2001).atk);
+        AIActor bot = BotAt(me, new Vector3(3, 0, 0));
+        BotShoots(bot, "handgun", me.transform.position);
+        Play.Until(() => Hp(me) < 100, 5);
+        Assert.Equal(100 - (int)(atk * (1 - float.Parse(armour.var2))), Hp(me));
+        int left = 50 - (int)(atk * float.Parse(armour.var2));
+        Assert.Equal(left, (int)me.roleData.Durability);
+        Assert.Equal(left + "/" + armour.var1, Play.Text("icon6/UISkillButtonArmor(Clone)/numText"));
+        // The wall of the scenery stands at x 135.
+        me.transform.position = new Vector3(132, 15.23f, 200);
+        bot.transform.position = bot.agentObj.transform.position = new Vector3(138, 15.23f, 200);
+        Frames(1.5f);
+        int hp = Hp(me);
+        BotShoots(bot, "handgun", me.transform.position);
+        Frames(2f);
+        Assert.Equal(hp, Hp(me));
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bullet>().Where(b => b.sender == bot));
+    }
+
+    // The cold gun's hit slows a bot; a second hit while slowed freezes it (skill_buff.json: the slow
+    // is replaced by the freeze); both wear off with the bot's own time.
+    [Fact]
+    public void TheColdGunSlowsThenFreezesABotUntilItWearsOff()
+    {
+        PlayerActor me = ToFight();
+        ItemUnder(me, "coldgun", 10);
+        // Far enough that only the middle bullet of the spread of three reaches it.
+        AIActor bot = BotAt(me, new Vector3(9, 0, 0));
+        Play.Do("drag icon1 100 0");
+        Play.Until(() => bot.skillBufDict.ContainsKey(30), 5);
+        Assert.Equal(1 - DataManager.Instance.skillBuffDataList.GetData(30).varFloat, bot.roleData.DecelerationPercent, 3);
+        Assert.False(bot.roleData.IsFreezing());
+        Frames(1.2f);
+        Play.Do("drag icon1 100 0");
+        Play.Until(() => bot.roleData.IsFreezing(), 5);
+        Assert.False(bot.skillBufDict.ContainsKey(30));
+        bot.enabled = true;
+        Play.Until(() => !bot.roleData.IsFreezing(), 8);
+        Assert.Equal(1f, bot.roleData.DecelerationPercent);
+    }
+
+    // The scenery west of the slots: a bot in the grass is hidden from a player outside it and shown
+    // to one in the same patch; a house's roof hides while the player is inside.
+    [Fact]
+    public void GrassHidesWhoIsInItFromThoseOutsideAndAHouseHidesItsRoof()
+    {
+        PlayerActor me = ToFight();
+        AIActor bot = BotAt(me, Vector3.zero);
+        bot.transform.position = bot.agentObj.transform.position = new Vector3(121, 15.23f, 200);
+        Frames(0.2f);
+        Assert.False(bot.shadow.activeSelf);
+        Assert.False(bot.roleInfo.gameObject.activeSelf);
+        me.transform.position = new Vector3(119, 15.23f, 200);
+        Frames(0.2f);
+        Assert.True(bot.shadow.activeSelf);
+        me.transform.position = new Vector3(110, 15.23f, 200);
+        Frames(0.2f);
+        Assert.False(bot.shadow.activeSelf);
+        GameObject roof = GameObject.Find("Scenery/house/roof");
+        me.transform.position = new Vector3(100, 15.23f, 200);
+        Frames(0.2f);
+        Assert.False(roof.activeSelf);
+        me.transform.position = new Vector3(90, 15.23f, 200);
+        Frames(0.2f);
+        Assert.True(roof.activeSelf);
+    }
+
     // A bot that aims the AWM shoots once and goes back to its next decision.
     [Fact]
     public void ABotWithTheSniperShootsAndIsFreeAgain()
     {
         PlayerActor me = ToFight();
         AIActor bot = BotAt(me, new Vector3(-6, 0, 0));
-        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        if (!bot.weaponDataDict.ContainsKey("awm"))
-            bot.PushWeaponData("awm", 5);
-        typeof(AIActor).GetField("currentUseWeaponID", flags).SetValue(bot, "awm");
-        Vector3 target = bot.transform.position + new Vector3(-10, 0, 0);
-        typeof(AIActor).GetMethod("ReadyOpenFireLoc", flags).Invoke(bot, new object[] { new Vector3(-1, 0, 0), DataManager.Instance.skillInfoList.GetData(3003), 10f, target });
+        BotShoots(bot, "awm", bot.transform.position + new Vector3(-10, 0, 0));
         Assert.Equal(EnumAIAction.Attack, bot.action);
         int bullets = MostBullets(1.5f);
         Assert.Equal(1, bullets);
