@@ -74,6 +74,26 @@ public static class Commands
             Console.WriteLine("button " + PathOf(b.transform));
         foreach (Toggle t in Active<Toggle>())
             Console.WriteLine("toggle " + PathOf(t.transform) + (t.isOn ? " [on]" : " [off]"));
+        World();
+    }
+
+    // In a match, what the camera would show round the player (there is no renderer): the roles not
+    // hidden in grass with their life, the items on the ground, the roofs; each at its x, z.
+    static void World()
+    {
+        GameMain main = Active<GameMain>().FirstOrDefault();
+        PlayerActor me = main == null ? null : main.localPlayerActor;
+        if (me == null)
+            return;
+        Func<Component, bool> near = c => Vector3.Distance(c.transform.position, me.transform.position) < 30;
+        Func<Component, string> at = c => string.Format(System.Globalization.CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0})", c.transform.position.x, c.transform.position.z);
+        foreach (Role r in Active<Role>().Where(r => near(r) && (r.shadow == null || r.shadow.activeSelf)))
+            Console.WriteLine("role   " + r.roleData.nickName + (r == me ? " (you)" : "") + at(r) + ", hp " + (int)r.roleData.propDict[RolePropKey.Hp]
+                + (r.wave != null && r.wave.activeSelf ? ", in water" : ""));
+        foreach (MapCell c in Active<MapCell>().Where(c => near(c) && c.itemData != null))
+            Console.WriteLine("item   " + c.itemData.id + " x" + c.num + at(c));
+        foreach (House h in Active<House>().Where(h => near(h) && h.roof != null))
+            Console.WriteLine("roof   " + PathOf(h.transform) + (h.roof.activeSelf ? ": shown" : ": hidden"));
     }
 
     static void Click(string name)

@@ -73,9 +73,11 @@ public class InMatchTests : IDisposable
         Frames(1.2f);
         float walked = me.transform.position.x - from.x;
         Assert.InRange(walked, 0.7f * water * me.roleData.MoveSpeed, 1.1f * water * me.roleData.MoveSpeed);
+        Assert.True(me.wave.activeSelf);
         me.transform.position = new Vector3(165, 15.23f, 200);
         Frames(0.2f);
         Assert.Equal(1f, (float)me.roleData.MoveSpeedPercent);
+        Assert.False(me.wave.activeSelf);
     }
 
     // The bot nearest to the player, moved to stand at the offset from it.
