@@ -154,7 +154,11 @@ public class InMatchTests : IDisposable
         ItemUnder(me, "handgun", 15, 90001);
         Vector2 cancel = GameMain.Instance.cancelSkillPos + GameMain.Instance.cancelSkillSize / 2;
         Vector2 at = UnityEngine.EventSystems.PointerInput.ScreenPoint(Commands.Find<Joystick>("icon1/UISkillButton(Clone)/joystick")?.gameObject ?? Commands.Find<Transform>("icon1").GetComponentInChildren<Joystick>().gameObject);
-        Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag icon1 {0} {1}", cancel.x - at.x, cancel.y - at.y));
+        Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag icon1 {0} {1} 1", cancel.x - at.x, cancel.y - at.y));
+        Frames(0.5f);
+        // While held, the assist shows the gun's range round the player.
+        Assert.True(GameMain.Instance.skillAssist.gameObject.activeSelf);
+        Assert.Equal(DataManager.Instance.skillInfoList.GetData(2001).atkDistance, GameMain.Instance.skillAssist.skillRnage.transform.localScale.x);
         Frames(1f);
         Assert.Equal(15, (int)me.roleData.itemNumDict["handgun"]);
         Assert.False(GameMain.Instance.skillAssist.gameObject.activeSelf);

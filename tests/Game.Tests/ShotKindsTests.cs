@@ -85,6 +85,7 @@ public class ShotKindsTests : IDisposable
 
     // A weapon picked up into slot icon1, fired once (held for the seconds) at a bot to the east.
     [Theory]
+    [InlineData("bat", 1, 0.8f, 0f)]
     [InlineData("shotgun", 8, 4f, 0f)]
     [InlineData("rifle", 30, 6f, 0f)]
     [InlineData("bazooka", 2, 6f, 0f)]
@@ -128,6 +129,11 @@ public class ShotKindsTests : IDisposable
                 else
                     Assert.True(lost > 0, seen);
                 Assert.Equal(data.var3, used);
+                break;
+            case 3:
+                // Melee: one blow, and the bot is stunned (its hit buff).
+                Assert.True(lost == int.Parse(skill.atk), seen);
+                Assert.True(bot.skillBufDict.ContainsKey(skill.GetCurrBuffId(EnumBufferTakeEffect.Hit)), seen);
                 break;
             case 5:
                 // Thrown: one body on its arc, the blast round where it lands.
