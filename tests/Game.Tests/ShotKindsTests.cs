@@ -185,4 +185,56 @@ public class ShotKindsTests : IDisposable
         Assert.Equal(EnumAIAction.Idel, bot.action);
         Assert.Equal(EnumRoleAction.IDLE, bot.actor.curAction);
     }
+
+    // The same item again stacks into its slot up to item.json's stack (handgun 60), armour up to its
+    // var1 (armor_1 50); a full stack leaves the next one on the map.
+    [Fact]
+    public void TheSameItemStacksUpToItsLimit()
+    {
+        PlayerActor me = ToFight();
+        ItemUnder(me, "armor_1", 30);
+        ItemUnder(me, "armor_1", 30);
+        Play.Until(() => Num(me, "armor_1") == 50);
+        Assert.Equal("50/50", Play.Text("icon6/UISkillButtonArmor(Clone)/numText"));
+        ItemUnder(me, "handgun", 50);
+        Play.Until(() => Num(me, "handgun") == 50);
+        ItemUnder(me, "handgun", 15);
+        Play.Until(() => Num(me, "handgun") == 60);
+        Assert.Equal("60/60", Play.Text("icon1/UISkillButton(Clone)/numText"));
+        ItemUnder(me, "handgun", 15);
+        Frames(1f);
+        Assert.Equal(60, Num(me, "handgun"));
+        Assert.Equal(15, GameMain.Instance.mapCellDict[item - 1].num);
+    }
+
+    // With slots 1-3 taken, a fourth gun offers replace on each; pressing it on slot 2 takes the gun
+    // in and drops the rifle, with its count, on the map where the player stands.
+    [Fact]
+    public void ReplaceSwapsTheGunInAndDropsTheOldOne()
+    {
+        PlayerActor me = ToFight();
+        foreach (string gun in new[] { "handgun", "rifle", "shotgun" })
+        {
+            ItemUnder(me, gun, 8);
+            Play.Until(() => Num(me, gun) == 8);
+        }
+        ItemUnder(me, "uzi", 25);
+        Assert.True(Play.Shown("icon1/UISkillButton(Clone)/btnReplace") && Play.Shown("icon3/UISkillButton(Clone)/btnReplace"));
+        var before = GameMain.Instance.mapCellDict.Keys.ToList();
+        Play.Do("click icon2/UISkillButton(Clone)/btnReplace");
+        MapCell dropped = null;
+        Play.Until(() => (dropped = GameMain.Instance.mapCellDict.Values.FirstOrDefault(c => !before.Contains(c.id) && c.itemData.id == "rifle")) != null);
+        Assert.Equal(8, dropped.num);
+        Vector3 off = dropped.transform.position - me.transform.position;
+        Assert.True(Math.Abs(off.x) + Math.Abs(off.z) < 0.5f, "dropped " + off);
+        Assert.Equal(25, Num(me, "uzi"));
+        Assert.Equal("uzi", me.roleData.weaponIconStateDict[2]);
+        Assert.Equal(0, Num(me, "rifle"));
+        // The rifle under the player offers replace again; walking off it hides that.
+        Frames(0.5f);
+        Assert.True(Play.Shown("icon2/UISkillButton(Clone)/btnReplace"));
+        Play.Do("drag Joystick/Joystick 100 0 1");
+        Frames(1.5f);
+        Assert.False(Play.Shown("icon2/UISkillButton(Clone)/btnReplace"));
+    }
 }
