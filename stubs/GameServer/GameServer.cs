@@ -12,6 +12,9 @@ namespace StandIn
     /// <summary>Handles one request; replies and errors go through conn.Send.</summary>
     public delegate void Handler(Connection conn, byte[] data);
 
+    /// <summary>A request that needs the link's role (set by EnterGame).</summary>
+    public delegate void RoleHandler(Connection conn, RoleRecord role, byte[] data);
+
     /// <summary>Handles one datagram (header already read).</summary>
     public delegate void UdpHandler(IPEndPoint from, uint seq, byte[] data);
 
@@ -77,6 +80,20 @@ namespace StandIn
         public void On(ProtocolCommand command, Handler handler)
         {
             _handlers[command] = handler;
+        }
+
+        /// <summary>Without a role on the link the client hears RoleNotFound and fetches its roles again.</summary>
+        public void On(ProtocolCommand command, RoleHandler handler)
+        {
+            On(command, (conn, data) =>
+            {
+                if (conn.Role == null)
+                {
+                    conn.SendError(ErrorCodes.RoleNotFound);
+                    return;
+                }
+                handler(conn, conn.Role, data);
+            });
         }
 
         public void OnUdp(UdpProtocolCommand command, UdpHandler handler)

@@ -56,14 +56,8 @@ namespace StandIn
         }
 
         // The player's data is deleted: the role is gone; the client then clears its prefs and quits (DeletePanel).
-        private void ClearRole(Connection conn, byte[] data)
+        private void ClearRole(Connection conn, RoleRecord role, byte[] data)
         {
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             _server.State.RemoveRole(role);
             conn.Role = null;
             conn.Note("role " + role.Info.roleID + " deleted");
@@ -89,15 +83,9 @@ namespace StandIn
         }
 
         // Costs fix_name_need_gold; the new gold comes as an update before the reply (PlayerChangeName).
-        private void ChangeNickName(Connection conn, byte[] data)
+        private void ChangeNickName(Connection conn, RoleRecord role, byte[] data)
         {
             C2SChangeNickName request = Connection.Read<C2SChangeNickName>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             if (!IsValidName(request.nickName))
             {
                 conn.SendError(ErrorCodes.NameInvalid);
@@ -122,14 +110,8 @@ namespace StandIn
         }
 
         // Only the owned icons are listed (the client greys the rest); state 1 marks the one worn.
-        private void GetHeadIconInfo(Connection conn, byte[] data)
+        private void GetHeadIconInfo(Connection conn, RoleRecord role, byte[] data)
         {
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             S2CGetHeadIconInfo reply = new S2CGetHeadIconInfo();
             foreach (PortraitRow row in _portraits.Values)
             {
@@ -142,15 +124,9 @@ namespace StandIn
             conn.Send(ProtocolCommand.protobuf_GetHeadIconInfo, reply);
         }
 
-        private void ChangeHeadIcon(Connection conn, byte[] data)
+        private void ChangeHeadIcon(Connection conn, RoleRecord role, byte[] data)
         {
             C2SChangeHeadIcon request = Connection.Read<C2SChangeHeadIcon>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             if (!Owns(role, request.itemID, HeadIconType))
             {
                 conn.SendError(ErrorCodes.ItemNotOwned);
@@ -161,14 +137,8 @@ namespace StandIn
             conn.Send(ProtocolCommand.protobuf_ChangeHeadIcon, new S2CChangeHeadIcon());
         }
 
-        private void GetHeadFrameInfo(Connection conn, byte[] data)
+        private void GetHeadFrameInfo(Connection conn, RoleRecord role, byte[] data)
         {
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             S2CGetHeadFrameInfo reply = new S2CGetHeadFrameInfo();
             foreach (PortraitRow row in _portraits.Values)
             {
@@ -181,15 +151,9 @@ namespace StandIn
             conn.Send(ProtocolCommand.protobuf_GetHeadFrameInfo, reply);
         }
 
-        private void ChangeHeadFrame(Connection conn, byte[] data)
+        private void ChangeHeadFrame(Connection conn, RoleRecord role, byte[] data)
         {
             C2SChangeHeadFrame request = Connection.Read<C2SChangeHeadFrame>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             if (!Owns(role, request.itemID, HeadFrameType))
             {
                 conn.SendError(ErrorCodes.ItemNotOwned);
@@ -201,15 +165,9 @@ namespace StandIn
         }
 
         // Type 5 asks for all four boards; the client indexes exactly four places (0 = not placed).
-        private void GetCurrentRank(Connection conn, byte[] data)
+        private void GetCurrentRank(Connection conn, RoleRecord role, byte[] data)
         {
             C2SGetCurrentRank request = Connection.Read<C2SGetCurrentRank>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             S2CGetCurrentRank reply = new S2CGetCurrentRank { type = request.type };
             reply.rank.AddRange(Places(role));
             conn.Note("places " + string.Join(",", reply.rank));

@@ -38,14 +38,8 @@ namespace StandIn
 
         // A room right away (its bots need no waiting). A match costs vitality when it loads, so a role short of
         // it gets none. The role's record (from its BattleEnd reports) picks the client's bot strength.
-        private void GetRoom(Connection conn, byte[] data)
+        private void GetRoom(Connection conn, RoleRecord role, byte[] data)
         {
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             StoreHandlers.RecoverVitality(role);
             if (role.Info.vatality < StoreHandlers.GameConsumeVit)
             {

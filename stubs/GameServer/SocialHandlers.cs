@@ -35,15 +35,9 @@ namespace StandIn
 
         // A world line goes to every player on the lobby link, the sender too: the client shows only what comes
         // back. A private line goes to its addressee and back to the sender, who files it under the addressee.
-        private void Chat(Connection conn, byte[] data)
+        private void Chat(Connection conn, RoleRecord role, byte[] data)
         {
             C2SChat request = Connection.Read<C2SChat>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             if (string.IsNullOrWhiteSpace(request.str))
             {
                 conn.Note("empty text ignored");
@@ -86,15 +80,9 @@ namespace StandIn
 
         // There is no way for the addressee to answer an invite (the client never asks for its invites), so the
         // friendship is made at once, on both sides. The reply is the sender's friends.
-        private void AddFriend(Connection conn, byte[] data)
+        private void AddFriend(Connection conn, RoleRecord role, byte[] data)
         {
             C2SAddFriend request = Connection.Read<C2SAddFriend>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             RoleRecord friend = _server.State.FindRole(request.id);
             if (friend == null || friend == role)
             {
@@ -110,29 +98,17 @@ namespace StandIn
             conn.Send(ProtocolCommand.protobuf_AddFriend, FriendList(role));
         }
 
-        private void QueryFriendLists(Connection conn, byte[] data)
+        private void QueryFriendLists(Connection conn, RoleRecord role, byte[] data)
         {
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             S2CQueryFriendLists reply = FriendList(role);
             conn.Note(reply.data.Count + " friends");
             conn.Send(ProtocolCommand.protobuf_QueryFriendLists, reply);
         }
 
         // Ends the friendship on both sides; deleting one who is no friend changes nothing.
-        private void DeleteFriend(Connection conn, byte[] data)
+        private void DeleteFriend(Connection conn, RoleRecord role, byte[] data)
         {
             C2SDeleteFriend request = Connection.Read<C2SDeleteFriend>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             role.Friends.Remove(request.id);
             RoleRecord friend = _server.State.FindRole(request.id);
             if (friend != null)

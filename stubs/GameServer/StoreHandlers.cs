@@ -96,15 +96,9 @@ namespace StandIn
         // Buys the hero of a shop entry, paying for the missing share of its material (UIStoreDialog's price:
         // round(missing / needed * price), in diamonds for shop type 1, else gold); the material held is used up
         // and the hero is worn. One update carries the lot, then the reply.
-        private void BuyItem(Connection conn, byte[] data)
+        private void BuyItem(Connection conn, RoleRecord role, byte[] data)
         {
             C2SBuyItem request = Connection.Read<C2SBuyItem>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             ShopRow shop;
             HeroRow hero;
             if (!_shop.TryGetValue(request.itemID, out shop) || !_heroes.TryGetValue(shop.item_id, out hero))
@@ -141,15 +135,9 @@ namespace StandIn
         }
 
         // Crafts a hero (id = its item id) from needMaterialCount pieces; the hero is worn.
-        private void HeroCompund(Connection conn, byte[] data)
+        private void HeroCompund(Connection conn, RoleRecord role, byte[] data)
         {
             C2SHeroCompund request = Connection.Read<C2SHeroCompund>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             HeroRow hero;
             if (request.id == null || !_heroes.TryGetValue(request.id, out hero))
             {
@@ -174,15 +162,9 @@ namespace StandIn
         }
 
         // Wears an owned hero: the role's modelID changes.
-        private void UseItem(Connection conn, byte[] data)
+        private void UseItem(Connection conn, RoleRecord role, byte[] data)
         {
             C2SUseItem request = Connection.Read<C2SUseItem>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             ItemInfo hero = request.itemID == null ? null : role.FindItem(request.itemID);
             if (hero == null || !_heroes.ContainsKey(hero.itemID))
             {
@@ -195,15 +177,9 @@ namespace StandIn
         }
 
         // Gold for diamonds (buyMoney.json); the gold gain alone makes the client pop up UIGetGold.
-        private void BuyMoney(Connection conn, byte[] data)
+        private void BuyMoney(Connection conn, RoleRecord role, byte[] data)
         {
             C2SBuyMoney request = Connection.Read<C2SBuyMoney>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             MoneyRow row;
             if (!_money.TryGetValue(request.id, out row))
             {
@@ -223,14 +199,8 @@ namespace StandIn
         }
 
         // The vitality rules and the role's vitality state.
-        private void QueryVitality(Connection conn, byte[] data)
+        private void QueryVitality(Connection conn, RoleRecord role, byte[] data)
         {
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             RecoverVitality(role);
             StoreRecord store = Today(role);
             int nextPoint = VitalityRecoveryTime;
@@ -258,14 +228,8 @@ namespace StandIn
 
         // Buys vitality with gold (the request body is ignored: the client sends an S2CBuyVitality). The reply
         // comes before the gold update, because the client takes the price off its gold itself on the reply.
-        private void GetVitality(Connection conn, byte[] data)
+        private void GetVitality(Connection conn, RoleRecord role, byte[] data)
         {
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             RecoverVitality(role);
             StoreRecord store = Today(role);
             if (store.VitalityBuys >= VitalityBuysPerDay)
@@ -296,15 +260,9 @@ namespace StandIn
         // A video is asked for. Gold videos pay their start reward (ServerSettings *S) and wait for the finish;
         // vitality videos pay at once with S2CUpVit, and the vitality panel (type 3) gets no UnityAD reply, which
         // it ignores and every other open screen would take for its own.
-        private void UnityAD(Connection conn, byte[] data)
+        private void UnityAD(Connection conn, RoleRecord role, byte[] data)
         {
             C2SSeeUnityAd request = Connection.Read<C2SSeeUnityAd>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             conn.Note("type " + request.type);
             switch (request.type)
             {
@@ -344,15 +302,9 @@ namespace StandIn
         }
 
         // A video of a type that was asked for has been watched: its finish reward (ServerSettings *E).
-        private void UnityADFinish(Connection conn, byte[] data)
+        private void UnityADFinish(Connection conn, RoleRecord role, byte[] data)
         {
             C2SSeeUnityAdFinish request = Connection.Read<C2SSeeUnityAdFinish>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             conn.Note("type " + request.type);
             if (!role.Store.PendingAds.Remove(request.type))
             {
@@ -379,15 +331,9 @@ namespace StandIn
 
         // The client's report of a finished match: gold for the rank (loot.json, as FightEnd showed it),
         // experience for the match and its kills, levels from playerlevel.json; sc is the gold.
-        private void BattleEnd(Connection conn, byte[] data)
+        private void BattleEnd(Connection conn, RoleRecord role, byte[] data)
         {
             C2SBattleEnd request = Connection.Read<C2SBattleEnd>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             int kills = Math.Max(0, request.killNum);
             int gold;
             if (!_rankGold.TryGetValue(request.rank, out gold))
@@ -420,14 +366,8 @@ namespace StandIn
 
         // The boxes of box.json as the role sees them: a free box (type 1) with the seconds until it opens again,
         // a bought one with its gold cost (UIBoxItem shows remTime as either).
-        private void PieceBoxQuery(Connection conn, byte[] data)
+        private void PieceBoxQuery(Connection conn, RoleRecord role, byte[] data)
         {
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             S2CPieceBoxQuery reply = new S2CPieceBoxQuery();
             foreach (BoxRow row in _boxes.Values)
             {
@@ -439,15 +379,9 @@ namespace StandIn
 
         // Opens a box: a free one when its time has come (and again after box.json's time), a bought one for its
         // cost in gold. What it holds (box.json item and count) comes in the update, then the box's new state.
-        private void OpenPieceBox(Connection conn, byte[] data)
+        private void OpenPieceBox(Connection conn, RoleRecord role, byte[] data)
         {
             C2SOpenPieceBox request = Connection.Read<C2SOpenPieceBox>(data);
-            RoleRecord role = conn.Role;
-            if (role == null)
-            {
-                conn.SendError(ErrorCodes.RoleNotFound);
-                return;
-            }
             BoxRow row;
             if (!_boxes.TryGetValue(request.boxID, out row))
             {
