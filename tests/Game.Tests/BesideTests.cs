@@ -24,46 +24,12 @@ public class BesideTests : IDisposable
         Play.End();
     }
 
-    static void ToLogin(bool keepPrefs = false)
-    {
-        Play.Start(keepPrefs: keepPrefs);
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
-    }
-
-    // Guest login and a new role, up to the lobby.
-    static void NewGuestInLobby(string name = null)
-    {
-        ToLogin();
-        Play.Do("click FastLoginButton");
-        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
-        if (name != null)
-            Play.Do("type playerName " + name);
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Title");
-    }
-
-    static List<string> Log(Action run)
-    {
-        var log = new List<string>();
-        Debug.Output = line => { lock (log) log.Add(line); Console.WriteLine(line); };
-        try
-        {
-            run();
-        }
-        finally
-        {
-            Debug.Output = Console.WriteLine;
-        }
-        return log;
-    }
-
     [Fact]
     public void OpeningTheAppAndLoggingInReachTheAnalytics()
     {
-        var log = Log(() =>
+        var log = Play.Log(() =>
         {
-            ToLogin();
+            Play.ToLogin();
             Play.Do("click FastLoginButton");
             Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
         });
@@ -76,7 +42,7 @@ public class BesideTests : IDisposable
         Assert.Equal("fOpenApp", PlayerPrefs.GetString("fOpenApp"));
 
         // The next start of the same install: the first-time events are not sent again.
-        log = Log(() => ToLogin(keepPrefs: true));
+        log = Play.Log(() => Play.ToLogin(keepPrefs: true));
         Assert.Contains("[Umeng] Event 20180802EnterApp", log);
         Assert.DoesNotContain("[Umeng] Event fOpenApp", log);
         Assert.DoesNotContain("[Umeng] Event fJoinLoginUI", log);
@@ -85,8 +51,8 @@ public class BesideTests : IDisposable
     [Fact]
     public void BonusUseAndPayReachUmeng()
     {
-        NewGuestInLobby();
-        var log = Log(() =>
+        Play.NewGuest();
+        var log = Play.Log(() =>
         {
             AnalyticsWrapper.Instance.GetItem(true, ServerManager.s_videoADTitleS, null, 0, 0, Umeng.GA.BonusSource.Source10);
             AnalyticsWrapper.Instance.UseItem("changeName", 1, 100);
@@ -103,8 +69,8 @@ public class BesideTests : IDisposable
     [Fact]
     public void FiveErrorsAreUploadedToTheLogServer()
     {
-        NewGuestInLobby("Rider");
-        ToLogin();
+        Play.NewGuest("Rider");
+        Play.ToLogin();
         Play.Do("click FastLoginButton");
         Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
         Play.Do("type playerName Rider");
@@ -128,7 +94,7 @@ public class BesideTests : IDisposable
     [Fact]
     public void TheFpsCounterCountsOnlyOnceEnabled()
     {
-        ToLogin();
+        Play.ToLogin();
         FieldInfo lastFps = typeof(EldaTec.FpsCounter).GetField("mLastFps", BindingFlags.Static | BindingFlags.NonPublic);
         lastFps.SetValue(null, 0L);
         EldaTec.FpsCounter counter = DebugManager.Instance.fpsCounter;
@@ -154,7 +120,7 @@ public class BesideTests : IDisposable
     [Fact]
     public void ParticlesGrowWhileTheFrameRateHolds()
     {
-        ToLogin();
+        Play.ToLogin();
         var effect = new GameObject("effect");
         var particles = effect.AddComponent<ParticleSystem>();
         effect.AddComponent<ParticleAmountIncreaser>();
@@ -177,7 +143,7 @@ public class BesideTests : IDisposable
     [Fact]
     public void VitalityRegeneratesOnTheSecondTimer()
     {
-        NewGuestInLobby();
+        Play.NewGuest();
         Delegate[] listeners = TimerManager.Instance.OnTimerBySecond.GetInvocationList();
         Assert.Contains(listeners, d => d.Target == (object)DataManager.Instance);
         Assert.Contains(listeners, d => d.Target == (object)GameLogicManager.Instance);
@@ -211,7 +177,7 @@ public class BesideTests : IDisposable
     [Fact]
     public void AHotUpdateReplacesTheSettingsAndRobotTables()
     {
-        ToLogin();
+        Play.ToLogin();
         DataManager data = DataManager.Instance;
         int settings = data.CurGlobalConfig.dataList.Count;
         int types = data.robotTypeList.dataList.Count;

@@ -24,19 +24,6 @@ public class ChatTests : IDisposable
         Play.End();
     }
 
-    // Guest login and a new role, up to the lobby.
-    static void NewGuestInLobby(string name)
-    {
-        Play.Start();
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
-        Play.Do("click FastLoginButton");
-        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
-        Play.Do("type playerName " + name);
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Title");
-    }
-
     static string[] Lines()
     {
         return UnityEngine.Object.FindObjectsOfType<ChatOtherItem>().Select(i => i.msgText.text).ToArray();
@@ -57,7 +44,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void WorldChatRefusesEmptyWaitsBetweenLinesAndShowsThem()
     {
-        NewGuestInLobby("Ann");
+        Play.NewGuest("Ann");
         Play.Do("click chatPanel");
         Play.Do("click sendBtn");
         Assert.Equal(Localization.Get("IDS_DES_CHAT_EMPTY"), Play.Text("prompt/Image/Text"));
@@ -81,7 +68,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void TranslateReplacesTheLine()
     {
-        NewGuestInLobby("Ann");
+        Play.NewGuest("Ann");
         Play.Do("click chatPanel");
         bob.Chat(E_CHAT_CHANNEL.World, "hello");
         Play.Until(() => Lines().Length == 1);
@@ -92,7 +79,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void AddingAFriendFromAChatHead()
     {
-        NewGuestInLobby("Ann");
+        Play.NewGuest("Ann");
         Play.Do("click chatPanel");
         bob.Chat(E_CHAT_CHANNEL.World, "hello");
         Play.Until(() => Lines().Length == 1);
@@ -108,7 +95,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void FriendsListShowsOnlineThenLastSeen()
     {
-        NewGuestInLobby("Ann");
+        Play.NewGuest("Ann");
         BobAddsMe();
         Play.Do("click chatPanel");
         Play.Do("click FriendButton");
@@ -129,7 +116,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void DeletingAFriendAsksThenRemoves()
     {
-        NewGuestInLobby("Ann");
+        Play.NewGuest("Ann");
         BobAddsMe();
         Play.Do("click chatPanel");
         Play.Do("click FriendButton");
@@ -150,7 +137,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void PrivateLinesAreKeptPerFriend()
     {
-        NewGuestInLobby("Ann");
+        Play.NewGuest("Ann");
         BobAddsMe();
         Play.Do("click chatPanel");
         bob.Chat(E_CHAT_CHANNEL.Private, "psst", Me);

@@ -20,21 +20,6 @@ public class FightTimelineTests : IDisposable
         Play.End();
     }
 
-    // Guest login and a new role, up to the lobby, declining the tutorial.
-    static void NewGuestInLobby()
-    {
-        Play.Start();
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
-        Play.Do("click FastLoginButton");
-        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Title");
-        Play.Until(() => Play.Shown("OldPlayerButton"));
-        Play.Do("click OldPlayerButton");
-        Play.Do("click OKButton");
-    }
-
     // Play from the lobby, up to the fight's beginning in the Map scene.
     static void ToFight()
     {
@@ -71,7 +56,7 @@ public class FightTimelineTests : IDisposable
     [Fact]
     public void ThePlaneCarriesThePlayerWhoDropsAndLands()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToFight();
         // The countdown to the take-off.
         Play.Until(() => (Play.Text("UIMessageBox/prompt/Image/Text") ?? "").StartsWith("距离飞机起飞还有 "));
@@ -114,7 +99,7 @@ public class FightTimelineTests : IDisposable
     [Fact]
     public void ThePoisonRingCountsDownShrinksAndKillsOutsideIt()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToFight();
         Frames(Landed);
         PoisonRingManager ring = PoisonRingManager.Instance;
@@ -152,7 +137,7 @@ public class FightTimelineTests : IDisposable
     [Fact]
     public void AnAirdropFliesFallsAndOpensIntoItems()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToFight();
         // The supply plane's route on the small map.
         Frames(() => GameMain.Instance.airDropManager.airDropDataDict.ContainsKey(1));
@@ -199,7 +184,7 @@ public class FightTimelineTests : IDisposable
     [Fact]
     public void ASilentMapLinkReconnectsAndCatchesUp()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToFight();
         Frames(Landed);
         StandIn.Room room = DropMapLink();
@@ -218,7 +203,7 @@ public class FightTimelineTests : IDisposable
     [Fact]
     public void AMapErrorOnReconnectEndsTheMatch()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToFight();
         Frames(Landed);
         StandIn.Room room = DropMapLink();

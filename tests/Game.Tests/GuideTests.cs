@@ -19,9 +19,7 @@ public class GuideTests : IDisposable
     // Guest login and a new role (level 1), up to the lobby with the tutorial offered.
     static void NewGuestInLobby(bool keepPrefs = false)
     {
-        Play.Start(keepPrefs: keepPrefs);
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
+        Play.ToLogin(keepPrefs);
         Play.Do("click FastLoginButton");
         if (!keepPrefs)
         {

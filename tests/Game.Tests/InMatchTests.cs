@@ -18,41 +18,13 @@ public class InMatchTests : IDisposable
         Play.End();
     }
 
-    // Guest login and a new role, up to the lobby, declining the tutorial; then Play, up to the fight.
-    static PlayerActor ToFight()
-    {
-        Play.Start();
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
-        Play.Do("click FastLoginButton");
-        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Title");
-        Play.Until(() => Play.Shown("OldPlayerButton"));
-        Play.Do("click OldPlayerButton");
-        Play.Do("click OKButton");
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Map", 20);
-        Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
-        // The bots stay where they are: the jobs here are the human's.
-        GameMain.Instance.AIBehaviourSetting(false);
-        return GameMain.Instance.localPlayerActor;
-    }
-
-    // Frames of game time.
-    static void Frames(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 1f / 30f)
-            EngineHost.Frame(1f / 30f);
-    }
-
     [Fact]
     public void TheJoystickWalksThePlayerWhereItPointsAtItsSpeed()
     {
-        PlayerActor me = ToFight();
+        PlayerActor me = Play.ToFight();
         Vector3 from = me.transform.position;
         Play.Do("drag Joystick/Joystick 100 0 1");
-        Frames(1.2f);
+        Play.Frames(1.2f);
         Vector3 walked = me.transform.position - from;
         Assert.True(walked.x > 0, "walked " + walked);
         Assert.InRange(Math.Abs(walked.z), 0, 0.01f);
@@ -64,50 +36,29 @@ public class InMatchTests : IDisposable
     [Fact]
     public void InTheRiverThePlayerWalksSlowerUntilItIsOut()
     {
-        PlayerActor me = ToFight();
+        PlayerActor me = Play.ToFight();
         me.transform.position = new Vector3(148, 15.23f, 200);
-        Frames(0.2f);
+        Play.Frames(0.2f);
         float water = (float)DataManager.Instance.CurGlobalConfig.getConfig("moveSpeed_water");
         Vector3 from = me.transform.position;
         Play.Do("drag Joystick/Joystick 100 0 1");
-        Frames(1.2f);
+        Play.Frames(1.2f);
         float walked = me.transform.position.x - from.x;
         Assert.InRange(walked, 0.7f * water * me.roleData.MoveSpeed, 1.1f * water * me.roleData.MoveSpeed);
         Assert.True(me.wave.activeSelf);
         me.transform.position = new Vector3(165, 15.23f, 200);
-        Frames(0.2f);
+        Play.Frames(0.2f);
         Assert.Equal(1f, (float)me.roleData.MoveSpeedPercent);
         Assert.False(me.wave.activeSelf);
-    }
-
-    // The bot nearest to the player, moved to stand at the offset from it.
-    static AIActor BotAt(PlayerActor me, Vector3 offset)
-    {
-        AIActor bot = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().First();
-        bot.transform.position = me.transform.position + offset;
-        bot.agentObj.transform.position = bot.transform.position;
-        return bot;
-    }
-
-    static int Hp(Role role)
-    {
-        return (int)role.roleData.propDict[RolePropKey.Hp];
-    }
-
-    // An item put on the map where the player stands: it walks over it.
-    static void ItemUnder(PlayerActor me, string itemId, int num, int id)
-    {
-        GameMain.Instance.PutItemToMapRPCLoc(id, itemId, me.transform.position, num, false);
-        Frames(0.2f);
     }
 
     [Fact]
     public void RollMovesThePlayerAlongItsRange()
     {
-        PlayerActor me = ToFight();
+        PlayerActor me = Play.ToFight();
         Vector3 from = me.transform.position;
         Play.Do("drag icon4 0 100");
-        Frames(1f);
+        Play.Frames(1f);
         Vector3 rolled = me.transform.position - from;
         int range = DataManager.Instance.skillInfoList.GetData(5000).atkRangeVar;
         Assert.InRange(rolled.z, range * 0.8f, range * 1.2f);
@@ -118,48 +69,48 @@ public class InMatchTests : IDisposable
     [Fact]
     public void TheFistHitsABotInFrontLessItsLife()
     {
-        PlayerActor me = ToFight();
-        AIActor bot = BotAt(me, new Vector3(0.8f, 0, 0));
-        int hp = Hp(bot);
+        PlayerActor me = Play.ToFight();
+        AIActor bot = Play.BotAt(me, new Vector3(0.8f, 0, 0));
+        int hp = Play.Hp(bot);
         Play.Do("drag icon0 100 0");
-        Frames(1f);
-        Assert.Equal(hp - int.Parse(DataManager.Instance.skillInfoList.GetData(1001).atk), Hp(bot));
+        Play.Frames(1f);
+        Assert.Equal(hp - int.Parse(DataManager.Instance.skillInfoList.GetData(1001).atk), Play.Hp(bot));
     }
 
     [Fact]
     public void APickedUpGunShootsItsAmmunitionAtABotAndCoolsDown()
     {
-        PlayerActor me = ToFight();
-        ItemUnder(me, "handgun", 15, 90001);
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "handgun", 15);
         Assert.Equal(15, (int)me.roleData.itemNumDict["handgun"]);
         Assert.Equal("15/60", Play.Text("icon1/UISkillButton(Clone)/numText"));
-        AIActor bot = BotAt(me, new Vector3(6, 0, 0));
-        int hp = Hp(bot);
+        AIActor bot = Play.BotAt(me, new Vector3(6, 0, 0));
+        int hp = Play.Hp(bot);
         Play.Do("drag icon1 100 0");
-        Frames(1f);
+        Play.Frames(1f);
         Assert.Equal("14/60", Play.Text("icon1/UISkillButton(Clone)/numText"));
-        Assert.Equal(hp - 15, Hp(bot));
+        Assert.Equal(hp - 15, Play.Hp(bot));
         // Released again at once: the cooldown holds the second shot back.
         Play.Do("drag icon1 100 0");
-        Frames(0.3f);
+        Play.Frames(0.3f);
         Play.Do("drag icon1 100 0");
-        Frames(0.3f);
+        Play.Frames(0.3f);
         Assert.True((int)me.roleData.itemNumDict["handgun"] >= 12);
     }
 
     [Fact]
     public void ReleasingOverTheCancelAreaCancelsTheShot()
     {
-        PlayerActor me = ToFight();
-        ItemUnder(me, "handgun", 15, 90001);
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "handgun", 15);
         Vector2 cancel = GameMain.Instance.cancelSkillPos + GameMain.Instance.cancelSkillSize / 2;
         Vector2 at = UnityEngine.EventSystems.PointerInput.ScreenPoint(Commands.Find<Joystick>("icon1/UISkillButton(Clone)/joystick")?.gameObject ?? Commands.Find<Transform>("icon1").GetComponentInChildren<Joystick>().gameObject);
         Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag icon1 {0} {1} 1", cancel.x - at.x, cancel.y - at.y));
-        Frames(0.5f);
+        Play.Frames(0.5f);
         // While held, the assist shows the gun's range round the player.
         Assert.True(GameMain.Instance.skillAssist.gameObject.activeSelf);
         Assert.Equal(DataManager.Instance.skillInfoList.GetData(2001).atkDistance, GameMain.Instance.skillAssist.skillRnage.transform.localScale.x);
-        Frames(1f);
+        Play.Frames(1f);
         Assert.Equal(15, (int)me.roleData.itemNumDict["handgun"]);
         Assert.False(GameMain.Instance.skillAssist.gameObject.activeSelf);
     }
@@ -167,20 +118,20 @@ public class InMatchTests : IDisposable
     [Fact]
     public void APotionCountsDownAndHealsUnlessMoving()
     {
-        PlayerActor me = ToFight();
-        ItemUnder(me, "potion_hp_1", 2, 90002);
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "potion_hp_1", 2);
         GameMain.Instance.RefreshHp(me.roleData.id, 0, 50, "");
         Play.Do("click icon7/UISkillButton(Clone)/btnSkill");
         Assert.True(Play.Shown("cureInfo"));
-        Frames(1f);
+        Play.Frames(1f);
         // Walking interrupts it: no heal, the potion kept.
         Play.Do("drag Joystick/Joystick 100 0 0.5");
-        Frames(3.5f);
-        Assert.Equal(50, Hp(me));
+        Play.Frames(3.5f);
+        Assert.Equal(50, Play.Hp(me));
         Assert.Equal(2, (int)me.roleData.itemNumDict["potion_hp_1"]);
         Play.Do("click icon7/UISkillButton(Clone)/btnSkill");
-        Frames(3.5f);
-        Assert.Equal(50 + DataManager.Instance.itemDataList.itemDict["potion_hp_1"].var3, Hp(me));
+        Play.Frames(3.5f);
+        Assert.Equal(50 + DataManager.Instance.itemDataList.itemDict["potion_hp_1"].var3, Play.Hp(me));
         Assert.Equal(1, (int)me.roleData.itemNumDict["potion_hp_1"]);
         Assert.False(Play.Shown("cureInfo"));
     }
@@ -188,14 +139,14 @@ public class InMatchTests : IDisposable
     [Fact]
     public void ADeadBotDropsABoxThatOpensAndSpreadsItsItems()
     {
-        PlayerActor me = ToFight();
-        AIActor bot = BotAt(me, new Vector3(0, 0, 0));
+        PlayerActor me = Play.ToFight();
+        AIActor bot = Play.BotAt(me, new Vector3(0, 0, 0));
         int cells = GameMain.Instance.mapCellDict.Count;
         GameMain.Instance.PlayerDead(bot.roleData.id, me.roleData.id, 1001, "", me.roleData.nickName);
-        Frames(0.5f);
+        Play.Frames(0.5f);
         MapCell box = GameMain.Instance.mapCellDict.Values.Single(c => c.itemData.id == "die_box");
         Assert.True(Play.Shown("cureInfo"));
-        Frames((float)DataManager.Instance.CurGlobalConfig.getConfig("open_box_time") + 2f);
+        Play.Frames((float)DataManager.Instance.CurGlobalConfig.getConfig("open_box_time") + 2f);
         Assert.DoesNotContain(box, GameMain.Instance.mapCellDict.Values);
         Assert.True(GameMain.Instance.mapCellDict.Count > cells);
     }
@@ -203,15 +154,15 @@ public class InMatchTests : IDisposable
     [Fact]
     public void TheHudCountsAliveAndKillsAndFeedsOneLineASecond()
     {
-        PlayerActor me = ToFight();
+        PlayerActor me = Play.ToFight();
         var bots = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().Take(2).ToList();
         foreach (AIActor bot in bots)
             GameMain.Instance.PlayerDead(bot.roleData.id, me.roleData.id, 1001, "", me.roleData.nickName);
         Play.Until(() => Play.Text("aliveNumText") == "18");
         Assert.Equal("2", Play.Text("killNumText"));
-        Frames(1f);
+        Play.Frames(1f);
         var lines = GameMain.Instance.killInfoLabelQuene.ToList();
-        Frames(1f);
+        Play.Frames(1f);
         Assert.True(GameMain.Instance.killInfoLabelQuene.Count > lines.Count);
         Assert.Contains(bots[0].roleData.nickName, GameMain.Instance.killInfoLabelQuene.First().GetComponent<UnityEngine.UI.Text>().text);
         Assert.EndsWith("ms", Play.Text("pingLabelText"));

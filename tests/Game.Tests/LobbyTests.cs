@@ -18,23 +18,6 @@ public class LobbyTests : IDisposable
         Play.End();
     }
 
-    // Guest login and a new role, up to the lobby, with the guide prompt declined.
-    static void NewGuestInLobby(string name = null)
-    {
-        Play.Start();
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
-        Play.Do("click FastLoginButton");
-        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
-        if (name != null)
-            Play.Do("type playerName " + name);
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Title");
-        Play.Until(() => Play.Shown("UIGuide(Clone)/OldPlayerButton"));
-        Play.Do("click OldPlayerButton");
-        Play.Do("click OKButton");
-    }
-
     static void ToSettings()
     {
         Play.Do("click UITitle(Clone)/headIcon");
@@ -46,21 +29,6 @@ public class LobbyTests : IDisposable
         return Commands.Find<Image>(name)?.sprite?.name;
     }
 
-    static List<string> Log(Action run)
-    {
-        var log = new List<string>();
-        Debug.Output = line => { log.Add(line); Console.WriteLine(line); };
-        try
-        {
-            run();
-        }
-        finally
-        {
-            Debug.Output = Console.WriteLine;
-        }
-        return log;
-    }
-
     int[] Props()
     {
         return Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.props.ToArray();
@@ -69,7 +37,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void TheLobbyShowsTheProfileAndTheTopBarOpensTheMarket()
     {
-        NewGuestInLobby("Rider");
+        Play.NewGuestInLobby("Rider");
         int[] props = Props();
         Assert.Equal("Rider", Play.Text("UITitle(Clone)/nameText"));
         Assert.Equal("Lv." + props[(int)PropKey.Level], Play.Text("UITitle(Clone)/lvText"));
@@ -101,7 +69,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void ChoosingARegionSetsTheCurrentRegion()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         Assert.Equal(EldaTec.Localization.Get("IDS_NAME_SEVER_EU"), Play.Text("UITitle(Clone)/dropdown/Label"));
         Play.Do("select UITitle(Clone)/dropdown 2");
         Assert.Equal(EldaTec.Localization.Get("IDS_NAME_SEVER_ASIA"), Play.Text("UITitle(Clone)/dropdown/Label"));
@@ -113,7 +81,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void ANewNicknameCostsGold()
     {
-        NewGuestInLobby("Rider");
+        Play.NewGuestInLobby("Rider");
         int gold = Props()[(int)PropKey.Gold];
         int cost = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("fix_name_need_gold");
         ToSettings();
@@ -146,7 +114,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void TheHeadPageListsOwnedPortraitsFirstAndChangesTheHead()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToSettings();
         Play.Do("click UIPlayerSetting(Clone)/headIcon");
         Play.Until(() => Sprite("headItemPrefab(Clone)/head2/headIcon") != null);
@@ -168,7 +136,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void TheHeadListChangesTheHead()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToSettings();
         Play.Do("click UIPlayerSetting(Clone)/ChangeButton");
         Play.Until(() => Play.Shown("HeadPanel/head_soldier(Clone)"));
@@ -191,7 +159,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void TheFramePageListsOwnedFramesFirstAndChangesTheFrame()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         // Level 10 unlocks the second frame.
         Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.props[(int)PropKey.Level] = 10;
         ToSettings();
@@ -214,7 +182,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void TheFrameListChangesTheFrame()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.props[(int)PropKey.Level] = 10;
         ToSettings();
         Play.Do("click UIPlayerSetting(Clone)/ChangeButton");
@@ -235,7 +203,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void AGuestBindsAnAccount()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToSettings();
         Play.Do("click BindPanel/BindButton");
         Play.Do("type UIAcountBind(Clone)/accountInput rider");
@@ -264,9 +232,9 @@ public class LobbyTests : IDisposable
     [Fact]
     public void TheAboutLinksOpenTheirUrls()
     {
-        var log = Log(() =>
+        var log = Play.Log(() =>
         {
-            NewGuestInLobby();
+            Play.NewGuestInLobby();
             ToSettings();
             Play.Do("click AboutButton");
             Play.Do("click about/item1");
@@ -287,9 +255,9 @@ public class LobbyTests : IDisposable
         {
             List<string> log = null;
             int roleId = 0;
-            log = Log(() =>
+            log = Play.Log(() =>
             {
-                NewGuestInLobby();
+                Play.NewGuestInLobby();
                 roleId = PlayerData.Instance.role_mine.roleID;
                 ToSettings();
                 Play.Do("click AboutButton");
@@ -314,9 +282,9 @@ public class LobbyTests : IDisposable
         Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
         try
         {
-            var log = Log(() =>
+            var log = Play.Log(() =>
             {
-                NewGuestInLobby();
+                Play.NewGuestInLobby();
                 ToSettings();
                 Play.Do("click AboutButton");
                 Play.Do("click about/item4");

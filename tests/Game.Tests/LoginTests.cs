@@ -16,49 +16,15 @@ public class LoginTests : IDisposable
         Play.End();
     }
 
-    static void ToLogin(bool keepPrefs = false)
-    {
-        Play.Start(keepPrefs: keepPrefs);
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
-    }
-
-    // Guest login and a new role, up to the lobby.
-    static void NewGuestInLobby(string name = null)
-    {
-        ToLogin();
-        Play.Do("click FastLoginButton");
-        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
-        if (name != null)
-            Play.Do("type playerName " + name);
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Title");
-    }
-
-    static List<string> Log(Action run)
-    {
-        var log = new List<string>();
-        Debug.Output = line => { log.Add(line); Console.WriteLine(line); };
-        try
-        {
-            run();
-        }
-        finally
-        {
-            Debug.Output = Console.WriteLine;
-        }
-        return log;
-    }
-
     [Fact]
     public void ForceUpdateBlocksWithTheUpdateLink()
     {
         ServerManager.s_needForceUpdate = 1;
         try
         {
-            var log = Log(() =>
+            var log = Play.Log(() =>
             {
-                ToLogin();
+                Play.ToLogin();
                 Assert.Equal(EldaTec.Localization.Get("IDS_DES_VERSION_UPDATE"), Play.Text("promptWithOK/Image/Text"));
                 Assert.False(Play.Shown("FastLoginButton"));
                 Play.Do("click btnOk");
@@ -79,7 +45,7 @@ public class LoginTests : IDisposable
         ServerManager.serverNoticeContent = "Back at noon.";
         try
         {
-            ToLogin();
+            Play.ToLogin();
             Assert.Equal("Maintenance", Play.Text("UINotice/Title"));
             Assert.Equal("Back at noon.", Play.Text("UINotice/NoticeContent"));
             Play.Do("click UINotice/CloseButton");
@@ -98,7 +64,7 @@ public class LoginTests : IDisposable
         Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
         try
         {
-            ToLogin();
+            Play.ToLogin();
             Assert.True(Play.Shown("gdprObj"));
             Play.Do("click gdprObj/AgreeButton");
             Assert.True(Play.Shown("UserAgreementPanel"));
@@ -118,9 +84,9 @@ public class LoginTests : IDisposable
         Environment.SetEnvironmentVariable("LC_ALL", "fr_FR.UTF-8");
         try
         {
-            var log = Log(() =>
+            var log = Play.Log(() =>
             {
-                ToLogin();
+                Play.ToLogin();
                 Play.Do("click gdprObj/ExitButton");
             });
             Assert.Contains("Application.Quit", log);
@@ -135,7 +101,7 @@ public class LoginTests : IDisposable
     [Fact]
     public void GuestCreatesARoleAndEntersTheLobby()
     {
-        ToLogin();
+        Play.ToLogin();
         Play.Do("click FastLoginButton");
         Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
         string first = Commands.Find<UnityEngine.UI.InputField>("playerName").text;
@@ -155,8 +121,8 @@ public class LoginTests : IDisposable
     [Fact]
     public void ATakenNameShowsItsError()
     {
-        NewGuestInLobby("Rider");
-        ToLogin();
+        Play.NewGuest("Rider");
+        Play.ToLogin();
         Play.Do("click FastLoginButton");
         Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
         Play.Do("type playerName Rider");
@@ -169,7 +135,7 @@ public class LoginTests : IDisposable
     [Fact]
     public void RegisterThenLogInWithTheAccount()
     {
-        ToLogin();
+        Play.ToLogin();
         Play.Do("click loginButton");
         Play.Do("click uiLogin/RegistButton");
         Play.Do("type uiRegisterAccount/accountInput rider@example.com");
@@ -186,7 +152,7 @@ public class LoginTests : IDisposable
 
         // The same account from a new install: bad input is refused, a wrong password shows the
         // server's error, the right one enters the lobby.
-        ToLogin();
+        Play.ToLogin();
         Play.Do("click loginButton");
         Play.Do("type uiLogin/accountInput rider");
         Play.Do("click uiLogin/LoginButton");
@@ -205,7 +171,7 @@ public class LoginTests : IDisposable
     [Fact]
     public void ASavedLoginLogsInWithoutAClick()
     {
-        NewGuestInLobby();
+        Play.NewGuest();
         Play.Start(keepPrefs: true);
         Play.Until(() => Play.Scene == "Title");
     }
@@ -213,7 +179,7 @@ public class LoginTests : IDisposable
     [Fact]
     public void OldGoldIsUploadedOnceForARoleWithoutGold()
     {
-        NewGuestInLobby();
+        Play.NewGuest();
         int roleId = PlayerData.Instance.role_mine.roleID;
         Play.Server.State.FindRole(roleId).Info.props[(int)EnumPlayerDataKey.EnumPlayerPropKey.Gold] = 0;
         PlayerPrefs.SetInt("gold", 250);

@@ -39,21 +39,6 @@ public class MatchTests : IDisposable
         return () => System.Threading.Volatile.Read(ref asked);
     }
 
-    // Guest login and a new role, up to the lobby, declining the tutorial.
-    static void NewGuestInLobby()
-    {
-        Play.Start();
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
-        Play.Do("click FastLoginButton");
-        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Title");
-        Play.Until(() => Play.Shown("OldPlayerButton"));
-        Play.Do("click OldPlayerButton");
-        Play.Do("click OKButton");
-    }
-
     // Play from the lobby, up to the fight's beginning in the Map scene.
     static void ToFight()
     {
@@ -78,7 +63,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void ARoomFoundLoadsTheMapWithBotsAtTheBirthSlots()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         int vitality = PlayerData.Instance.vitality;
         Play.Do("click PlayButton");
         ToFight();
@@ -101,7 +86,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void BotsArmThemselvesHuntAndShoot()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToFight();
         var bots = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().ToList();
         Assert.All(bots, b => Assert.True(b.enabled));
@@ -115,7 +100,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void TheHumansDeathShowsTheResultAndReportsTheBattle()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToFight();
         var output = new System.IO.StringWriter();
         var console = Console.Out;
@@ -143,7 +128,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void CloseReturnsToTheLobby()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         ToFight();
         GameMain.Instance.PlayerDead(PlayerData.Instance.roomPos);
         Fight(() => Play.Shown("uiGameResult"), 20);
@@ -156,7 +141,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void TheWaitCountsUpAndBackLeavesTheQueue()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         Func<int> asked = HoldRooms();
         var output = Listen();
         Play.Do("click PlayButton");
@@ -177,7 +162,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void ATimeoutShowsItsMessageAndAsksAgain()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         Func<int> asked = HoldRooms();
         var output = Listen();
         Play.Do("click PlayButton");
@@ -200,7 +185,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void ARefusedConnectionShowsItsMessage()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         // A room whose map server nobody listens on.
         var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         probe.Start();
@@ -219,7 +204,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void TheRoomShowsTheLoadingThenTheMap()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         Assert.False(Play.Shown("uiRoom"));
         Play.Do("click PlayButton");
         UIRoomNew room = Commands.Find<UITitle>("UITitle(Clone)").uiRoom;
@@ -256,7 +241,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void RestartWithEnoughVitalityRequeuesFromTheLobby()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         int vitality = PlayerData.Instance.vitality;
         ToFight();
         int room = PlayerData.Instance.roomID;
@@ -272,7 +257,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void RestartShortOfVitalityShowsItsMessage()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         // The role has vitality for one match only.
         Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.vatality = StandIn.StoreHandlers.GameConsumeVit;
         SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_QueryVitality, new ProtoCode.C2SQueryVitality());
@@ -289,7 +274,7 @@ public class MatchTests : IDisposable
     [Fact]
     public void TheInterstitialAfterEveryAdGameNumMatches()
     {
-        NewGuestInLobby();
+        Play.NewGuestInLobby();
         Assert.Equal(3, ServerManager.s_adGameNum);
         var requested = new List<string>();
         Action<string> onLoaded = unit => requested.Add(unit);

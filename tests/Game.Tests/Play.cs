@@ -1,7 +1,10 @@
 // Test helper: a fresh run of the player loop with the host's scene list and its own prefs folder,
-// the stand-in server on free loopback ports, and the Player's typed commands.
+// the stand-in server on free loopback ports, the Player's typed commands, and the steps the tests
+// share (a new guest up to the lobby or the fight, bots placed, frames of game time).
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -114,5 +117,96 @@ public static class Play
     public static string Text(string name)
     {
         return Commands.Find<UnityEngine.UI.Text>(name)?.text;
+    }
+
+    // The login screen of a new run.
+    public static void ToLogin(bool keepPrefs = false)
+    {
+        Start(keepPrefs: keepPrefs);
+        Until(() => Scene == "PreBoot");
+        EngineHost.Frame(1f / 30f);
+    }
+
+    // A new guest role (with the name given, or the one the game draws), up to the lobby scene.
+    public static void NewGuest(string name = null)
+    {
+        ToLogin();
+        Do("click FastLoginButton");
+        Until(() => Shown("UISelectRole/PlayButton"));
+        if (name != null)
+            Do("type playerName " + name);
+        Do("click PlayButton");
+        Until(() => Scene == "Title");
+    }
+
+    // A new guest in the lobby, the tutorial's offer declined.
+    public static void NewGuestInLobby(string name = null)
+    {
+        NewGuest(name);
+        Until(() => Shown("OldPlayerButton"));
+        Do("click OldPlayerButton");
+        Do("click OKButton");
+    }
+
+    // The game's log lines while run runs.
+    public static List<string> Log(Action run)
+    {
+        var log = new List<string>();
+        UnityEngine.Debug.Output = line => { lock (log) log.Add(line); Console.WriteLine(line); };
+        try
+        {
+            run();
+        }
+        finally
+        {
+            UnityEngine.Debug.Output = Console.WriteLine;
+        }
+        return log;
+    }
+
+    // A new guest in the lobby, then Play, up to the fight; the bots stay where they are, as the jobs
+    // watched are the human's.
+    public static PlayerActor ToFight()
+    {
+        NewGuestInLobby();
+        Do("click PlayButton");
+        Until(() => Scene == "Map", 20);
+        Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
+        GameMain.Instance.AIBehaviourSetting(false);
+        return GameMain.Instance.localPlayerActor;
+    }
+
+    // Frames of game time, with a check after each.
+    public static void Frames(float seconds, Action each = null)
+    {
+        for (float t = 0; t < seconds; t += 1f / 30f)
+        {
+            EngineHost.Frame(1f / 30f);
+            each?.Invoke();
+        }
+    }
+
+    // A bot moved to stand at the offset from the player.
+    public static AIActor BotAt(PlayerActor me, Vector3 offset, int index = 0)
+    {
+        AIActor bot = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().Skip(index).First();
+        bot.transform.position = me.transform.position + offset;
+        bot.agentObj.transform.position = bot.transform.position;
+        return bot;
+    }
+
+    static int item = 90100;
+
+    // An item put on the map where the player stands, which it walks over; answers the item's map id.
+    public static int ItemUnder(PlayerActor me, string itemId, int num)
+    {
+        GameMain.Instance.PutItemToMapRPCLoc(item, itemId, me.transform.position, num, false);
+        Frames(0.2f);
+        return item++;
+    }
+
+    public static int Hp(Role role)
+    {
+        return (int)role.roleData.propDict[RolePropKey.Hp];
     }
 }

@@ -19,66 +19,16 @@ public class ShotKindsTests : IDisposable
         Play.End();
     }
 
-    // As InMatchTests: guest login, a new role, Play, up to the fight; the bots stay where they are.
-    static PlayerActor ToFight()
-    {
-        Play.Start();
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
-        Play.Do("click FastLoginButton");
-        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Title");
-        Play.Until(() => Play.Shown("OldPlayerButton"));
-        Play.Do("click OldPlayerButton");
-        Play.Do("click OKButton");
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Map", 20);
-        Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 20);
-        GameMain.Instance.AIBehaviourSetting(false);
-        return GameMain.Instance.localPlayerActor;
-    }
-
-    static void Frames(float seconds, Action each = null)
-    {
-        for (float t = 0; t < seconds; t += 1f / 30f)
-        {
-            EngineHost.Frame(1f / 30f);
-            each?.Invoke();
-        }
-    }
-
-    static AIActor BotAt(PlayerActor me, Vector3 offset, int index = 0)
-    {
-        AIActor bot = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().Skip(index).First();
-        bot.transform.position = me.transform.position + offset;
-        bot.agentObj.transform.position = bot.transform.position;
-        return bot;
-    }
-
-    static int Hp(Role role)
-    {
-        return (int)role.roleData.propDict[RolePropKey.Hp];
-    }
-
     static int Num(PlayerActor me, string itemId)
     {
         return me.roleData.itemNumDict.ContainsKey(itemId) ? (int)me.roleData.itemNumDict[itemId] : 0;
-    }
-
-    static int item = 90100;
-
-    static void ItemUnder(PlayerActor me, string itemId, int num)
-    {
-        GameMain.Instance.PutItemToMapRPCLoc(item++, itemId, me.transform.position, num, false);
-        Frames(0.2f);
     }
 
     // The most bullets in flight at once while the frames play.
     static int MostBullets(float seconds)
     {
         int most = 0;
-        Frames(seconds, () => most = Math.Max(most, UnityEngine.Object.FindObjectsOfType<Bullet>().Count(b => !(b is Fist))
+        Play.Frames(seconds, () => most = Math.Max(most, UnityEngine.Object.FindObjectsOfType<Bullet>().Count(b => !(b is Fist))
             + UnityEngine.Object.FindObjectsOfType<ParabolaBullet>().Length));
         return most;
     }
@@ -94,23 +44,23 @@ public class ShotKindsTests : IDisposable
     [InlineData("flamethrower", 100, 3f, 4f)]
     public void EachKindOfShotMakesItsBulletsAndHurtsABot(string itemId, int num, float distance, float held)
     {
-        PlayerActor me = ToFight();
-        ItemUnder(me, itemId, num);
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, itemId, num);
         Assert.Equal(num, Num(me, itemId));
         ItemData data = DataManager.Instance.itemDataList.GetData(itemId);
         SkillInfoData skill = DataManager.Instance.skillInfoList.GetData(data.var1);
         string slot = "icon" + data.pos.Split(',')[0];
-        AIActor bot = BotAt(me, new Vector3(distance, 0, 0));
+        AIActor bot = Play.BotAt(me, new Vector3(distance, 0, 0));
         // The flames burn by the bot's own buff ticks, which begin after its idle time: this bot keeps
         // its update.
         bot.enabled = skill.atkRange == 6;
-        int hp = Hp(bot);
+        int hp = Play.Hp(bot);
         Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} 100 0 {1}", slot, held));
         int bullets = MostBullets(held + 1f);
         // The shots go by way of the server: real time for their echo.
-        Play.Until(() => Hp(bot) < hp, 5);
+        Play.Until(() => Play.Hp(bot) < hp, 5);
         bullets = Math.Max(bullets, MostBullets(1.5f));
-        int lost = hp - Hp(bot);
+        int lost = hp - Play.Hp(bot);
         int used = num - Num(me, itemId);
         string seen = itemId + ": bullets " + bullets + ", hp lost " + lost + ", used " + used;
         switch (skill.atkRange)
@@ -154,20 +104,20 @@ public class ShotKindsTests : IDisposable
     [Fact]
     public void TheSniperStretchesTheCameraAndShowsItsSightWhileHeld()
     {
-        PlayerActor me = ToFight();
-        ItemUnder(me, "awm", 5);
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "awm", 5);
         Camera camera = GameMain.Instance.cameraStretch.mainCamera;
         float fov = camera.fieldOfView;
-        AIActor bot = BotAt(me, new Vector3(5, 0, 0));
-        int hp = Hp(bot);
+        AIActor bot = Play.BotAt(me, new Vector3(5, 0, 0));
+        int hp = Play.Hp(bot);
         Play.Do("drag icon1 100 0 1.5");
-        Frames(1f);
+        Play.Frames(1f);
         Assert.True(camera.fieldOfView > fov, "field of view " + camera.fieldOfView);
         Assert.True(me.actor.sniper != null && me.actor.sniper.activeInHierarchy, "sight " + me.actor.sniper);
         // The shot goes by way of the server: real time for its echo.
-        Play.Until(() => Hp(bot) < hp, 5);
-        Frames(1.5f);
-        Assert.Equal(hp - 80, Hp(bot));
+        Play.Until(() => Play.Hp(bot) < hp, 5);
+        Play.Frames(1.5f);
+        Assert.Equal(hp - 80, Play.Hp(bot));
         Assert.Equal(4, Num(me, "awm"));
         Assert.InRange(camera.fieldOfView, fov - 0.01f, fov + 0.01f);
         Assert.Equal(EnumRoleAction.IDLE, me.actor.curAction);
@@ -190,25 +140,25 @@ public class ShotKindsTests : IDisposable
     [Fact]
     public void ABotsBulletHurtsThePlayerLessItsArmourAndAWallStopsIt()
     {
-        PlayerActor me = ToFight();
-        ItemUnder(me, "armor_1", 50);
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "armor_1", 50);
         ItemData armour = DataManager.Instance.itemDataList.GetData("armor_1");
         int atk = int.Parse(DataManager.Instance.skillInfoList.GetData(2001).atk);
-        AIActor bot = BotAt(me, new Vector3(3, 0, 0));
+        AIActor bot = Play.BotAt(me, new Vector3(3, 0, 0));
         BotShoots(bot, "handgun", me.transform.position);
-        Play.Until(() => Hp(me) < 100, 5);
-        Assert.Equal(100 - (int)(atk * (1 - float.Parse(armour.var2))), Hp(me));
+        Play.Until(() => Play.Hp(me) < 100, 5);
+        Assert.Equal(100 - (int)(atk * (1 - float.Parse(armour.var2))), Play.Hp(me));
         int left = 50 - (int)(atk * float.Parse(armour.var2));
         Assert.Equal(left, (int)me.roleData.Durability);
         Assert.Equal(left + "/" + armour.var1, Play.Text("icon6/UISkillButtonArmor(Clone)/numText"));
         // The wall of the scenery stands at x 135.
         me.transform.position = new Vector3(132, 15.23f, 200);
         bot.transform.position = bot.agentObj.transform.position = new Vector3(138, 15.23f, 200);
-        Frames(1.5f);
-        int hp = Hp(me);
+        Play.Frames(1.5f);
+        int hp = Play.Hp(me);
         BotShoots(bot, "handgun", me.transform.position);
-        Frames(2f);
-        Assert.Equal(hp, Hp(me));
+        Play.Frames(2f);
+        Assert.Equal(hp, Play.Hp(me));
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bullet>().Where(b => b.sender == bot));
     }
 
@@ -217,15 +167,15 @@ public class ShotKindsTests : IDisposable
     [Fact]
     public void TheColdGunSlowsThenFreezesABotUntilItWearsOff()
     {
-        PlayerActor me = ToFight();
-        ItemUnder(me, "coldgun", 10);
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "coldgun", 10);
         // Far enough that only the middle bullet of the spread of three reaches it.
-        AIActor bot = BotAt(me, new Vector3(9, 0, 0));
+        AIActor bot = Play.BotAt(me, new Vector3(9, 0, 0));
         Play.Do("drag icon1 100 0");
         Play.Until(() => bot.skillBufDict.ContainsKey(30), 5);
         Assert.Equal(1 - DataManager.Instance.skillBuffDataList.GetData(30).varFloat, bot.roleData.DecelerationPercent, 3);
         Assert.False(bot.roleData.IsFreezing());
-        Frames(1.2f);
+        Play.Frames(1.2f);
         Play.Do("drag icon1 100 0");
         Play.Until(() => bot.roleData.IsFreezing(), 5);
         Assert.False(bot.skillBufDict.ContainsKey(30));
@@ -239,24 +189,24 @@ public class ShotKindsTests : IDisposable
     [Fact]
     public void GrassHidesWhoIsInItFromThoseOutsideAndAHouseHidesItsRoof()
     {
-        PlayerActor me = ToFight();
-        AIActor bot = BotAt(me, Vector3.zero);
+        PlayerActor me = Play.ToFight();
+        AIActor bot = Play.BotAt(me, Vector3.zero);
         bot.transform.position = bot.agentObj.transform.position = new Vector3(121, 15.23f, 200);
-        Frames(0.2f);
+        Play.Frames(0.2f);
         Assert.False(bot.shadow.activeSelf);
         Assert.False(bot.roleInfo.gameObject.activeSelf);
         me.transform.position = new Vector3(119, 15.23f, 200);
-        Frames(0.2f);
+        Play.Frames(0.2f);
         Assert.True(bot.shadow.activeSelf);
         me.transform.position = new Vector3(110, 15.23f, 200);
-        Frames(0.2f);
+        Play.Frames(0.2f);
         Assert.False(bot.shadow.activeSelf);
         GameObject roof = GameObject.Find("Scenery/house/roof");
         me.transform.position = new Vector3(100, 15.23f, 200);
-        Frames(0.2f);
+        Play.Frames(0.2f);
         Assert.False(roof.activeSelf);
         me.transform.position = new Vector3(90, 15.23f, 200);
-        Frames(0.2f);
+        Play.Frames(0.2f);
         Assert.True(roof.activeSelf);
     }
 
@@ -264,8 +214,8 @@ public class ShotKindsTests : IDisposable
     [Fact]
     public void ABotWithTheSniperShootsAndIsFreeAgain()
     {
-        PlayerActor me = ToFight();
-        AIActor bot = BotAt(me, new Vector3(-6, 0, 0));
+        PlayerActor me = Play.ToFight();
+        AIActor bot = Play.BotAt(me, new Vector3(-6, 0, 0));
         BotShoots(bot, "awm", bot.transform.position + new Vector3(-10, 0, 0));
         Assert.Equal(EnumAIAction.Attack, bot.action);
         int bullets = MostBullets(1.5f);
@@ -279,20 +229,20 @@ public class ShotKindsTests : IDisposable
     [Fact]
     public void TheSameItemStacksUpToItsLimit()
     {
-        PlayerActor me = ToFight();
-        ItemUnder(me, "armor_1", 30);
-        ItemUnder(me, "armor_1", 30);
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "armor_1", 30);
+        Play.ItemUnder(me, "armor_1", 30);
         Play.Until(() => Num(me, "armor_1") == 50);
         Assert.Equal("50/50", Play.Text("icon6/UISkillButtonArmor(Clone)/numText"));
-        ItemUnder(me, "handgun", 50);
+        Play.ItemUnder(me, "handgun", 50);
         Play.Until(() => Num(me, "handgun") == 50);
-        ItemUnder(me, "handgun", 15);
+        Play.ItemUnder(me, "handgun", 15);
         Play.Until(() => Num(me, "handgun") == 60);
         Assert.Equal("60/60", Play.Text("icon1/UISkillButton(Clone)/numText"));
-        ItemUnder(me, "handgun", 15);
-        Frames(1f);
+        int left = Play.ItemUnder(me, "handgun", 15);
+        Play.Frames(1f);
         Assert.Equal(60, Num(me, "handgun"));
-        Assert.Equal(15, GameMain.Instance.mapCellDict[item - 1].num);
+        Assert.Equal(15, GameMain.Instance.mapCellDict[left].num);
     }
 
     // With slots 1-3 taken, a fourth gun offers replace on each; pressing it on slot 2 takes the gun
@@ -300,13 +250,13 @@ public class ShotKindsTests : IDisposable
     [Fact]
     public void ReplaceSwapsTheGunInAndDropsTheOldOne()
     {
-        PlayerActor me = ToFight();
+        PlayerActor me = Play.ToFight();
         foreach (string gun in new[] { "handgun", "rifle", "shotgun" })
         {
-            ItemUnder(me, gun, 8);
+            Play.ItemUnder(me, gun, 8);
             Play.Until(() => Num(me, gun) == 8);
         }
-        ItemUnder(me, "uzi", 25);
+        Play.ItemUnder(me, "uzi", 25);
         Assert.True(Play.Shown("icon1/UISkillButton(Clone)/btnReplace") && Play.Shown("icon3/UISkillButton(Clone)/btnReplace"));
         var before = GameMain.Instance.mapCellDict.Keys.ToList();
         Play.Do("click icon2/UISkillButton(Clone)/btnReplace");
@@ -319,10 +269,10 @@ public class ShotKindsTests : IDisposable
         Assert.Equal("uzi", me.roleData.weaponIconStateDict[2]);
         Assert.Equal(0, Num(me, "rifle"));
         // The rifle under the player offers replace again; walking off it hides that.
-        Frames(0.5f);
+        Play.Frames(0.5f);
         Assert.True(Play.Shown("icon2/UISkillButton(Clone)/btnReplace"));
         Play.Do("drag Joystick/Joystick 100 0 1");
-        Frames(1.5f);
+        Play.Frames(1.5f);
         Assert.False(Play.Shown("icon2/UISkillButton(Clone)/btnReplace"));
     }
 }

@@ -21,13 +21,7 @@ public class StoreTests : IDisposable
     // Guest login and a new role, up to the lobby, with the first-run guide closed.
     static void NewGuestInLobby()
     {
-        Play.Start();
-        Play.Until(() => Play.Scene == "PreBoot");
-        EngineHost.Frame(1f / 30f);
-        Play.Do("click FastLoginButton");
-        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
-        Play.Do("click PlayButton");
-        Play.Until(() => Play.Scene == "Title");
+        Play.NewGuest();
         Play.Until(() => PlayerData.Instance.vitMaxValue > 0);
         Play.Do("click UIGuide(Clone)/OKButton");
     }
