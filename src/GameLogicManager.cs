@@ -80,6 +80,13 @@ public class GameLogicManager : Singleton<GameLogicManager>
     /// </summary>
     void OnTimerBySecond()
     {
+        // A dropped lobby link is connected again on the next tick (the match stops the ticks until
+        // its result shows); a failed attempt raises the flag again for the one after.
+        if (SocketManager.Instance._isNetError)
+        {
+            SocketManager.Instance._isNetError = false;
+            SocketManager.Instance.ReConnect();
+        }
         if (PlayerData.Instance.vitality < PlayerData.Instance.vitMaxValue)
         {
             if (PlayerData.Instance.vitRemainTime <= 0)

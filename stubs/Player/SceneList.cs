@@ -88,6 +88,7 @@ public static class SceneList
             "SkillManager",
             "SkillCacheManager",
             "PoisonRingManager",
+            "ParachuteManager",
             "GameMain/airDropManager AirDropManager",
             "GameMain/airDropManager/airdropPrefab AirDrop",
             "GameMain/airDropManager/airdropPrefab MapCell",
@@ -147,10 +148,15 @@ public static class SceneList
             "SkillCacheManager/Weapon_Gun_Flamethrower.size = (1, 2, 5)",
             "!SkillCacheManager/Weapon_Gun_Flamethrower",
             "SkillCacheManager.flamethrowerMuzzle = SkillCacheManager/Weapon_Gun_Flamethrower",
+            // The aiming guide lies on the ground: its flat x, y plane turned onto the map's x, z.
+            "GameMain/skillAssist.localEulerAngles = (90, 0, 0)",
             "GameMain/uiGameResult UIGameResult",
             "!GameMain/uiGameResult",
             "GameMain/uiGameResult/btnRestart -> OnRestartClick",
             "GameMain/uiGameResult/btnClose -> OnCloseOnClick",
+            // the row of a new record on the boards, cloned under gameResultInfo
+            "GameMain/uiGameResult/gameResultInfoItem GameResultRankInfoItem",
+            "!GameMain/uiGameResult/gameResultInfoItem",
             // The guided match: the player's and the bot's spots, the item spot (item_refresh id 0)
             // between them, the move joystick and the skill slot that UIGuideInMapStep2 finds by path.
             "GameMain/guidePlayerBirthInfo PlayerBirthInfo",

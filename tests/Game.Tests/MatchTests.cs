@@ -138,6 +138,24 @@ public class MatchTests : IDisposable
         Assert.False(Play.Shown("needWaitTimeText"));
     }
 
+    // The lobby link drops during the match: it is connected again, and the match's report and gold
+    // come through it.
+    [Fact]
+    public void ADroppedLobbyLinkComesBackForTheBattleEnd()
+    {
+        Play.NewGuestInLobby();
+        ToFight();
+        int gold = PlayerData.Instance.gold;
+        SocketManager.Instance.OnConnectFail();
+        Assert.False(SocketManager.Instance.IsConnceted);
+        GameMain.Instance.PlayerDead(PlayerData.Instance.roomPos);
+        Fight(() => Play.Shown("uiGameResult"), 20);
+        Play.Do("click uiGameResult/btnClose");
+        Play.Until(() => Play.Shown("PlayButton") && PlayerData.Instance.gold > gold, 20);
+        Assert.True(SocketManager.Instance.IsConnceted);
+        Assert.Equal(PlayerData.Instance.gold.ToString(), Play.Text("uiPlayerInfo/goldText"));
+    }
+
     [Fact]
     public void TheWaitCountsUpAndBackLeavesTheQueue()
     {
@@ -238,12 +256,20 @@ public class MatchTests : IDisposable
         Fight(() => Play.Shown("uiGameResult"), 20);
     }
 
+    // The plane takes the human aboard, then drops it, and it lands with its skills.
+    static void Landed()
+    {
+        Fight(() => !GameMain.Instance.localPlayerActor.gameObject.activeSelf, 30);
+        Fight(() => GameMain.Instance.localPlayerActor.gameObject.activeSelf && GameMain.Instance.uiSkillInfo.gameObject.activeSelf);
+    }
+
     [Fact]
     public void RestartWithEnoughVitalityRequeuesFromTheLobby()
     {
         Play.NewGuestInLobby();
         int vitality = PlayerData.Instance.vitality;
         ToFight();
+        Landed();
         int room = PlayerData.Instance.roomID;
         Lose();
         Play.Do("click uiGameResult/btnRestart");
@@ -252,6 +278,7 @@ public class MatchTests : IDisposable
         Play.Until(() => Singleton<MapStateManager>.Instance.currentMapStateItem.state == MELMEMEX.Conflict.Model.MapState.Fight, 30);
         Assert.NotEqual(room, PlayerData.Instance.roomID);
         Assert.Equal(vitality - 2 * PlayerData.Instance.gameConsumeVit, PlayerData.Instance.vitality);
+        Landed();
     }
 
     [Fact]

@@ -99,6 +99,20 @@ public class ShotKindsTests : IDisposable
         }
     }
 
+    // The grenade's sight starts on the nearest bot, here to the north: the blast lands there, on the
+    // ground.
+    [Fact]
+    public void AGrenadeAimedAtABotLandsOnTheGroundBesideIt()
+    {
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "grenade", 3);
+        AIActor bot = Play.BotAt(me, new Vector3(0, 0, 10));
+        int hp = Play.Hp(bot);
+        Play.Do("hold icon5 0.5");
+        Play.Until(() => Play.Hp(bot) < hp, 5);
+        Assert.Equal(2, Num(me, "grenade"));
+    }
+
     // The sniper: held, the camera stretches and the infrared sight shows; released, one bullet as far
     // as the sight reached.
     [Fact]
