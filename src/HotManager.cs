@@ -9,7 +9,11 @@ public class HotManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        // The server settings name the bundle and its version; a version above the stored one is downloaded.
+        if (ServerManager.s_assets_version > PlayerPrefs.GetInt("assets_version"))
+        {
+            StartCoroutine(DownloadAssetsBundle(ServerManager.s_assets_name, ServerManager.s_assets_version));
+        }
     }
 
     // Update is called once per frame

@@ -13,6 +13,9 @@ public static class ServerManager
 {
     public static string s_build_tag;
     public static string s_web_root;
+    /// <summary>The data bundle under s_web_root that HotManager downloads when its version is above the stored assets_version.</summary>
+    public static string s_assets_name;
+    public static int s_assets_version;
     public static string ServerPlatform;
     public static string s_logServerUrl;
     public static string s_forceUpdateUrl;
@@ -66,6 +69,8 @@ public static class ServerManager
 
         s_build_tag = _settings.s_build_tag;
         s_web_root = _settings.s_web_root;
+        s_assets_name = _settings.s_assets_name;
+        s_assets_version = _settings.s_assets_version;
         ServerPlatform = _settings.ServerPlatform;
         s_logServerUrl = _settings.s_logServerUrl;
         s_forceUpdateUrl = _settings.s_forceUpdateUrl;
@@ -122,6 +127,8 @@ public static class ServerManager
         [DataMember] public int lobbyTcpPort;
         [DataMember] public string s_build_tag;
         [DataMember] public string s_web_root;
+        [DataMember] public string s_assets_name;
+        [DataMember] public int s_assets_version;
         [DataMember] public string ServerPlatform;
         [DataMember] public string s_logServerUrl;
         [DataMember] public string s_forceUpdateUrl;

@@ -19,6 +19,7 @@ public static class SceneList
             "DebugManager DataManager",
             "DebugManager GameLogicManager",
             "DebugManager MopubADManager",
+            "DebugManager HotManager",
             "DebugManager EldaTec.FpsCounter",
             "DebugManager/UIMessageBox UIMessageBox",
             "DebugManager/UIMessageBox.btnOk = DebugManager/UIMessageBox/promptWithOK/btnOk",
