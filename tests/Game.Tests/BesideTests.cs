@@ -21,6 +21,7 @@ public class BesideTests : IDisposable
     public void Dispose()
     {
         Debug.Output = Console.WriteLine;
+        ServerManager.s_assets_version = 0;
         Play.End();
     }
 
@@ -168,19 +169,11 @@ public class BesideTests : IDisposable
         Assert.Equal(100, PlayerData.Instance.vitality);
     }
 
-    static void Download(string name, int version)
-    {
-        var hot = new GameObject("HotManager").AddComponent<HotManager>();
-        hot.StartCoroutine(hot.DownloadAssetsBundle(name, version));
-    }
-
     [Fact]
     public void AHotUpdateReplacesTheSettingsAndRobotTables()
     {
         Play.ToLogin();
         DataManager data = DataManager.Instance;
-        int settings = data.CurGlobalConfig.dataList.Count;
-        int types = data.robotTypeList.dataList.Count;
         int equips = data.robotEquipList.dataList.Count;
 
         // A bundle with two settings and one robot type, built as the stand-in server builds its own.
@@ -199,16 +192,24 @@ public class BesideTests : IDisposable
         }));
         Directory.Delete(raw, true);
 
-        // A failed download leaves everything as it was.
+        // A start whose settings name a bundle the server lacks logs the error and goes on to login.
+        ServerManager.s_assets_name = "missing";
+        ServerManager.s_assets_version = 3;
         var log = new List<string>();
         Debug.Output = line => { lock (log) log.Add(line); Console.WriteLine(line); };
-        Download("missing", 3);
+        Play.ToLogin();
         Play.Until(() => { lock (log) return log.Any(l => l.StartsWith("[HotManager] DownloadAssetsBundle www error: 404")); });
         Debug.Output = Console.WriteLine;
         Assert.Equal(0, PlayerPrefs.GetInt("assets_version"));
-        Assert.Equal(100, (int)data.CurGlobalConfig.getConfig("hp"));
+        Assert.Equal(100, (int)DataManager.Instance.CurGlobalConfig.getConfig("hp"));
+        Play.Do("click FastLoginButton");
+        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
 
-        Download("changed", 4);
+        // A start whose settings give a newer version downloads the bundle, and its tables replace the loaded ones.
+        ServerManager.s_assets_name = "changed";
+        ServerManager.s_assets_version = 4;
+        Play.ToLogin();
+        data = DataManager.Instance;
         Play.Until(() => PlayerPrefs.GetInt("assets_version") == 4);
         Assert.Equal(150, (int)data.CurGlobalConfig.getConfig("hp"));
         Assert.Equal(0.75f, (float)data.CurGlobalConfig.getConfig("moveSpeed_water"));
@@ -221,11 +222,10 @@ public class BesideTests : IDisposable
         Assert.Equal("Prefabs/Role/AIRole", robot.model);
         Assert.Equal(equips, data.robotEquipList.dataList.Count);
 
-        // The server's own bundle, built from the data tables, brings them back.
-        Download(StandIn.WebFiles.DataBundle, 5);
-        Play.Until(() => PlayerPrefs.GetInt("assets_version") == 5);
-        Assert.Equal(100, (int)data.CurGlobalConfig.getConfig("hp"));
-        Assert.Equal(settings, data.CurGlobalConfig.dataList.Count);
-        Assert.Equal(types, data.robotTypeList.dataList.Count);
+        // The next start with the same version asks for nothing: through a login the tables stay as shipped.
+        Play.ToLogin(keepPrefs: true);
+        Play.Do("click FastLoginButton");
+        Play.Until(() => Play.Shown("UISelectRole/PlayButton"));
+        Assert.Equal(100, (int)DataManager.Instance.CurGlobalConfig.getConfig("hp"));
     }
 }
