@@ -43,12 +43,20 @@ public static class Commands
         return 0;
     }
 
+    // A part's path; among same-named siblings (the rows of a list) each after the first carries its
+    // index from 0, as "itemPrefab(Clone)[1]".
     public static string PathOf(Transform t)
     {
-        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        if (t.parent == null)
+            return t.name;
+        int index = 0;
+        for (int i = 0; t.parent.GetChild(i) != t; i++)
+            if (t.parent.GetChild(i).name == t.name)
+                index++;
+        return PathOf(t.parent) + "/" + t.name + (index > 0 ? "[" + index + "]" : "");
     }
 
-    // The active component of type T whose object has the name, or whose path ends with it.
+    // The active component of type T whose object has the name, or whose path (with the rows' indexes) ends with it.
     public static T Find<T>(string name) where T : Component
     {
         return Active<T>().FirstOrDefault(c => c.name == name || PathOf(c.transform) == name || PathOf(c.transform).EndsWith("/" + name));

@@ -58,14 +58,14 @@ public class StoreTests : IDisposable
         Assert.True(store.itemList[2].btnCompose.activeSelf);
 
         // The nurse costs 200 diamonds, 50 are held.
-        Click(store.itemList[3]);
+        Play.Do("click itemPrefab(Clone)[3]");
         Assert.Equal("200", Play.Text("UIStoreDialog(Clone)/costValueText"));
         Play.Do("click btnBuy");
         Assert.Equal(EldaTec.Localization.Get("IDS_DES_NO_DIAMOND"), Message());
         Play.Do("click UIStoreDialog(Clone)/CloseButton");
 
-        // The girl costs 1000 gold: bought and worn.
-        Click(store.itemList[1]);
+        // The girl, the second row, costs 1000 gold: bought and worn.
+        Play.Do("click itemPrefab(Clone)[1]");
         Play.Do("click btnBuy");
         Play.Until(() => PlayerData.Instance.role_mine.modelID == "normal_woman" && PlayerData.Instance.gold == 0);
         Assert.Equal("0", Play.Text("uiPlayerInfo/goldText"));
