@@ -55,6 +55,8 @@ public static class SceneList
             "!UIWelcome/UINotice/goolGe",
             "UIWelcome/FastLoginButton -> OnClickFastLogin",
             "UIWelcome/loginButton -> OnClickLoginButton",
+            "UIWelcome/QQLoginButton -> OnClickQQButton",
+            "UIWelcome/WeChatLoginButton -> OnClickWeChatButton",
             "UIWelcome/startButton -> OnClickStartButton",
             "UIWelcome/uiLogin/LoginButton -> OnClickLoginButton",
             "UIWelcome/uiLogin/RegistButton -> ToRegistPanel",

@@ -169,6 +169,18 @@ public class LoginTests : IDisposable
     }
 
     [Fact]
+    public void TheQQButtonSendsItsLoginAndShowsTheAnswer()
+    {
+        Play.Start();
+        U8SDKInterface.Instance.SetChannelInfo("{\"loginMethods\": [\"Fast\", \"QQ\", \"WeChat\"]}");
+        Play.Until(() => Play.Scene == "PreBoot");
+        Play.Do("click QQLoginButton");
+        Play.Until(() => Play.Shown("promptWithOK"));
+        Assert.Equal("QQ", PlayerData.Instance.htLogin["loginMethod"]);
+        Assert.Equal(EldaTec.Localization.Get(Utils.GetErrorIDS(1001)), Play.Text("promptWithOK/Image/Text"));
+    }
+
+    [Fact]
     public void ASavedLoginLogsInWithoutAClick()
     {
         Play.NewGuest();
