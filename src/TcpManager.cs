@@ -269,8 +269,8 @@ public class TcpManager
     //连接失败的回调
     private void OnConnectFail()
     {
-        // There is no guard here, so every failing thread runs _close. Each run finds the threads
-        // and socket already cleared by the one before.
+        // No guard here; the receive thread's catch calls this only while it is the live one, and
+        // _close runs one at a time.
         _isNetError = true;
         _close();
     }
