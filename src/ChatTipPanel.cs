@@ -44,7 +44,6 @@ public class ChatTipPanel : MonoBehaviour
         // Ends the loading message shown when the request was sent.
         Singleton<UIMessageBox>.Instance.StopLoadingMessage();
 		S2CQueryFriendLists data = SocketManager.ProtoBuf_Deserialize<S2CQueryFriendLists>(_msgData);
-        PlayerData.Instance.SetMailList(data.data);
         //好友申请已经发送
         string str1 = Localization.Get("IDS_DES_CHAT_SUCCEED");
         Singleton<UIMessageBox>.Instance.ShowMessageContent(str1, MB_TYPE.MB_SCALE_TEXT, 1.3f);

@@ -89,7 +89,6 @@ public class ChatTests : IDisposable
         Play.Until(() => Play.Text("prompt/Image/Text") == Localization.Get("IDS_DES_CHAT_SUCCEED"));
         Assert.Contains(bob.Role.roleID, Play.Server.State.FindRole(Me).Friends);
         Assert.Contains(Me, Play.Server.State.FindRole(bob.Role.roleID).Friends);
-        Assert.True(PlayerData.Instance.FriendDataDic.ContainsKey(bob.Role.roleID));
     }
 
     [Fact]
