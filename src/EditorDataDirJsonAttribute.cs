@@ -6,14 +6,7 @@ using System;
 [AttributeUsage(AttributeTargets.Class)]
 public class EditorDataDirJsonAttribute : Attribute
 {
-    public string assetDir;
-    public Type listType;
-    public string rawJsonPath;
-
     public EditorDataDirJsonAttribute(string assetDir, Type listType, string rawJsonPath)
     {
-        this.assetDir = assetDir;
-        this.listType = listType;
-        this.rawJsonPath = rawJsonPath;
     }
 }

@@ -103,7 +103,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke()
         {
@@ -119,7 +118,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke(T0 arg0)
         {
@@ -274,7 +272,7 @@ namespace UnityEngine.UI
             }
         }
 
-        // In an active group that does not allow switching off, the last toggle on stays on.
+        // In an active group the last toggle on stays on.
         public bool isOn
         {
             get { return on; }
@@ -285,7 +283,7 @@ namespace UnityEngine.UI
                 on = value;
                 if (toggleGroup != null && IsActive())
                 {
-                    if (on || (!toggleGroup.AnyTogglesOn() && !toggleGroup.allowSwitchOff))
+                    if (on || !toggleGroup.AnyTogglesOn())
                     {
                         on = true;
                         toggleGroup.NotifyToggleOn(this);
@@ -304,8 +302,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff { get; set; }
-
         // The active toggles that name this group.
         IEnumerable<Toggle> Toggles
         {
