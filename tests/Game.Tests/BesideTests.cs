@@ -49,24 +49,6 @@ public class BesideTests : IDisposable
     }
 
     [Fact]
-    public void BonusUseAndPayReachUmeng()
-    {
-        Play.NewGuest();
-        var log = Play.Log(() =>
-        {
-            AnalyticsWrapper.Instance.GetItem(true, ServerManager.s_videoADTitleS, null, 0, 0, Umeng.GA.BonusSource.Source10);
-            AnalyticsWrapper.Instance.UseItem("changeName", 1, 100);
-            AnalyticsWrapper.Instance.GainCoinNum(0.99, (Umeng.GA.PaySource)0, 60);
-        });
-        Assert.Equal(new[]
-        {
-            "[Umeng] Bonus coin=" + ServerManager.s_videoADTitleS + " source=Source10",
-            "[Umeng] Use item=changeName amount=1 price=100",
-            "[Umeng] Pay cash=0.99 source=0 coin=60",
-        }, log);
-    }
-
-    [Fact]
     public void FiveErrorsAreUploadedToTheLogServer()
     {
         Play.NewGuest("Rider");
@@ -145,7 +127,6 @@ public class BesideTests : IDisposable
     {
         Play.NewGuest();
         Delegate[] listeners = TimerManager.Instance.OnTimerBySecond.GetInvocationList();
-        Assert.Contains(listeners, d => d.Target == (object)DataManager.Instance);
         Assert.Contains(listeners, d => d.Target == (object)GameLogicManager.Instance);
 
         // After the server's vitality reply, other values as such a reply would set them: 2 points

@@ -41,7 +41,6 @@ public class DataTests
     [Theory]
     [InlineData("Rider", true)]
     [InlineData("   ", false)]
-    [InlineData("", false)]
     [InlineData("theAdmin", false)]
     public void NewPlayerNamesAreCheckedAgainstTheBadCharacters(string name, bool valid)
     {

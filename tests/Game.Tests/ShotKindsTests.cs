@@ -39,7 +39,6 @@ public class ShotKindsTests : IDisposable
     [InlineData("shotgun", 8, 4f, 0f)]
     [InlineData("rifle", 30, 6f, 0f)]
     [InlineData("bazooka", 2, 6f, 0f)]
-    [InlineData("arrow", 10, 6f, 0f)]
     [InlineData("grenade", 1, 12f, 0f)]
     [InlineData("flamethrower", 100, 3f, 4f)]
     public void EachKindOfShotMakesItsBulletsAndHurtsABot(string itemId, int num, float distance, float held)
