@@ -277,26 +277,38 @@ public class MatchTests : IDisposable
         Play.NewGuestInLobby();
         Assert.Equal(3, ServerManager.s_adGameNum);
         var requested = new List<string>();
+        var shown = new List<string>();
         Action<string> onLoaded = unit => requested.Add(unit);
+        Action<string> onDismissed = unit => shown.Add(unit);
         MoPubManager.OnInterstitialLoadedEvent += onLoaded;
+        MoPubManager.OnInterstitialDismissedEvent += onDismissed;
         try
         {
-            for (int match = 1; match <= 3; match++)
+            for (int match = 1; match <= 6; match++)
             {
-                Assert.Empty(requested);
+                Assert.Equal(match > 3 ? 1 : 0, requested.Count);
+                Assert.Empty(shown);
                 ToFight();
                 Lose();
                 Play.Do("click uiGameResult/btnClose");
                 Play.Until(() => Play.Scene == "Title");
                 Play.Until(() => Play.Shown("PlayButton"));
+                // The third match asks for one (none is loaded yet), and the count starts again.
+                if (match == 3)
+                {
+                    Play.Until(() => requested.Count == 1);
+                    Assert.Equal(1, PlayerData.Instance.curAdGameNum);
+                }
             }
-            // The third match asks for one (none is loaded yet), and the count starts again.
-            Play.Until(() => requested.Count == 1);
+            // The sixth: the loaded one shows.
+            Play.Until(() => shown.Count == 1);
+            Assert.Equal(new[] { "interstitial" }, shown);
             Assert.Equal(1, PlayerData.Instance.curAdGameNum);
         }
         finally
         {
             MoPubManager.OnInterstitialLoadedEvent -= onLoaded;
+            MoPubManager.OnInterstitialDismissedEvent -= onDismissed;
         }
     }
 }

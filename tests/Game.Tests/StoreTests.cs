@@ -255,68 +255,6 @@ public class StoreTests : IDisposable
         Assert.False(Play.Shown("TouchItemTips"));
     }
 
-    // The end of a match as the result screen closes it. The match scene is not built here, so its
-    // pieces stand bare: a game whose room is over and the sound it stops; CloseGame then goes
-    // straight to CloseGameLogic, which loads the lobby again.
-    static void CloseGameResult()
-    {
-        var sound = new GameObject("SoundManager");
-        SoundManager soundManager = sound.AddComponent<SoundManager>();
-        soundManager.bgAudioSource = sound.AddComponent<AudioSource>();
-        soundManager.sfxAudioPlayerRunSource = sound.AddComponent<AudioSource>();
-        var game = new GameObject("GameMain");
-        game.SetActive(false);
-        GameMain main = game.AddComponent<GameMain>();
-        main.isRoomOver = true;
-        typeof(GameMain).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
-        var result = new GameObject("UIGameResult");
-        result.SetActive(false);
-        result.AddComponent<UIGameResult>().OnCloseOnClick();
-        Play.Until(() => sound == null && Play.Shown("UITitle(Clone)"));
-    }
-
-    [Fact]
-    public void InterstitialAfterEveryAdGameNumMatches()
-    {
-        NewGuestInLobby();
-        Assert.Equal(3, ServerManager.s_adGameNum);
-        var requested = new List<string>();
-        var shown = new List<string>();
-        Action<string> onLoaded = unit => requested.Add(unit);
-        Action<string> onDismissed = unit => shown.Add(unit);
-        MoPubManager.OnInterstitialLoadedEvent += onLoaded;
-        MoPubManager.OnInterstitialDismissedEvent += onDismissed;
-        try
-        {
-            CloseGameResult();
-            CloseGameResult();
-            EngineHost.Run(0.5f);
-            Assert.Empty(requested);
-            Assert.Equal(3, PlayerData.Instance.curAdGameNum);
-
-            // The third match: none is loaded yet, so one is asked for, and the count starts again.
-            CloseGameResult();
-            Play.Until(() => requested.Count == 1);
-            Assert.Empty(shown);
-            Assert.Equal(1, PlayerData.Instance.curAdGameNum);
-
-            // Three more: the loaded one shows.
-            CloseGameResult();
-            CloseGameResult();
-            EngineHost.Run(0.5f);
-            Assert.Empty(shown);
-            CloseGameResult();
-            Play.Until(() => shown.Count == 1);
-            Assert.Equal(new[] { "interstitial" }, shown);
-            Assert.Equal(1, PlayerData.Instance.curAdGameNum);
-        }
-        finally
-        {
-            MoPubManager.OnInterstitialLoadedEvent -= onLoaded;
-            MoPubManager.OnInterstitialDismissedEvent -= onDismissed;
-        }
-    }
-
     [Fact]
     public void LivenessChestsShowTheirRewards()
     {
