@@ -69,14 +69,28 @@ namespace UnityEngine
         public static readonly Dictionary<string, Dictionary<int, KeyValuePair<float, string>[]>> ClipEvents =
             new Dictionary<string, Dictionary<int, KeyValuePair<float, string>[]>>();
 
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
-        readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+        Dictionary<string, int> integers = new Dictionary<string, int>();
+        Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         KeyValuePair<float, string>[] clip;
         float clipTime;
         int nextEvent;
+        int ownerId;
+
+        // As in Unity, a copied animator starts afresh from its controller: its own parameters, no clip playing.
+        void Own()
+        {
+            if (ownerId != GetInstanceID())
+            {
+                integers = new Dictionary<string, int>();
+                layerWeights = new Dictionary<int, float>();
+                clip = null;
+                ownerId = GetInstanceID();
+            }
+        }
 
         public void SetInteger(string name, int value)
         {
+            Own();
             bool changed = !integers.TryGetValue(name, out int old) || old != value;
             integers[name] = value;
             // A new value enters its state: its clip plays from the start.
@@ -97,6 +111,7 @@ namespace UnityEngine
                     continue;
                 foreach (Animator animator in go.components.OfType<Animator>().ToList())
                 {
+                    animator.Own();
                     if (!animator.enabled || animator.destroyed || animator.clip == null)
                         continue;
                     animator.clipTime += Time.deltaTime;
@@ -109,6 +124,7 @@ namespace UnityEngine
 
         public void SetLayerWeight(int layerIndex, float weight)
         {
+            Own();
             layerWeights[layerIndex] = weight;
         }
     }

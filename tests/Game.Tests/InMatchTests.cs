@@ -78,6 +78,21 @@ public class InMatchTests : IDisposable
     }
 
     [Fact]
+    public void BotsFightOnAfterTheirFirstVolley()
+    {
+        Play.ToFight();
+        GameMain.Instance.AIBehaviourSetting(true);
+        // Each bot's shot ends with its clip and the bot decides again; none stays in its attack.
+        var attacking = new Dictionary<AIActor, float>();
+        Play.Frames(12f, () =>
+        {
+            foreach (AIActor bot in GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>())
+                attacking[bot] = bot.action == EnumAIAction.Attack && attacking.ContainsKey(bot) ? attacking[bot] + 1f / 30f : 0;
+            Assert.True(attacking.Values.Max() < 1f, "a bot stuck in its attack");
+        });
+    }
+
+    [Fact]
     public void APickedUpGunShootsItsAmmunitionAtABotAndCoolsDown()
     {
         PlayerActor me = Play.ToFight();
