@@ -256,9 +256,11 @@ public class MatchTests : IDisposable
         Fight(() => Play.Shown("uiGameResult"), 20);
     }
 
-    // The plane takes the human aboard, then drops it, and it lands with its skills.
+    // The plane takes the human aboard, then drops it, and it lands with its skills (the bots held
+    // back, so that it lands alive).
     static void Landed()
     {
+        GameMain.Instance.AIBehaviourSetting(false);
         Fight(() => !GameMain.Instance.localPlayerActor.gameObject.activeSelf, 30);
         Fight(() => GameMain.Instance.localPlayerActor.gameObject.activeSelf && GameMain.Instance.uiSkillInfo.gameObject.activeSelf);
     }
