@@ -173,12 +173,20 @@ public class InMatchTests : IDisposable
         var bots = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().Take(2).ToList();
         foreach (AIActor bot in bots)
             GameMain.Instance.PlayerDead(bot.roleData.id, me.roleData.id, 1001, "", me.roleData.nickName);
-        Play.Until(() => Play.Text("aliveNumText") == "18");
+        // The feed's lines as they show: one at a time, a second apart.
+        var shown = new List<float>();
+        int count = GameMain.Instance.killInfoLabelQuene.Count;
+        Play.Until(() =>
+        {
+            int now = GameMain.Instance.killInfoLabelQuene.Count;
+            Assert.True(now <= count + 1, "two lines at once");
+            if (now > count)
+                shown.Add(Time.time);
+            count = now;
+            return shown.Count == 2 && Play.Text("aliveNumText") == "18";
+        });
         Assert.Equal("2", Play.Text("killNumText"));
-        Play.Frames(1f);
-        var lines = GameMain.Instance.killInfoLabelQuene.ToList();
-        Play.Frames(1f);
-        Assert.True(GameMain.Instance.killInfoLabelQuene.Count > lines.Count);
+        Assert.True(shown[1] - shown[0] > 0.99f, "lines " + string.Join(", ", shown));
         Assert.Contains(bots[0].roleData.nickName, GameMain.Instance.killInfoLabelQuene.First().GetComponent<UnityEngine.UI.Text>().text);
         Assert.EndsWith("ms", Play.Text("pingLabelText"));
     }
