@@ -21,6 +21,11 @@ namespace UnityEngine
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
+
+        // What a copy (Instantiate) starts afresh with, instead of the original's.
+        internal virtual void ResetState()
+        {
+        }
     }
 
     public class Behaviour : Component
@@ -48,7 +53,7 @@ namespace UnityEngine
         internal bool started;
         internal bool onEnableCalled;
 
-        internal void ResetState()
+        internal override void ResetState()
         {
             awoken = started = onEnableCalled = false;
         }

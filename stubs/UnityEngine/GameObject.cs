@@ -261,8 +261,7 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed)
                     continue;
                 var cc = (Component)c.CopyFields();
-                if (cc is MonoBehaviour mb)
-                    mb.ResetState();
+                cc.ResetState();
                 copy.Attach(cc);
                 map[c] = cc;
             }

@@ -74,23 +74,17 @@ namespace UnityEngine
         KeyValuePair<float, string>[] clip;
         float clipTime;
         int nextEvent;
-        int ownerId;
 
         // As in Unity, a copied animator starts afresh from its controller: its own parameters, no clip playing.
-        void Own()
+        internal override void ResetState()
         {
-            if (ownerId != GetInstanceID())
-            {
-                integers = new Dictionary<string, int>();
-                layerWeights = new Dictionary<int, float>();
-                clip = null;
-                ownerId = GetInstanceID();
-            }
+            integers = new Dictionary<string, int>();
+            layerWeights = new Dictionary<int, float>();
+            clip = null;
         }
 
         public void SetInteger(string name, int value)
         {
-            Own();
             bool changed = !integers.TryGetValue(name, out int old) || old != value;
             integers[name] = value;
             // A new value enters its state: its clip plays from the start.
@@ -111,7 +105,6 @@ namespace UnityEngine
                     continue;
                 foreach (Animator animator in go.components.OfType<Animator>().ToList())
                 {
-                    animator.Own();
                     if (!animator.enabled || animator.destroyed || animator.clip == null)
                         continue;
                     animator.clipTime += Time.deltaTime;
@@ -124,7 +117,6 @@ namespace UnityEngine
 
         public void SetLayerWeight(int layerIndex, float weight)
         {
-            Own();
             layerWeights[layerIndex] = weight;
         }
     }
