@@ -59,7 +59,7 @@ public static class Commands
     // The active component of type T whose object has the name, or whose path (with the rows' indexes) ends with it.
     public static T Find<T>(string name) where T : Component
     {
-        return Active<T>().FirstOrDefault(c => c.name == name || PathOf(c.transform) == name || PathOf(c.transform).EndsWith("/" + name));
+        return Active<T>().FirstOrDefault(c => c.name == name || (PathOf(c.transform) is string path && (path == name || path.EndsWith("/" + name))));
     }
 
     static IEnumerable<T> Active<T>() where T : Component
