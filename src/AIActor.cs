@@ -328,7 +328,7 @@ public class AIActor : Role
                 }
                 // This is the squared distance to the ring centre, compared with the squared
                 // radius so no square root is needed.
-                float distance = (myTransform.position - PoisonRingManager.Instance.bigDotPos).sqrMagnitude;
+                float distance = (myTransform.position - PoisonRingManager.Instance.bPosSpr.transform.position).sqrMagnitude;
 
                 // The re-route flag is set again when the bot comes near the edge. The 144 is
                 // added to the squared distance, not to the radius. For example, with CurScale 20

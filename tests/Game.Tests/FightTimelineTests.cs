@@ -134,6 +134,47 @@ public class FightTimelineTests : IDisposable
         Assert.Equal(string.Format(EldaTec.Localization.Get("IDS_DES_BE_KILLED_REMINDER"), EldaTec.Localization.Get("IDS_NAME_POISON")), Play.Text("uiGameResult/loseText"));
     }
 
+    // Bots measure the moved ring where it is drawn: one just inside it, far from the phase's first centre,
+    // keeps its hp; one just outside it, near that centre, is hurt and walks in.
+    [Fact]
+    public void BotsTakeThePoisonFromTheRingWhereItIsDrawn()
+    {
+        // The next phase comes late, so the moved ring is watched before it resets the centre.
+        StandIn.Room.TimeScale = 1;
+        Play.NewGuestInLobby();
+        ToFight();
+        GameMain.Instance.AIBehaviourSetting(false);
+        Frames(Landed);
+        PoisonRingManager ring = PoisonRingManager.Instance;
+        Frames(() => ring.isStart);
+        AIActor[] bots = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().ToArray();
+        AIActor inside = bots[0], outside = bots[1];
+        // Both bots wake inside the safe ring, away from the player, and spend their first safe-zone plan.
+        Vector3 safe = ring.sPosSpr.transform.position;
+        Me.transform.position = new Vector3(safe.x, Me.transform.position.y, safe.z);
+        Put(inside, safe + new Vector3(40, 0, 0));
+        Put(outside, safe - new Vector3(40, 0, 0));
+        inside.enabled = outside.enabled = true;
+        Frames(() => !inside.isCheckPoison && !outside.isCheckPoison && inside.action == EnumAIAction.Idel && outside.action == EnumAIAction.Idel);
+        Frames(() => ring.CurScale <= ring.smallRingInfoData.radius, 60);
+        Vector3 drawn = ring.bPosSpr.transform.position;
+        Vector3 moved = drawn - ring.bigDotPos;
+        moved.y = 0;
+        moved = moved.magnitude < 1 ? Vector3.right : moved.normalized;
+        Put(inside, drawn + moved * (ring.CurScale - 5));
+        Put(outside, drawn - moved * (ring.CurScale + 5));
+        int insideHp = Play.Hp(inside), outsideHp = Play.Hp(outside);
+        Frames(() => Play.Hp(outside) < outsideHp && (outside.transform.position - drawn).magnitude < ring.CurScale);
+        Play.Frames(2);
+        Assert.Equal(insideHp, Play.Hp(inside));
+    }
+
+    static void Put(AIActor bot, Vector3 at)
+    {
+        bot.transform.position = new Vector3(at.x, Me.transform.position.y, at.z);
+        bot.agentObj.transform.position = bot.transform.position;
+    }
+
     [Fact]
     public void AnAirdropFliesFallsAndOpensIntoItems()
     {
