@@ -67,10 +67,7 @@ public class FightTimelineTests : IDisposable
         Frames(() => plane.transform.position != before);
         Assert.Equal(plane.transform.position, Me.transform.position);
         // Over the stop it drops: falling with its parachute, the fall told to the server.
-        var output = new System.IO.StringWriter();
-        var console = Console.Out;
-        Console.SetOut(System.IO.TextWriter.Synchronized(output));
-        try
+        using (var output = new Play.Heard())
         {
             Frames(() => Me.gameObject.activeSelf);
             Assert.False(plane.gameObject.activeSelf);
@@ -84,10 +81,6 @@ public class FightTimelineTests : IDisposable
             Frames(() => Me.transform.position.x > at.x + 1);
             Assert.Equal(EnumRoleAction.PARACHUTING, Me.actor.curAction);
             Play.Until(() => output.ToString().Contains("protobuf_PlayerFly no reply (heading 90 at " + ParachuteManager.Instance.parachuteMoveSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture)));
-        }
-        finally
-        {
-            Console.SetOut(console);
         }
         // It lands on the ground and takes the controls again.
         Frames(Landed);

@@ -14,20 +14,16 @@ public class MatchTests : IDisposable
 
     public void Dispose()
     {
-        if (console != null)
-            Console.SetOut(console);
+        heard?.Dispose();
         Play.End();
     }
 
-    System.IO.TextWriter console;
+    Play.Heard heard;
 
     // The stand-in server's log lines (and the game's) from here on.
-    System.IO.StringWriter Listen()
+    Play.Heard Listen()
     {
-        var output = new System.IO.StringWriter();
-        console = Console.Out;
-        Console.SetOut(System.IO.TextWriter.Synchronized(output));
-        return output;
+        return heard = new Play.Heard();
     }
 
     // The server's matchmaking holds each GetRoom without an answer, as while no room is found yet;
@@ -102,9 +98,7 @@ public class MatchTests : IDisposable
     {
         Play.NewGuestInLobby();
         ToFight();
-        var output = new System.IO.StringWriter();
-        var console = Console.Out;
-        Console.SetOut(System.IO.TextWriter.Synchronized(output));
+        var output = Listen();
         // The human dies through the game's own path; the server answers with the result.
         GameMain.Instance.PlayerDead(PlayerData.Instance.roomPos, 0, 0, "", EldaTec.Localization.Get("IDS_NAME_POISON"));
         Fight(() => Play.Shown("uiGameResult"), 20);
@@ -113,14 +107,7 @@ public class MatchTests : IDisposable
         Assert.Equal("/20", Play.Text("uiGameResult/playerNumText"));
         Assert.Equal(PlayerData.Instance.nickName, Play.Text("uiGameResult/playerNameText"));
         Assert.Equal("Lv.1", Play.Text("uiGameResult/levelText"));
-        try
-        {
-            Play.Until(() => output.ToString().Contains("protobuf_BattleEnd -> "));
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        Play.Until(() => output.ToString().Contains("protobuf_BattleEnd -> "));
         Assert.Contains("rank " + Play.Text("uiGameResult/curRankText") + ", ", output.ToString());
         Assert.False(string.IsNullOrEmpty(Play.Text("uiGameResult/loseText")));
     }

@@ -148,6 +148,31 @@ public static class Play
         Do("click OKButton");
     }
 
+    // The console's lines (the stand-in server's and the game's) from here on, until disposed. The
+    // server's threads write them under the synchronized writer's lock, so they are read under it too.
+    public sealed class Heard : IDisposable
+    {
+        readonly StringWriter output = new StringWriter();
+        readonly TextWriter synced, console = Console.Out;
+
+        public Heard()
+        {
+            synced = TextWriter.Synchronized(output);
+            Console.SetOut(synced);
+        }
+
+        public override string ToString()
+        {
+            lock (synced)
+                return output.ToString();
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(console);
+        }
+    }
+
     // The game's log lines while run runs.
     public static List<string> Log(Action run)
     {
