@@ -140,13 +140,10 @@ public class FightTimelineTests : IDisposable
         Frames(Landed);
         PoisonRingManager ring = PoisonRingManager.Instance;
         Frames(() => ring.isStart);
-        AIActor[] bots = GameMain.Instance.serverPlayerActorDict.Values.OfType<AIActor>().ToArray();
-        AIActor inside = bots[0], outside = bots[1];
         // Both bots wake inside the safe ring, away from the player, and spend their first safe-zone plan.
         Vector3 safe = ring.sPosSpr.transform.position;
         Me.transform.position = new Vector3(safe.x, Me.transform.position.y, safe.z);
-        Put(inside, safe + new Vector3(40, 0, 0));
-        Put(outside, safe - new Vector3(40, 0, 0));
+        AIActor inside = Play.BotAt(Me, new Vector3(40, 0, 0), 0), outside = Play.BotAt(Me, new Vector3(-40, 0, 0), 1);
         inside.enabled = outside.enabled = true;
         Frames(() => !inside.isCheckPoison && !outside.isCheckPoison && inside.action == EnumAIAction.Idel && outside.action == EnumAIAction.Idel);
         Frames(() => ring.CurScale <= ring.smallRingInfoData.radius, 60);
@@ -154,18 +151,14 @@ public class FightTimelineTests : IDisposable
         Vector3 moved = drawn - ring.bigDotPos;
         moved.y = 0;
         moved = moved.magnitude < 1 ? Vector3.right : moved.normalized;
-        Put(inside, drawn + moved * (ring.CurScale - 5));
-        Put(outside, drawn - moved * (ring.CurScale + 5));
+        Vector3 centre = drawn - Me.transform.position;
+        centre.y = 0;
+        Play.BotAt(Me, centre + moved * (ring.CurScale - 5), 0);
+        Play.BotAt(Me, centre - moved * (ring.CurScale + 5), 1);
         int insideHp = Play.Hp(inside), outsideHp = Play.Hp(outside);
         Frames(() => Play.Hp(outside) < outsideHp && (outside.transform.position - drawn).magnitude < ring.CurScale);
         Play.Frames(2);
         Assert.Equal(insideHp, Play.Hp(inside));
-    }
-
-    static void Put(AIActor bot, Vector3 at)
-    {
-        bot.transform.position = new Vector3(at.x, Me.transform.position.y, at.z);
-        bot.agentObj.transform.position = bot.transform.position;
     }
 
     [Fact]
