@@ -37,9 +37,8 @@ public class RobotTypeData
       numArray[index] = int.Parse(strArray2[index]);
       num1 += numArray[index];
     }
-    // Int Range excludes the max, so the roll runs 1 to total minus 1; weights 1 and 1 always pick
-    // the first model.
-    int num2 = UnityEngine.Random.Range(1, num1);
+    // Int Range excludes the max, so the roll runs 1 to the total.
+    int num2 = UnityEngine.Random.Range(1, num1 + 1);
     int num3 = 0;
     for (int index = 0; index < numArray.Length; ++index)
     {

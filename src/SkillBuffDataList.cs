@@ -43,7 +43,7 @@ public class SkillBuffDataList : AssetData<SkillBuffData>
       type = (int) hashtable[(object) "buffType"],
       varInt = (int) hashtable[(object) "varInt"],
       varFloat = float.Parse(hashtable[(object) "varFloat"].ToString()),
-      time = (int) hashtable[(object) "buffTime"],
+      time = float.Parse(hashtable[(object) "buffTime"].ToString()),
       superPos = (int) hashtable[(object) "buffSuperposition"],
       superPosVar = (int) hashtable[(object) "buffSuperpositionVar"],
       effectPath = hashtable[(object) "effectPath"] as string
