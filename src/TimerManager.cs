@@ -33,6 +33,7 @@ public class TimerManager : Singleton<TimerManager>
 
     void Update()
     {
+        UpdateIdleTime();
         UpdateTimer();
     }
 
@@ -60,9 +61,9 @@ public class TimerManager : Singleton<TimerManager>
             _seconds += floor;
 
             #region Timer By Minute
-            // Strict greater-than: the minute event fires once _seconds passes 60, and the extra
-            // is carried into the next minute.
-            if (_seconds > 60)
+            // The minute event fires once _seconds reaches 60, and the extra is carried into the
+            // next minute.
+            if (_seconds >= 60)
             {
                 _seconds -= 60;
                 if (OnTimerByMinute != null)
@@ -71,7 +72,7 @@ public class TimerManager : Singleton<TimerManager>
                 }
 
                 _minutes++;
-                if (_minutes > 60)
+                if (_minutes >= 60)
                 {
                     _minutes -= 60;
                     if (OnTimerByHour != null)
@@ -85,7 +86,7 @@ public class TimerManager : Singleton<TimerManager>
     }
 
     /// <summary>
-    /// Only when called does a touch reset the idle count.
+    /// A touch on the screen resets the idle count.
     /// </summary>
     void UpdateIdleTime()
     {

@@ -151,6 +151,19 @@ public class BesideTests : IDisposable
     }
 
     [Fact]
+    public void TheIdleEventWaitsForTenSecondsWithoutATouch()
+    {
+        Play.ToLogin();
+        int idle = 0;
+        TimerManager.Instance.OnIdle10Seconds += () => idle++;
+        Play.Do("hold loginButton 12");
+        EngineHost.Run(12.5f);
+        Assert.Equal(0, idle);
+        EngineHost.Run(10.5f);
+        Assert.Equal(1, idle);
+    }
+
+    [Fact]
     public void AHotUpdateReplacesTheSettingsAndRobotTables()
     {
         Play.ToLogin();
