@@ -19,8 +19,8 @@ public class MopubADManager : Singleton<MopubADManager>
     private string _status = string.Empty;
 
     /// <summary>
-    /// Static and single-slot: each ShowRewardedVideo overwrites it, and nothing here clears it
-    /// after invoking, so every later reward completion runs it again.
+    /// Static and single-slot: each ShowRewardedVideo overwrites it, and a reward completion clears
+    /// it before running it, so it runs once.
     /// </summary>
     private static Action _handleFinished;
     private bool _isInit = false;
@@ -249,8 +249,7 @@ public class MopubADManager : Singleton<MopubADManager>
             return;
 
         bool isShowRewardedVideoAd = false;
-        // The callback is stored even when nothing is shown. In that case it runs after a later
-        // completion, not now.
+        // The callback is stored, and dropped again below when nothing is shown.
         _handleFinished = handleFinished;
 
         foreach (var adUnit in ServerManager.s_mobRewardedVideoAdUnitsList)
@@ -266,6 +265,7 @@ public class MopubADManager : Singleton<MopubADManager>
 
         if (!isShowRewardedVideoAd)
         {
+            _handleFinished = null;
             ReqeustRewardedVideo();
         }
     }
@@ -275,9 +275,11 @@ public class MopubADManager : Singleton<MopubADManager>
     /// </summary>
     public void ShowRewardedVideoFinish(string adUnitId, string label, float amount)
     {
-        if (!ReferenceEquals(_handleFinished, null))
+        Action handleFinished = _handleFinished;
+        _handleFinished = null;
+        if (!ReferenceEquals(handleFinished, null))
         {
-            _handleFinished.Invoke();
+            handleFinished.Invoke();
         }
     }
 
