@@ -12,13 +12,12 @@ public class NickNameDataList : AssetData<NickNameData>
     int sex = UnityEngine.Random.Range(0, 0);
     List<NickNameData> nickDataListBySex = this.GetNickDataListBySex(sex);
     List<NickNameData> nickNameDataList = new List<NickNameData>();
-    // Int Range excludes the max and starts at 1, so row 0 of the filtered list is never picked; a
-    // list of one row makes this return 1 and the index below throws.
-    int index1 = UnityEngine.Random.Range(1, nickDataListBySex.Count);
+    // Int Range excludes the max, so any row of the filtered list may be picked.
+    int index1 = UnityEngine.Random.Range(0, nickDataListBySex.Count);
     // The config counts bound the suffix and postfix rows; they must not exceed the filtered
     // list's count or the lookup throws.
-    int index2 = UnityEngine.Random.Range(1, (int) Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("player_name_suffixEn_count"));
-    int index3 = UnityEngine.Random.Range(1, (int) Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("player_name_postfixEn_count"));
+    int index2 = UnityEngine.Random.Range(0, (int) Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("player_name_suffixEn_count"));
+    int index3 = UnityEngine.Random.Range(0, (int) Singleton<DataManager>.Instance.CurGlobalConfig.getConfig("player_name_postfixEn_count"));
     NickNameData nickNameData1 = nickDataListBySex[index1];
     nickNameDataList.Add(nickNameData1);
     NickNameData nickNameData2 = nickDataListBySex[index2];
