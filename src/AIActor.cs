@@ -866,7 +866,7 @@ public class AIActor : Role
             float AltitudeOffset = float.Parse(DataManager.Instance.itemDataList.itemDict[evaluateKey].var2);
             int pos = roleData.GetItemPos(evaluateKey);
             //防弹衣持久度 < 扣除值时
-            if ((int)roleData.Durability - hurtValue * (1 - AltitudeOffset) < 0)
+            if ((int)roleData.Durability - hurtValue * AltitudeOffset < 0)
             {
                 // If the armour runs out, the part it cannot cover goes through in full. With
                 // durability 10, damage 50 and offset 0.4: 50 − 10 + (int)(10 × 0.6) = 46, and the

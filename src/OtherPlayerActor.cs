@@ -190,10 +190,10 @@ public class OtherPlayerActor : Role
             int _pos = roleData.GetItemPos( _weaponId );
 
             // The armour absorbs the share _damageRatio of the hit. When its durability cannot
-            // cover the unabsorbed part, it is worn to zero and the role takes the full hit minus
+            // cover the absorbed part, it is worn to zero and the role takes the full hit minus
             // only what the remaining durability soaked up. With atk 100, durability 10 and ratio
             // 0.3: 100 - 10 + 7 = 97 damage.
-            if ( (int)roleData.Durability - (_atk * (1 - _damageRatio)) < 0 )    //已经不足以抵挡当前伤害值
+            if ( (int)roleData.Durability - (_atk * _damageRatio) < 0 )    //已经不足以抵挡当前伤害值
             {
                 _tempAtk = _atk - (int)roleData.Durability + (int)((int)roleData.Durability * (1 - _damageRatio));
                 GameMain.Instance.RefreshItem( roleData.id, _weaponId, 0, _pos, false );

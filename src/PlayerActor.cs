@@ -590,7 +590,7 @@ public class PlayerActor : Role
             int pos = roleData.GetItemPos(armorId);
             // Armour absorbs hurtPercent of each hit from its durability; if what is left cannot
             // cover this hit, the armour is emptied and the overflow passes through.
-            if ((int)roleData.Durability - curDamage * (1 - hurtPercent) < 0)
+            if ((int)roleData.Durability - curDamage * hurtPercent < 0)
             {
                 // Example: curDamage 100, hurtPercent 0.6, durability 30 gives 100-30+12 = 82
                 // damage, and the armour count drops to zero.

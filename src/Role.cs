@@ -134,12 +134,12 @@ public class Role : MonoBehaviour, IMotor, IWing
 			float @var = float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[text].var2);
 			int itemPos = this.roleData.GetItemPos(text);
 			// Checks whether the armour breaks on this hit, meaning its durability is below the
-			// part of the damage that reaches HP.
-			bool flag2 = (float)(int)this.roleData.Durability - (float)num * (1f - @var) < 0f;
+			// part of the damage that it absorbs.
+			bool flag2 = (float)(int)this.roleData.Durability - (float)num * @var < 0f;
 			if (flag2)
 			{
 				// On breaking, the armour only soaks up to its remaining durability. Example:
-				// num=50, Durability=20, var=0.3 gives 50-20+14 = 44 damage, and the armour is set
+				// num=50, Durability=10, var=0.3 gives 50-10+7 = 47 damage, and the armour is set
 				// to 0.
 				num2 = num - (int)this.roleData.Durability + (int)((float)((int)this.roleData.Durability) * (1f - @var));
 				GameMain.Instance.RefreshItem(this.roleData.id, text, 0, itemPos, false);

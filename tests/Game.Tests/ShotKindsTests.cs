@@ -175,6 +175,30 @@ public class ShotKindsTests : IDisposable
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bullet>().Where(b => b.sender == bot));
     }
 
+    // Armour low on durability holds while it covers the share it absorbs: a bot's and the player's
+    // armor_1 at 10, each hit by a handgun, lose that share and pass on the rest.
+    [Fact]
+    public void ArmourLowOnDurabilityStillTakesItsShareOfAHit()
+    {
+        PlayerActor me = Play.ToFight();
+        float share = float.Parse(DataManager.Instance.itemDataList.GetData("armor_1").var2);
+        int atk = int.Parse(DataManager.Instance.skillInfoList.GetData(2001).atk);
+        Play.ItemUnder(me, "handgun", 15);
+        Play.ItemUnder(me, "armor_1", 10);
+        AIActor bot = Play.BotAt(me, new Vector3(6, 0, 0));
+        GameMain.Instance.RefreshItem(bot.roleData.id, "armor_1", 10, WeaponPos.WEAPON_ARMOR);
+        int hp = Play.Hp(bot);
+        Play.Do("drag icon1 100 0");
+        Play.Until(() => Play.Hp(bot) < hp, 5);
+        Assert.Equal(hp - (int)(atk * (1 - share)), Play.Hp(bot));
+        Assert.Equal(10 - (int)(atk * share), (int)bot.roleData.Durability);
+        hp = Play.Hp(me);
+        BotShoots(bot, "handgun", me.transform.position);
+        Play.Until(() => Play.Hp(me) < hp, 5);
+        Assert.Equal(hp - (int)(atk * (1 - share)), Play.Hp(me));
+        Assert.Equal(10 - (int)(atk * share), (int)me.roleData.Durability);
+    }
+
     // The cold gun's hit slows a bot; a second hit while slowed freezes it (skill_buff.json: the slow
     // is replaced by the freeze); both wear off with the bot's own time.
     [Fact]
