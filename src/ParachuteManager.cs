@@ -114,6 +114,7 @@ public class ParachuteManager : Singleton<ParachuteManager> {
         // Release from the plane before the camera and input switch, so the plane stops moving the
         // player.
         passengerPlane.ThrowPassenger (player.transform);
+        originPos = player.transform.position;
         
         GameMain.Instance.cameraFollow.FollowTarget(FollowType.Parachute, player.transform);
         
@@ -196,9 +197,8 @@ public class ParachuteManager : Singleton<ParachuteManager> {
 			lastDir = dir;
 		}
 
-        // This is the manager's position, not the player's, and is what gets sent to the server as
-        // the origin.
-        originPos = transform.position;
+        // The player's position is what gets sent to the server as the origin.
+        originPos = player.transform.position;
         horMoveEuler = Quaternion.LookRotation(dir).eulerAngles;
         horMoveSpeed = parachuteMoveSpeed;
 		player.actor.myTransform.rotation = Quaternion.LookRotation(dir);
@@ -230,6 +230,9 @@ public class ParachuteManager : Singleton<ParachuteManager> {
         // Only sends when heading or speed differ from the last values kept in the _last fields.
         if (horMoveEuler != _lastHorMoveEuler || horMoveSpeed != _horMoveSpeed || verMoveSpeed != _verMoveSpeed) {
             Singleton<SenderProxy>.Instance.SendPlayerFly(player.roleData.id, originPos, horMoveEuler.EulerToY(), horMoveSpeed, verMoveSpeed);
+            _lastHorMoveEuler = horMoveEuler;
+            _horMoveSpeed = horMoveSpeed;
+            _verMoveSpeed = verMoveSpeed;
         }
     }
 

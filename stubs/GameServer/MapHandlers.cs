@@ -233,11 +233,11 @@ namespace StandIn
             conn.Note(RoomOf(conn) == null ? "no room on this link" : "no other human to tell");
         }
 
-        // A falling human's steering and fall, noted for the log; told to no one else.
+        // A falling human's steering and fall from where it was, noted for the log; told to no one else.
         private void Fly(Connection conn, byte[] data)
         {
             C2SPlayerFly fly = Connection.Read<C2SPlayerFly>(data);
-            conn.Note(string.Format(System.Globalization.CultureInfo.InvariantCulture, "heading {0:0} at {1:0.#}, falling at {2:0.#}", fly.horMoveEuler, fly.horMoveSpeed, fly.verMoveSpeed));
+            conn.Note(string.Format(System.Globalization.CultureInfo.InvariantCulture, "heading {0:0} at {1:0.#}, falling at {2:0.#} from {3:0.#}, {4:0.#}", fly.horMoveEuler, fly.horMoveSpeed, fly.verMoveSpeed, fly.originPos.x, fly.originPos.z));
             Relay(conn, data);
         }
 

@@ -53,6 +53,12 @@ public class FightTimelineTests : IDisposable
         return Me.gameObject.activeSelf && ParachuteManager.Instance.player == Me && !ParachuteManager.Instance.enabled;
     }
 
+    // The server's lines of the fly messages heard.
+    static string[] Fly(Play.Heard output)
+    {
+        return output.ToString().Split('\n').Where(l => l.Contains("protobuf_PlayerFly")).ToArray();
+    }
+
     [Fact]
     public void ThePlaneCarriesThePlayerWhoDropsAndLands()
     {
@@ -75,12 +81,21 @@ public class FightTimelineTests : IDisposable
             float high = Me.transform.position.y;
             Frames(() => Me.transform.position.y < high);
             Play.Until(() => output.ToString().Contains("protobuf_PlayerFly"));
-            // Steering with the move joystick while falling: the player drifts sideways, the steering told.
+            // Told once while the fall does not change, not each frame.
+            Play.Frames(0.3f);
+            System.Threading.Thread.Sleep(500);
+            Assert.Single(Fly(output));
+            // Steering with the move joystick while falling: the player drifts sideways, the steering told,
+            // from where the player was.
             Vector3 at = Me.transform.position;
             Play.Do("drag Canvas/Joystick/Joystick 60 0 1");
             Frames(() => Me.transform.position.x > at.x + 1);
             Assert.Equal(EnumRoleAction.PARACHUTING, Me.actor.curAction);
-            Play.Until(() => output.ToString().Contains("protobuf_PlayerFly no reply (heading 90 at " + ParachuteManager.Instance.parachuteMoveSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            string steer = "heading 90 at " + ParachuteManager.Instance.parachuteMoveSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            Play.Until(() => Fly(output).Any(l => l.Contains(steer)));
+            var from = System.Text.RegularExpressions.Regex.Match(Fly(output).First(l => l.Contains(steer)), @"from (-?[\d.]+), (-?[\d.]+)").Groups;
+            Assert.InRange(float.Parse(from[1].Value, System.Globalization.CultureInfo.InvariantCulture), at.x - 0.5f, at.x + 1);
+            Assert.InRange(float.Parse(from[2].Value, System.Globalization.CultureInfo.InvariantCulture), at.z - 0.5f, at.z + 0.5f);
         }
         // It lands on the ground and takes the controls again.
         Frames(Landed);
