@@ -357,9 +357,15 @@ public class Role : MonoBehaviour, IMotor, IWing
 						{
 							this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Freezing] = (InJoy.RuntimeDataProtection.EncryptInt)1;
 						}
+						// A replacement still active gives way to the new one, with its effect.
+						bool flag11 = this.skillBufDict.ContainsKey(buffData2.id);
+						if (flag11)
+						{
+							this.RemoveSkillBufferEffect(buffData2.id);
+						}
 						this.skillBufDict.Add(buffData2.id, buffData2);
-						// RemoveSkillBufferEffect also deletes buffID from skillBufDict. If
-						// superPosVar equals buffID, the Add above throws first.
+						// RemoveSkillBufferEffect also deletes buffID from skillBufDict, so
+						// superPosVar must differ from buffID.
 						this.RemoveSkillBufferEffect(buffID);
 						this.ShowSkillBufferEffect(buffData2.id);
 					}

@@ -221,6 +221,25 @@ public class ShotKindsTests : IDisposable
         Assert.Equal(1f, bot.roleData.DecelerationPercent);
     }
 
+    // Close up, the cold gun's three bullets all hit a bot: slowed, frozen, slowed again while frozen.
+    // Still frozen, the next shot freezes it anew and leaves no slow.
+    [Fact]
+    public void TheColdGunFreezesAnewABotSlowedWhileFrozen()
+    {
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "coldgun", 10);
+        AIActor bot = Play.BotAt(me, new Vector3(2, 0, 0));
+        // The bot's own time stays off: its freeze holds while it is hit.
+        Play.Do("drag icon1 100 0");
+        Play.Until(() => bot.skillBufDict.ContainsKey(30) && bot.roleData.IsFreezing(), 5);
+        BuffData frozen = bot.skillBufDict[31];
+        Play.Frames(1.2f);
+        Play.Do("drag icon1 100 0");
+        Play.Until(() => !bot.skillBufDict.ContainsKey(30), 5);
+        Assert.NotSame(frozen, bot.skillBufDict[31]);
+        Assert.True(bot.roleData.IsFreezing());
+    }
+
     // The scenery west of the slots: a bot in the grass is hidden from a player outside it and shown
     // to one in the same patch; a house's roof hides while the player is inside.
     [Fact]
