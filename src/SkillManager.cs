@@ -36,8 +36,6 @@ public class SkillManager : MonoBehaviour
     public const string effectInfraredStr = "Prefabs/Effect/Weapon_Gun/Weapon_Gun_SniperRifle_RedThread";
     public const string effectBazookaBlastStr = "Prefabs/Effect/Weapon_Gun/Weapon_Gun_RocketLauncher_bazha";
 
-    private int burstsIndex;
-
     public bool isShoot = false;
 
     void Awake()
@@ -108,10 +106,8 @@ public class SkillManager : MonoBehaviour
                 case 2:
                     if (info.effect_bullet != string.Empty)
                     {
-                        // Reset before the first burst coroutine; CreateBurstsBullet counts up
-                        // from 1 until it passes info.count. It is a single shared field, so a
-                        // second burst started before the first ends restarts the count for both.
-                        burstsIndex = 1;
+                        // CreateBurstsBullet counts up from 1 until it passes info.count; each
+                        // burst carries its own count.
                         // The rotation and both points are captured once, so every bullet in the
                         // burst flies the same line even if the actor turns meanwhile.
                         Quaternion rotation = role.actor.myTransform.rotation;
@@ -226,7 +222,7 @@ public class SkillManager : MonoBehaviour
     /// Fires one pooled bullet, waits cdTime, then starts a new coroutine for the next one while
     /// burstsIndex stays within count; count 3 gives three bullets cdTime seconds apart.
     /// </summary>
-    IEnumerator CreateBurstsBullet(GameObject parent,Role role, Quaternion rotation,Vector3 targetPos, Vector3 pos , SkillInfoData skillInfo)
+    IEnumerator CreateBurstsBullet(GameObject parent,Role role, Quaternion rotation,Vector3 targetPos, Vector3 pos , SkillInfoData skillInfo, int burstsIndex = 1)
     {
         GunBullet bullet = ObjectPool<Bullet>.Instance.GetGameObject(skillInfo.effect_bullet, GameMain.Instance.bulletRoot.gameObject) as GunBullet;
         bullet.sender = role;
@@ -249,7 +245,7 @@ public class SkillManager : MonoBehaviour
 
         if (burstsIndex <= skillInfo.count)
         {
-            StartCoroutine(CreateBurstsBullet(parent,role, rotation,targetPos, pos, skillInfo));
+            StartCoroutine(CreateBurstsBullet(parent,role, rotation,targetPos, pos, skillInfo, burstsIndex));
         }
     }
 

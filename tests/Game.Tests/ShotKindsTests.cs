@@ -199,6 +199,22 @@ public class ShotKindsTests : IDisposable
         Assert.Equal(10 - (int)(atk * share), (int)me.roleData.Durability);
     }
 
+    // Two bots' bursts at once each fire all their bullets: the player, in the way of one, loses
+    // the rifle's count times its atk.
+    [Fact]
+    public void TwoBurstsAtOnceEachFireAllTheirBullets()
+    {
+        PlayerActor me = Play.ToFight();
+        SkillInfoData rifle = DataManager.Instance.skillInfoList.GetData(2002);
+        AIActor bot = Play.BotAt(me, new Vector3(3, 0, 0));
+        AIActor other = Play.BotAt(me, new Vector3(0, 0, 5), 1);
+        int hp = Play.Hp(me);
+        BotShoots(bot, "rifle", me.transform.position);
+        BotShoots(other, "rifle", other.transform.position + new Vector3(0, 0, 10));
+        Play.Frames(1.5f);
+        Assert.Equal(hp - rifle.count * int.Parse(rifle.atk), Play.Hp(me));
+    }
+
     // The cold gun's hit slows a bot; a second hit while slowed freezes it (skill_buff.json: the slow
     // is replaced by the freeze); both wear off with the bot's own time.
     [Fact]
