@@ -265,15 +265,15 @@ public class ObjectPoolManager : Singleton<ObjectPoolManager>
             return null;
         }
         System.IO.DirectoryInfo info = new System.IO.DirectoryInfo(rootPath);
-        // AllDirectories also collects files from subfolders, but only the bare file name is kept
-        // below.
+        // AllDirectories also collects files from subfolders, whose path below the folder is kept.
         System.IO.FileInfo[] fileInfo = info.GetFiles(searchPattern, System.IO.SearchOption.AllDirectories);
         for (int i = 0; i < fileInfo.Length; i++)
         {
             // Everything from the first dot onward is dropped to form a Resources-style path. For
-            // example, "Prefabs/Icon" with "hp.prefab" gives "Prefabs/Icon/hp", and "a.b.prefab"
-            // gives "Prefabs/Icon/a".
-            string itemPath = folderPath + "/" + fileInfo[i].Name.Split('.')[0];
+            // example, "Prefabs/Icon" with "hp.prefab" gives "Prefabs/Icon/hp", "a.b.prefab"
+            // gives "Prefabs/Icon/a", and "Map/box.prefab" gives "Prefabs/Icon/Map/box".
+            string subFolder = fileInfo[i].DirectoryName.Substring(info.FullName.TrimEnd('/', '\\').Length).Replace('\\', '/');
+            string itemPath = folderPath + subFolder + "/" + fileInfo[i].Name.Split('.')[0];
             list.Add(itemPath);
         }
         return list.ToArray();
