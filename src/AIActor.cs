@@ -427,7 +427,7 @@ public class AIActor : Role
                         if(curAction == EnumAIAction.Idel)
                         {
                             //丢失目标人,随机去前往目标人的某个位置
-                            if ((transform.position - GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position).sqrMagnitude <= atkDistance) return;
+                            if ((transform.position - GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position).sqrMagnitude <= atkDistance * atkDistance) return;
                             _targetID = GameMain.Instance.serverPlayerActorDict[enemyID].roleData.id;
                             UnityEngine.Vector3 reTargetPos = new UnityEngine.Vector3(UnityEngine.Random.Range(0.5f, 1.0f) + GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position.x, GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position.y, UnityEngine.Random.Range(0.5f, 1.0f) + GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position.z);
                             FindTargetRole(reTargetPos);

@@ -69,6 +69,8 @@ public class Actor : MonoBehaviour {
     }
 
     public Dictionary<string, GameObject> weaponDict = new Dictionary<string, GameObject>();
+    // The pending hide of each shown weapon model, stopped when the model is shown again.
+    private Dictionary<string, Coroutine> _hideWeaponDict = new Dictionary<string, Coroutine>();
 
     private EnumDisplayType _displayType = EnumDisplayType.Visibile;
 
@@ -241,7 +243,8 @@ public class Actor : MonoBehaviour {
             weaponDict[itemId].SetActive(true);
             // awm, grenade and flamethrower stay visible until hidden elsewhere.
             if(itemId != "awm" && itemId != "grenade" && itemId != "flamethrower") {
-                StartCoroutine(DelayHideWeaponModel(itemId, delayHideTime));
+                if(_hideWeaponDict.ContainsKey(itemId)) StopCoroutine(_hideWeaponDict[itemId]);
+                _hideWeaponDict[itemId] = StartCoroutine(DelayHideWeaponModel(itemId, delayHideTime));
             }
         }
     }
@@ -420,11 +423,12 @@ public class Actor : MonoBehaviour {
             Singleton<SenderProxy>.Instance.SendSetPartModel(id, PartModel.Parachute, isShow);
         }
 
-        // Showing loads a new parachute under bosom; hiding recycles the one last loaded.
+        // Showing loads a parachute under bosom unless one is shown; hiding recycles it.
         if(isShow){
-            parachute = LoadWeapon(bosom, "Prefabs/Parachute/Parachute");
+            if(parachute == null) parachute = LoadWeapon(bosom, "Prefabs/Parachute/Parachute");
         } else {
             ObjectPool.RecycleGameObject(parachute);
+            parachute = null;
         }
     }
 

@@ -46,10 +46,9 @@ public class CameraShakeEffect : MonoBehaviour {
 			currentTime -= Time.deltaTime;
 
 		}
-		else
+		else if (totalTime > 0)
 		{
-			// This branch runs on every LateUpdate while no shake is active, so the callback is
-			// called each frame until the next shake starts.
+			// A shake has just ended: Stop clears totalTime, so the callback is called once.
 			Stop();
 			if (OnShakeStopCallback != null)
 				OnShakeStopCallback();

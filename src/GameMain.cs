@@ -2038,7 +2038,7 @@ public class GameMain : MonoBehaviour
                     ++index;
                 }
             }
-            else
+            else if (Singleton<DataManager>.Instance.itemDataList.itemDict[itemID].type != EnumItemType.Armor)
             {
                 Hashtable itemJson = new Hashtable();
                 itemJson["id"] = itemID;
@@ -2148,7 +2148,7 @@ public class GameMain : MonoBehaviour
     {
         if (grassPosSlots.Count > 0)
         {
-            int index = UnityEngine.Random.Range(0, grassPosSlots.Count - 1);
+            int index = UnityEngine.Random.Range(0, grassPosSlots.Count);
             return grassPosSlots[index].transform.position;
         }
         else

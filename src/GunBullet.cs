@@ -12,6 +12,7 @@ public class GunBullet : Bullet {
 	private float bulletAccelerate;
 	private float bulletFinalSpeed;
 	private float length;
+	private float travelled;
 	public GameObject effect;
 
 	void Start () {
@@ -32,6 +33,7 @@ public class GunBullet : Bullet {
 		this.bulletAccelerate = bulletAccelerate;
 		this.bulletFinalSpeed = bulletFinalSpeed;
 		length = Vector3.Distance (startPos, endPos);
+		travelled = 0;
 
 		// For skill 3004, the arrow_down child is hidden in flight and shown on arrival.
 		if (skillID == 3004) {
@@ -71,9 +73,10 @@ public class GunBullet : Bullet {
 				speed += bulletAccelerate * Time.deltaTime;
 			}
 			
-			// Distance covered is elapsed time times the current speed. For example, 2 s at 10
-			// units/s over a length of 40 gives d = 0.5, halfway.
-			float x = (Time.time - startTime) * speed;
+			// Distance covered sums each frame's time since the start times its speed. For
+			// example, 2 s at 10 units/s over a length of 40 gives d = 0.5, halfway.
+			float x = travelled;
+			travelled += speed * Time.deltaTime;
 			// Avoids dividing by zero when start and end coincide.
 			if (length == 0) {
 				length = 0.0001f;

@@ -868,6 +868,10 @@ public class PlayerActor : Role
             actor.OnOpenFireCallback -= OnOpenFire;
             actor.OnOpenFireOverCallback -= OnOpenFireOver;
         }
+        if (actor != null)
+        {
+            actor.OnDurativeOpenFireCallback -= OnDurativeOpenFire;
+        }
     }
 
     public override void DoRoll(int rollRange, float rollTime, Vector3 startPos, Vector3 dir)

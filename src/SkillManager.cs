@@ -71,7 +71,10 @@ public class SkillManager : MonoBehaviour
             bool isLocalPlayer = (role == GameMain.Instance.localPlayerActor) ? true : false;
 
             SkillInfoData skillInfo = Singleton<DataManager>.Instance.skillInfoList.GetData(role.roleData.skillID);
-            SoundManager.Instance.GenerateAndPlayAuidoSFX(skillInfo.bulletSfx, audioDistanceRatio, isLocalPlayer);
+            if (skillInfo != null)
+            {
+                SoundManager.Instance.GenerateAndPlayAuidoSFX(skillInfo.bulletSfx, audioDistanceRatio, isLocalPlayer);
+            }
         }
 
         if (dir != Vector3.zero)
