@@ -427,7 +427,7 @@ public class AIActor : Role
                         if(curAction == EnumAIAction.Idel)
                         {
                             //丢失目标人,随机去前往目标人的某个位置
-                            if ((transform.position - GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position).sqrMagnitude <= atkDistance) return;
+                            if ((transform.position - GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position).sqrMagnitude <= atkDistance * atkDistance) return;
                             _targetID = GameMain.Instance.serverPlayerActorDict[enemyID].roleData.id;
                             UnityEngine.Vector3 reTargetPos = new UnityEngine.Vector3(UnityEngine.Random.Range(0.5f, 1.0f) + GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position.x, GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position.y, UnityEngine.Random.Range(0.5f, 1.0f) + GameMain.Instance.serverPlayerActorDict[enemyID].myTransform.position.z);
                             FindTargetRole(reTargetPos);
@@ -866,7 +866,7 @@ public class AIActor : Role
             float AltitudeOffset = float.Parse(DataManager.Instance.itemDataList.itemDict[evaluateKey].var2);
             int pos = roleData.GetItemPos(evaluateKey);
             //防弹衣持久度 < 扣除值时
-            if ((int)roleData.Durability - hurtValue * (1 - AltitudeOffset) < 0)
+            if ((int)roleData.Durability - hurtValue * AltitudeOffset < 0)
             {
                 // If the armour runs out, the part it cannot cover goes through in full. With
                 // durability 10, damage 50 and offset 0.4: 50 − 10 + (int)(10 × 0.6) = 46, and the

@@ -175,6 +175,46 @@ public class ShotKindsTests : IDisposable
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bullet>().Where(b => b.sender == bot));
     }
 
+    // Armour low on durability holds while it covers the share it absorbs: a bot's and the player's
+    // armor_1 at 10, each hit by a handgun, lose that share and pass on the rest.
+    [Fact]
+    public void ArmourLowOnDurabilityStillTakesItsShareOfAHit()
+    {
+        PlayerActor me = Play.ToFight();
+        float share = float.Parse(DataManager.Instance.itemDataList.GetData("armor_1").var2);
+        int atk = int.Parse(DataManager.Instance.skillInfoList.GetData(2001).atk);
+        Play.ItemUnder(me, "handgun", 15);
+        Play.ItemUnder(me, "armor_1", 10);
+        AIActor bot = Play.BotAt(me, new Vector3(6, 0, 0));
+        GameMain.Instance.RefreshItem(bot.roleData.id, "armor_1", 10, WeaponPos.WEAPON_ARMOR);
+        int hp = Play.Hp(bot);
+        Play.Do("drag icon1 100 0");
+        Play.Until(() => Play.Hp(bot) < hp, 5);
+        Assert.Equal(hp - (int)(atk * (1 - share)), Play.Hp(bot));
+        Assert.Equal(10 - (int)(atk * share), (int)bot.roleData.Durability);
+        hp = Play.Hp(me);
+        BotShoots(bot, "handgun", me.transform.position);
+        Play.Until(() => Play.Hp(me) < hp, 5);
+        Assert.Equal(hp - (int)(atk * (1 - share)), Play.Hp(me));
+        Assert.Equal(10 - (int)(atk * share), (int)me.roleData.Durability);
+    }
+
+    // Two bots' bursts at once each fire all their bullets: the player, in the way of one, loses
+    // the rifle's count times its atk.
+    [Fact]
+    public void TwoBurstsAtOnceEachFireAllTheirBullets()
+    {
+        PlayerActor me = Play.ToFight();
+        SkillInfoData rifle = DataManager.Instance.skillInfoList.GetData(2002);
+        AIActor bot = Play.BotAt(me, new Vector3(3, 0, 0));
+        AIActor other = Play.BotAt(me, new Vector3(0, 0, 5), 1);
+        int hp = Play.Hp(me);
+        BotShoots(bot, "rifle", me.transform.position);
+        BotShoots(other, "rifle", other.transform.position + new Vector3(0, 0, 10));
+        Play.Frames(1.5f);
+        Assert.Equal(hp - rifle.count * int.Parse(rifle.atk), Play.Hp(me));
+    }
+
     // The cold gun's hit slows a bot; a second hit while slowed freezes it (skill_buff.json: the slow
     // is replaced by the freeze); both wear off with the bot's own time.
     [Fact]
@@ -195,6 +235,25 @@ public class ShotKindsTests : IDisposable
         bot.enabled = true;
         Play.Until(() => !bot.roleData.IsFreezing(), 8);
         Assert.Equal(1f, bot.roleData.DecelerationPercent);
+    }
+
+    // Close up, the cold gun's three bullets all hit a bot: slowed, frozen, slowed again while frozen.
+    // Still frozen, the next shot freezes it anew and leaves no slow.
+    [Fact]
+    public void TheColdGunFreezesAnewABotSlowedWhileFrozen()
+    {
+        PlayerActor me = Play.ToFight();
+        Play.ItemUnder(me, "coldgun", 10);
+        AIActor bot = Play.BotAt(me, new Vector3(2, 0, 0));
+        // The bot's own time stays off: its freeze holds while it is hit.
+        Play.Do("drag icon1 100 0");
+        Play.Until(() => bot.skillBufDict.ContainsKey(30) && bot.roleData.IsFreezing(), 5);
+        BuffData frozen = bot.skillBufDict[31];
+        Play.Frames(1.2f);
+        Play.Do("drag icon1 100 0");
+        Play.Until(() => !bot.skillBufDict.ContainsKey(30), 5);
+        Assert.NotSame(frozen, bot.skillBufDict[31]);
+        Assert.True(bot.roleData.IsFreezing());
     }
 
     // The scenery west of the slots: a bot in the grass is hidden from a player outside it and shown
