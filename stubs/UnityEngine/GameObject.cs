@@ -295,6 +295,9 @@ namespace UnityEngine
                             nl.Add(e is Object eo && map.TryGetValue(eo, out Object m) ? m : e);
                         f.SetValue(c, nl);
                     }
+                    // Unity serializes no dictionary: a copy has its own, as its field initializer made it.
+                    else if (v is System.Collections.IDictionary && !f.IsInitOnly)
+                        f.SetValue(c, Activator.CreateInstance(v.GetType()));
                 }
         }
     }
