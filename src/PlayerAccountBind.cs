@@ -50,6 +50,7 @@ public class PlayerAccountBind : UIBase
     }
     else
     {
+      Singleton<UIMessageBox>.Instance.StopLoadingMessage();
       Singleton<UIMessageBox>.Instance.ShowMessageContent(msg.errorCode.ToString(), MB_TYPE.MB_SCALE_TEXT, 1.3f);
     }
   }

@@ -230,6 +230,23 @@ public class LobbyTests : IDisposable
     }
 
     [Fact]
+    public void ABindThatFailsOnTheWayLeavesNoLoading()
+    {
+        Play.NewGuestInLobby();
+        ToSettings();
+        Play.Do("click BindPanel/BindButton");
+        Play.Do("type UIAcountBind(Clone)/accountInput rider@example.com");
+        Play.Do("type UIAcountBind(Clone)/passwordInput secret1");
+        Play.Do("type UIAcountBind(Clone)/confirmPasswordInput secret1");
+        // Nothing answers HTTP there: the request fails before any reply.
+        ServerManager.s_httpUrl = "http://127.0.0.1:1/";
+        Play.Do("click UIAcountBind(Clone)/BindButton");
+        Play.Until(() => Play.Text("prompt/Image/Text") == "-1");
+        EngineHost.Run(1.5f);
+        Assert.False(Play.Shown("loading"));
+    }
+
+    [Fact]
     public void TheAboutLinksOpenTheirUrls()
     {
         var log = Play.Log(() =>
