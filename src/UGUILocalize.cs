@@ -15,7 +15,8 @@ public class UGUILocalize : MonoBehaviour {
 	public string value {
 		get
 		{
-			return value;
+			Text textComponent = GetComponent<MaskableGraphic>() as Text;
+			return textComponent != null ? textComponent.text : null;
 		}
 		set 
 		{
