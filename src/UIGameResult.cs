@@ -152,14 +152,14 @@ public class UIGameResult : MonoBehaviour
     }
 
     /// <summary>
-    /// When exp went up, the bar first fills to full, then resets and refills to the new exp over
-    /// the new level's expMax. The full fill happens even when no level was gained.
+    /// When exp or level went up, the bar first fills to full, then resets and refills to the new
+    /// exp over the new level's expMax. The full fill happens even when no level was gained.
     /// </summary>
     IEnumerator ShowExpEffect()
     {
         yield return new WaitForSeconds(0.2f);
         float expChangeTime = 0.5f;
-        if (PlayerData.Instance.Exp > _oldExp)
+        if (PlayerData.Instance.Exp > _oldExp || PlayerData.Instance.Level > _oldLevel)
         {
             // The increment is scaled by the distance still left, so the fill takes roughly
             // expChangeTime seconds whatever the starting point.
@@ -188,15 +188,17 @@ public class UIGameResult : MonoBehaviour
         }
         else
         {
-            // This branch runs when exp did not increase, so step is zero or negative. The loop
-            // has no yield, so the whole animation happens inside a single frame.
+            // This branch runs when neither exp nor level increased, so step is zero or negative
+            // and the bar moves down to the target, then stands on it.
             int expMax = _oldexpMax;
             float step = (PlayerData.Instance.Exp - _oldExp) * 1.0f / expMax;
             float target = PlayerData.Instance.Exp * 1.0f / expMax;
-            while (expBar.fillAmount < target)
+            while (expBar.fillAmount > target && step < 0)
             {
                 expBar.fillAmount += (Time.deltaTime / expChangeTime) * step;
+                yield return null;
             }
+            expBar.fillAmount = target;
             expText.text = PlayerData.Instance.Exp + "/" + expMax;
         }
         yield return null;

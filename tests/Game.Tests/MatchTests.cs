@@ -113,6 +113,23 @@ public class MatchTests : IDisposable
     }
 
     [Fact]
+    public void ALevelUpShowsTheNewLevelAndItsExp()
+    {
+        Play.NewGuestInLobby();
+        // 90 of level 1's 100: the match's 20 make level 2 with 10 of its 150.
+        Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.props[(int)EnumPlayerDataKey.EnumPlayerPropKey.Exp] = 90;
+        PlayerData.Instance.role_mine.props[(int)EnumPlayerDataKey.EnumPlayerPropKey.Exp] = 90;
+        ToFight();
+        GameMain.Instance.PlayerDead(PlayerData.Instance.roomPos);
+        Fight(() => Play.Shown("uiGameResult"), 20);
+        Assert.Equal("90/100", Play.Text("uiGameResult/expText"));
+        Play.Until(() => PlayerData.Instance.Level == 2);
+        EngineHost.Run(2f);
+        Assert.Equal("Lv.2", Play.Text("uiGameResult/levelText"));
+        Assert.Equal("10/150", Play.Text("uiGameResult/expText"));
+    }
+
+    [Fact]
     public void CloseReturnsToTheLobby()
     {
         Play.NewGuestInLobby();
