@@ -50,6 +50,16 @@ public class UIStoreDialog : UIBase
 
     public UIDraggableRotate draggableRotateTarget;
 
+    /// <summary>
+    /// The gold icon set on the prefab, shown again for gold prices after a diamond one.
+    /// </summary>
+    private Sprite _goldIcon;
+
+    void Awake()
+    {
+        _goldIcon = costValueIcon.sprite;
+    }
+
     void Start()
     {
     }
@@ -135,11 +145,15 @@ public class UIStoreDialog : UIBase
                 costGoldInfo.gameObject.SetActive(true);
             
                 costValueText.text = ((cost < 0) ? 0 : cost).ToString();
-                // Shop type 1 is priced in diamonds; other types keep the gold icon set on the
+                // Shop type 1 is priced in diamonds; other types show the gold icon set on the
                 // prefab.
                 if (_shopInfoData.type == 1)
                 {
                     costValueIcon.sprite = Resources.Load("UI/ugui/GetRewards/zuanshi", typeof(Sprite)) as Sprite;
+                }
+                else
+                {
+                    costValueIcon.sprite = _goldIcon;
                 }
             }
         }

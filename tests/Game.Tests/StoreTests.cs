@@ -88,6 +88,24 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
+    public void TheDialogShowsEachPricesCurrency()
+    {
+        NewGuestInLobby();
+        Play.Do("click StoreButton");
+        Play.Do("click itemPrefab(Clone)[1]");
+        UnityEngine.UI.Image icon = Commands.Find<UnityEngine.UI.Image>("UIStoreDialog(Clone)/costValueIcon");
+        Sprite gold = icon.sprite;
+        Play.Do("click UIStoreDialog(Clone)/CloseButton");
+
+        // The nurse is priced in diamonds, then the girl in gold again, in the same dialog.
+        Play.Do("click itemPrefab(Clone)[3]");
+        Assert.Equal("zuanshi", icon.sprite.name);
+        Play.Do("click UIStoreDialog(Clone)/CloseButton");
+        Play.Do("click itemPrefab(Clone)[1]");
+        Assert.Same(gold, icon.sprite);
+    }
+
+    [Fact]
     public void TooLittleGoldIsRefused()
     {
         NewGuestInLobby();
