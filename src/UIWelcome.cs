@@ -89,6 +89,8 @@ public class UIWelcome : MonoBehaviour
         hadLogin =  !string.IsNullOrEmpty(i);
         if (hadLogin)
         {
+            ShowLoginButtons(false);
+
             Hashtable loginMethod = FCJson.jsonDecode(i) as Hashtable;
             string key = loginMethod["loginMethod"] as string;
             if (key == "Fast" || key == "Account_EvroLio_UI")
@@ -96,8 +98,6 @@ public class UIWelcome : MonoBehaviour
                 bool shouldFastLoginShow = U8SDKInterface.Instance.loginState == U8SDKInterface.LoginState.loggingOff && U8SDKInterface.Instance.SupportFeature("AlwaysKeepFastLogin");
                 FastLoginButton.gameObject.SetActive(shouldFastLoginShow);
             }
-
-            ShowLoginButtons(false);
         }
 
 
@@ -173,18 +173,6 @@ public class UIWelcome : MonoBehaviour
         else
         {
             AutoLogin();
-        }
-
-        if (U8SDKInterface.Instance.loginState == U8SDKInterface.LoginState.loggingOff)
-        {
-            if (_lastLoginMethod == U8SDKInterface.LoginMethod.Fast
-                || _lastLoginMethod == U8SDKInterface.LoginMethod.Google
-                || _lastLoginMethod == U8SDKInterface.LoginMethod.Account_EvroLio_UI
-                || _lastLoginMethod == U8SDKInterface.LoginMethod.QQ
-                || _lastLoginMethod == U8SDKInterface.LoginMethod.WeChat)
-            {
-                OnClickLoginButton();
-            }
         }
     }
 
@@ -452,7 +440,7 @@ public class UIWelcome : MonoBehaviour
 
                 Dictionary<string, object> dic = new Dictionary<string, object>();
                 dic.Add("way", _loginMethod == U8SDKInterface.LoginMethod.Fast ? 1 : 2);
-                AnalyticsWrapper.Instance.LogEventFirst("fLoginSucessful", false);
+                AnalyticsWrapper.Instance.LogEventFirst("fLoginSucessful", dic, false);
 
                 SocketManager.Instance.Connect();
                 GetRoleInfo();

@@ -39,7 +39,7 @@ public class BesideTests : IDisposable
         Assert.Contains("[Umeng] Event 20180802EnterApp", log);
         Assert.Contains("[AppsFlyer] init devKey=", log);
         Assert.Contains("[Umeng] Event fLoginWay {way=1}", log);
-        Assert.Contains("[Umeng] Event fLoginSucessful", log);
+        Assert.Contains("[Umeng] Event fLoginSucessful {way=1}", log);
         Assert.Equal("fOpenApp", PlayerPrefs.GetString("fOpenApp"));
 
         // The next start of the same install: the first-time events are not sent again.

@@ -79,6 +79,34 @@ public class LoginTests : IDisposable
     }
 
     [Fact]
+    public void AgreeingWithASavedLoginLogsInOnceAfterTheNotice()
+    {
+        Play.NewGuest();
+        Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
+        ServerManager.showNotice = true;
+        try
+        {
+            Play.ToLogin(keepPrefs: true);
+            using (var output = new Play.Heard())
+            {
+                Play.Do("click gdprObj/AgreeButton");
+                Play.Do("click UserAgreementPanel/ContinueButton");
+                // The notice waits to be read: no login yet.
+                Assert.True(Play.Shown("UINotice"));
+                Assert.Null(PlayerData.Instance.htLogin);
+                Play.Do("click UINotice/CloseButton");
+                Play.Until(() => Play.Scene == "Title");
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(output.ToString(), "protobuf_Login -> "));
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LC_ALL", null);
+            ServerManager.showNotice = false;
+        }
+    }
+
+    [Fact]
     public void DecliningTheAgreementQuits()
     {
         Environment.SetEnvironmentVariable("LC_ALL", "fr_FR.UTF-8");
