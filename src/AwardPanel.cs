@@ -15,8 +15,8 @@ public class AwardPanel : MonoBehaviour, IPointerClickHandler
     }
 
     /// <summary>
-    /// Picks the odd- or even-count layout and hides the other one. The existing panels are found
-    /// by clone name anywhere in the scene, not only under this object.
+    /// Picks the odd- or even-count layout and hides the other one. A hidden panel of the picked
+    /// layout is found under this object and shown again.
     /// </summary>
     public void ShowAward(List<AwardData> lt)
     {
@@ -27,10 +27,10 @@ public class AwardPanel : MonoBehaviour, IPointerClickHandler
                 GameObject.Find("OddPanel(Clone)").gameObject.SetActive(false);
             }
 
-            if (GameObject.Find("EvenPanel(Clone)") != null)
+            if (transform.Find("EvenPanel(Clone)") != null)
             {
-                GameObject.Find("EvenPanel(Clone)").gameObject.SetActive(true);
-                GameObject.Find("EvenPanel(Clone)").gameObject.GetComponent<EvenPanel>().ShowAward(lt);
+                transform.Find("EvenPanel(Clone)").gameObject.SetActive(true);
+                transform.Find("EvenPanel(Clone)").gameObject.GetComponent<EvenPanel>().ShowAward(lt);
             }
             else
             {
@@ -47,11 +47,11 @@ public class AwardPanel : MonoBehaviour, IPointerClickHandler
                 GameObject.Find("EvenPanel(Clone)").gameObject.SetActive(false);
             }
 
-            if (GameObject.Find("OddPanel(Clone)") != null)
+            if (transform.Find("OddPanel(Clone)") != null)
             {
 
-                GameObject.Find("OddPanel(Clone)").gameObject.SetActive(true);
-                GameObject.Find("OddPanel(Clone)").gameObject.GetComponent<OddPanel>().ShowAward(lt);
+                transform.Find("OddPanel(Clone)").gameObject.SetActive(true);
+                transform.Find("OddPanel(Clone)").gameObject.GetComponent<OddPanel>().ShowAward(lt);
             }
             else
             {

@@ -75,6 +75,7 @@ public class PlayerChangeName : MonoBehaviour
         Confirmpanel.SetActive(false);
         ChangeBackButton.GetComponent<Button>().interactable = true;
         PlayerData.Instance.role_mine.nickName = CallBackNewName;
+        PlayerCurrentNickName = CallBackNewName;
         PlayerData.Instance.nickName = PlayerData.Instance.role_mine.nickName;
         playerSettingPanel.PlayerName.GetComponent<Text>().text = PlayerData.Instance.nickName;
         Singleton<UIMessageBox>.Instance.ShowMessageContent(Localization.Get("IDS_DES_NEW_NICK_SUCCEED"), MB_TYPE.MB_SCALE_TEXT, 1.3f);

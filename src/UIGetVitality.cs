@@ -129,7 +129,7 @@ public class UIGetVitality : MonoBehaviour
 			// The reply is handled by CallBack_protobuf_GetVitality.
 			SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_GetVitality, re);
 		}
-		else if (leftBuyCount < 0)
+		else if (leftBuyCount <= 0)
 		{
 			string content = Localization.Get("IDS_DES_VIT_BUY_MAX");
 			Singleton<UIMessageBox>.Instance.ShowMessageContent(content, MB_TYPE.MB_SCALE_TEXT, 1.3f);

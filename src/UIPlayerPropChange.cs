@@ -37,7 +37,8 @@ public class UIPlayerPropChange : MonoBehaviour
             propChangeNum.text = "+" + changePropNum;
         else
             propChangeNum.text ="-"+ Mathf.Abs(changePropNum);
-		// Each call starts its own fade, so rapid changes each fade the label after one second.
+		// A newer change restarts the wait, so each change is shown a full second before the fade.
+		StopAllCoroutines();
 		StartCoroutine(HideChangeProp());
     }
 	IEnumerator HideChangeProp()

@@ -51,8 +51,8 @@ public class UserAgreementPanel : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-	    // The handle is shown only while two or more fingers touch over UI.
-	    if (Input.touchCount > 0 && EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+	    // The handle is shown only while two or more fingers touch over UI, and hidden once none do.
+	    if (Input.touchCount == 0 || EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
 	    {
             AriseHandle.SetActive(Input.touchCount > 1);
 	    }
