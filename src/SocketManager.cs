@@ -84,9 +84,12 @@ public class SocketManager
     }
 
     // socket write & read thread
+    // One close at a time: a failing thread closes too, while the main thread does.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     private void _close()
     {
         // The run flags are cleared first so that a loop still running exits on its next check.
+        // A thread closing the link is not aborted: it finishes the close and leaves its loop.
         _isConnected = false;
         _isSendThreadRunning = false;
         _isReceiveThreadRunning = false;
@@ -94,7 +97,7 @@ public class SocketManager
         _pingTime = 0;
         try
         {
-            if (_receiveThread != null)
+            if (_receiveThread != null && _receiveThread != Thread.CurrentThread)
             {
                 _receiveThread.Abort();
             }
@@ -105,7 +108,7 @@ public class SocketManager
 
         try
         {
-            if (_sendThread != null)
+            if (_sendThread != null && _sendThread != Thread.CurrentThread)
             {
                 _sendThread.Abort();
             }
@@ -116,7 +119,7 @@ public class SocketManager
         
         try
         {
-            if (_pingThread != null)
+            if (_pingThread != null && _pingThread != Thread.CurrentThread)
             {
                 _pingThread.Abort();
             }
@@ -124,7 +127,7 @@ public class SocketManager
         catch (ThreadAbortException e)
         {
         }
-        if (_clientSocket != null && _clientSocket.Connected)
+        if (_clientSocket != null)
         {
             try
             {
@@ -142,13 +145,14 @@ public class SocketManager
             }
             _clientSocket = null;
         }
+        // A frame cut off by the drop is not joined to the next link's bytes.
+        _databuffer = new DataBuffer(1024);
 
         // Unsent messages are kept for resending, but pings are dropped because the ping thread
-        // sends fresh ones after reconnect. The offline queue is emptied first, so only messages
-        // left by the latest close survive.
+        // sends fresh ones after reconnect. Messages kept by an earlier close (a reconnect that
+        // failed) stay ahead of them.
         lock (_netSendDataQuene)
         {
-            _offLineDataQuene.Clear();
             while (_netSendDataQuene.Count > 0)
             {
                 SocketData nextData = _netSendDataQuene.Dequeue();
@@ -268,11 +272,12 @@ public class SocketManager
     }
 
     //连接失败的回调
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     public void OnConnectFail()
     {
-        // Several threads can fail at the same moment, and this guard makes only the first of them
-        // close the link. _isNetError is never cleared in this class, so later failures are
-        // ignored until it is reset from outside.
+        // Several threads can fail at the same moment, and this guard (checked and set under the
+        // lock) makes only the first of them close the link. _isNetError is never cleared in this
+        // class, so later failures are ignored until it is reset from outside.
         if (_isNetError)
         {
             return;
@@ -346,6 +351,9 @@ public class SocketManager
             }
             catch (Exception e)
             {
+                // A thread closed on purpose (aborted) leaves the link alone: it may already be a new one.
+                if (e is ThreadAbortException)
+                    break;
                 UnityEngine.Debug.LogError(string.Format("[SocketManager] OnSendSocket error: {0}. Disconnect it.", e.Message));
                 OnConnectFail();
                 break;
@@ -369,9 +377,11 @@ public class SocketManager
             {
                 int length = _clientSocket.Receive(_tmpReceiveBuff);
                 
+                // Zero bytes: the server closed the link.
                 if (length <= 0)
                 {
-                    continue;
+                    OnConnectFail();
+                    break;
                 }
 
                 // DataBuffer joins the TCP stream back into frames. A single read can yield no
@@ -401,6 +411,9 @@ public class SocketManager
             }
             catch (Exception e)
             {
+                // A thread closed on purpose (aborted) leaves the link alone: it may already be a new one.
+                if (e is ThreadAbortException)
+                    break;
                 UnityEngine.Debug.LogError(string.Format("[SocketManager] Connection error: {0}. Disconnect it.", e.Message));
                 OnConnectFail();
                 break;

@@ -103,7 +103,8 @@ public class TcpManager
     private void _close()
     {
         // Thread references are set to null after the abort, so a repeated close finds nothing
-        // left to stop.
+        // left to stop. The receive thread closing the link is not aborted: it finishes the close
+        // and leaves its loop.
         _isConnected = false;
         _isSendThreadRunning = false;
         _isReceiveThreadRunning = false;
@@ -111,7 +112,8 @@ public class TcpManager
         {
             if (_receiveThread != null)
             {
-                _receiveThread.Abort();
+                if (_receiveThread != Thread.CurrentThread)
+                    _receiveThread.Abort();
                 _receiveThread = null;
             }
         }
@@ -144,6 +146,8 @@ public class TcpManager
             _clientSocket.Close();
             _clientSocket = null;
         }
+        // A frame cut off by the drop is not joined to the next link's bytes.
+        _databuffer = new DataBuffer(1024);
     }
 
     private void ReConnect()
@@ -174,7 +178,7 @@ public class TcpManager
         catch (ThreadAbortException e)
         {
         }
-        if (_clientSocket != null && _clientSocket.Connected)
+        if (_clientSocket != null)
         {
             _clientSocket.Close();
             _clientSocket = null;
@@ -223,16 +227,12 @@ public class TcpManager
             var myclient = (Socket)iar.AsyncState;
             myclient.EndConnect(iar);
 
-            // On a reconnect this only raises isReConnectSucessful and starts no send or receive
-            // threads.
+            // On a reconnect isReConnectSucessful is raised as well.
+            StartSocket();
             if(_isReConnect)
             {
                 isReConnectSucessful = true;
                 _isReConnect = false;
-            }
-            else
-            {
-                StartSocket();
             }
         }
         catch (Exception e)
@@ -338,11 +338,12 @@ public class TcpManager
             {
                 int length = _clientSocket.Receive(_tmpReceiveBuff);
                 // The counter is updated before the length check, so a zero-byte read still
-                // records 40.
+                // records 40. Zero bytes: the server closed the link.
                 this._receiveCount = length + _tcpHead + _ipHead;
                 if (length <= 0)
                 {
-                    continue;
+                    OnConnectFail();
+                    break;
                 }
 
                 _databuffer.AddBuffer(_tmpReceiveBuff, length);

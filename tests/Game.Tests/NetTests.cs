@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -46,6 +47,197 @@ public class NetTests
         finally
         {
             SocketManager.Instance.Close();
+            listener.Stop();
+        }
+    }
+
+    // The server answers no ping: the ping thread closes the link, its socket included.
+    [Fact]
+    public void SocketManagerClosesALinkWhosePingsGoUnanswered()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        try
+        {
+            // As GameLogicManager does before it connects again.
+            SocketManager.Instance._isNetError = false;
+            SocketManager.Instance.CurrIP = "127.0.0.1";
+            SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            SocketManager.Instance.Connect();
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                client.ReceiveTimeout = 10000;
+                var read = new byte[256];
+                // The pings, then the end of the stream.
+                while (client.GetStream().Read(read, 0, read.Length) > 0)
+                {
+                }
+                Assert.False(SocketManager.Instance.IsConnceted);
+                Assert.True(SocketManager.Instance._isNetError);
+            }
+        }
+        finally
+        {
+            SocketManager.Instance.Close();
+            listener.Stop();
+        }
+    }
+
+    // The server's queue is full: the connect gives up after 5 s, and does not come through later.
+    [Fact]
+    public void SocketManagerConnectThatTimedOutStaysClosed()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start(1);
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var waiting = new[] { new TcpClient("127.0.0.1", port), new TcpClient("127.0.0.1", port) };
+        try
+        {
+            SocketManager.Instance.CurrIP = "127.0.0.1";
+            SocketManager.Instance.CurrPort = port;
+            SocketManager.Instance.Connect();
+            Assert.False(SocketManager.Instance.IsConnceted);
+            Assert.True(SocketManager.Instance._isNetError);
+            // The queue empties; a connect still pending would now be taken.
+            listener.AcceptTcpClient().Close();
+            listener.AcceptTcpClient().Close();
+            Assert.False(SpinWait.SpinUntil(() => SocketManager.Instance.IsConnceted || listener.Pending(), 4000));
+        }
+        finally
+        {
+            SocketManager.Instance.Close();
+            foreach (TcpClient client in waiting)
+                client.Close();
+            listener.Stop();
+        }
+    }
+
+    // The server goes away in the middle of a frame; after the reconnect the new link's frames read right.
+    [Fact]
+    public void SocketManagerReadsTheNewLinkAfterADropMidFrame()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        try
+        {
+            SocketManager.Instance._isNetError = false;
+            SocketManager.Instance.CurrIP = "127.0.0.1";
+            SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            SocketManager.Instance.Connect();
+            using (TcpClient first = listener.AcceptTcpClient())
+                first.GetStream().Write(Frame(7, 1, 2, 3, 4, 5, 6), 0, 8);
+            Assert.True(SpinWait.SpinUntil(() => SocketManager.Instance._isNetError, 5000));
+            // As GameLogicManager does on its next tick.
+            SocketManager.Instance._isNetError = false;
+            SocketManager.Instance.ReConnect();
+            using (TcpClient second = listener.AcceptTcpClient())
+            {
+                byte[] frame = Frame(30, 5);
+                second.GetStream().Write(frame, 0, frame.Length);
+                Queue<Event_NetMessageData> queue = SocketManager.Instance.netMessageDataQueue;
+                Assert.True(SpinWait.SpinUntil(() => { lock (queue) return queue.Count > 0; }, 5000));
+                Event_NetMessageData got;
+                lock (queue)
+                    got = queue.Dequeue();
+                Assert.Equal((ProtocolCommand)30, got._eventType);
+                Assert.Equal(new byte[] { 5 }, got._eventData);
+            }
+        }
+        finally
+        {
+            SocketManager.Instance.Close();
+            listener.Stop();
+        }
+    }
+
+    // The link drops with a message unsent and the first reconnect is refused: the message still goes
+    // out on the link that comes next.
+    [Fact]
+    public void SocketManagerKeepsUnsentMessagesThroughARefusedReconnect()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        try
+        {
+            SocketManager.Instance._isNetError = false;
+            SocketManager.Instance.CurrIP = "127.0.0.1";
+            SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            SocketManager.Instance.Connect();
+            using (listener.AcceptTcpClient())
+                SocketManager.Instance.OnConnectFail();
+            listener.Stop();
+            SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_GetRoles, new C2SGetRoles { accountId = 5, ip = "h" });
+            // As GameLogicManager does on each tick while the error stands; the server is down at the first.
+            SocketManager.Instance._isNetError = false;
+            SocketManager.Instance.ReConnect();
+            Assert.True(SpinWait.SpinUntil(() => SocketManager.Instance._isNetError, 5000));
+            listener = new TcpListener(IPAddress.Loopback, SocketManager.Instance.CurrPort);
+            listener.Start();
+            SocketManager.Instance._isNetError = false;
+            SocketManager.Instance.ReConnect();
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                Assert.True(SpinWait.SpinUntil(() => SocketManager.Instance.IsConnceted, 5000));
+                // As GameLogicManager does out of the game scene.
+                SocketManager.Instance.SendOffLineData();
+                client.ReceiveTimeout = 5000;
+                byte[] head = new BinaryReader(client.GetStream()).ReadBytes(6);
+                Assert.Equal((int)ProtocolCommand.protobuf_GetRoles, head[4] << 8 | head[5]);
+            }
+        }
+        finally
+        {
+            SocketManager.Instance.Close();
+            listener.Stop();
+        }
+    }
+
+    // The server closes the map link: the client sees it and closes its side too.
+    [Fact]
+    public void TcpManagerClosesALinkTheServerClosed()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        try
+        {
+            TcpManager.Instance.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                Assert.True(SpinWait.SpinUntil(() => TcpManager.Instance.IsConnceted, 5000));
+                client.Client.Shutdown(SocketShutdown.Send);
+                Assert.True(SpinWait.SpinUntil(() => !TcpManager.Instance.IsConnceted, 5000));
+                client.ReceiveTimeout = 5000;
+                Assert.Equal(0, client.GetStream().Read(new byte[16], 0, 16));
+            }
+        }
+        finally
+        {
+            TcpManager.Instance.Close();
+            listener.Stop();
+        }
+    }
+
+    // A connect made as a reconnect starts the link as any other.
+    [Fact]
+    public void TcpManagerReconnectSendsItsFrames()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        try
+        {
+            TcpManager.Instance.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, true);
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                Assert.True(SpinWait.SpinUntil(() => TcpManager.Instance.IsConnceted, 5000));
+                TcpManager.Instance.SendMessage(ProtocolCommand.protobuf_PlayerPing, new C2SPlayerPing());
+                client.ReceiveTimeout = 5000;
+                byte[] head = new BinaryReader(client.GetStream()).ReadBytes(6);
+                Assert.Equal((int)ProtocolCommand.protobuf_PlayerPing, head[4] << 8 | head[5]);
+            }
+        }
+        finally
+        {
+            TcpManager.Instance.Close();
             listener.Stop();
         }
     }
