@@ -158,10 +158,13 @@ public class GameLogicManager : Singleton<GameLogicManager>
             return;
         }
         ProtoCode.S2CGetRoles getRoles = SocketManager.ProtoBuf_Deserialize<ProtoCode.S2CGetRoles>(_msgData);
-        // With no role returned, vitality is filled to the cap and EnterGame is not sent.
+        // With no role returned, vitality is filled to the cap and EnterGame is not sent: the
+        // loading ends and offline data is sent here.
         if(getRoles.roleInfo.Count == 0)
         {
             PlayerData.Instance.vitality = PlayerData.Instance.vitMaxValue;
+            Singleton<UIMessageBox>.Instance.StopLoadingMessage();
+            SocketManager.Instance.SendOffLineData();
         }
         else
         {

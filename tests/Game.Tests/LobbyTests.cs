@@ -34,6 +34,26 @@ public class LobbyTests : IDisposable
         return Play.Server.State.FindRole(PlayerData.Instance.role_mine.roleID).Info.props.ToArray();
     }
 
+    // The lobby link drops and, connected again, the server finds no role: the loading ends and a
+    // line sent while the link was away goes out.
+    [Fact]
+    public void AReconnectThatFindsNoRoleSendsWhatWaited()
+    {
+        Play.NewGuestInLobby();
+        Play.Server.On(ProtocolCommand.protobuf_GetRoles, (conn, data) => conn.Send(ProtocolCommand.protobuf_GetRoles, new ProtoCode.S2CGetRoles()));
+        using (var output = new Play.Heard())
+        {
+            SocketManager.Instance.OnConnectFail();
+            Play.Do("click chatPanel");
+            Play.Do("type worldPanel/input hello");
+            Play.Do("click sendBtn");
+            Play.Until(() => output.ToString().Contains("protobuf_Chat -> "));
+            // The loading would show a second after the roles were asked for.
+            EngineHost.Run(1.5f);
+            Assert.False(Play.Shown("UIMessageBox/loading"));
+        }
+    }
+
     [Fact]
     public void TheLobbyShowsTheProfileAndTheTopBarOpensTheMarket()
     {
