@@ -48,6 +48,7 @@ public class HotManager : MonoBehaviour
             AssetBundle _assetbundleObj = www.assetBundle;
             Singleton<DataManager>.Instance.InitAssetsBundleData(_assetbundleObj);
         }
+        www.Dispose();
     }
 
     /// <summary>

@@ -176,6 +176,11 @@ namespace UnityEngine
             }
         }
 
+        // Unity frees the download's native buffers here; this stand-in holds none.
+        public void Dispose()
+        {
+        }
+
         static byte[] ReadAll(WebResponse response)
         {
             using (Stream s = response.GetResponseStream())

@@ -110,8 +110,8 @@ namespace MELMEMEX.Conflict.Model {
         private C2SPlayerFly sendPlayerFly = new C2SPlayerFly();
 
         public float Interval {
-            get { return _interval; }
-            set { _interval = value; }
+            get { return _baseSendInterval; }
+            set { _baseSendInterval = value; }
         }
 
         public bool IsNetConnected {
@@ -313,9 +313,9 @@ namespace MELMEMEX.Conflict.Model {
             sendPlayerDead.skillID = skillID;
             sendPlayerDead.hitSTR = hitSTR;
             sendPlayerDead.killName = killName;
+            // The reused message carries only this death's positions.
+            sendPlayerDead.playerPos.Clear();
             if (playerPosDic != null) {
-                // Entries are appended to the reused message and never cleared, so positions from
-                // earlier death sends stay in the list.
                 foreach(int playerIndex in playerPosDic.Keys) {
                     sendPlayerDead.playerPos.Add(new C2SPlayerPos() {
                         playerIndex = playerIndex, playerPos = SynConverter.V3ToInt(playerPosDic[playerIndex])

@@ -70,11 +70,11 @@ namespace MELMEMEX.Conflict.Model {
             };
         }
         /// <summary>Vector3XZ转Vector3</summary>
-        public static Vector3 V3XZToV3(this Vector3XZ v3XZ, float y = 0) {
-            // The y parameter is unused; the height always comes from hidePosition.y.
+        public static Vector3 V3XZToV3(this Vector3XZ v3XZ, float y = 15) {
+            // Without a height the point takes 15, hidePosition.y, as IntToV3 does.
             return new Vector3(
                 UIntToFloat(v3XZ.x),
-                MapDefine.hidePosition.y,
+                y,
                 UIntToFloat(v3XZ.z)
             );
         }
