@@ -269,8 +269,8 @@ public class TcpManager
     //连接失败的回调
     private void OnConnectFail()
     {
-        // No guard here; the receive thread's catch calls this only while it is the live one, and
-        // _close runs one at a time.
+        // No guard here; the receive thread (its catch, or a zero-byte read) calls this only while
+        // it is the live one, and _close runs one at a time.
         _isNetError = true;
         _close();
     }
