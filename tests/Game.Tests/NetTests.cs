@@ -19,17 +19,25 @@ public class NetTests
             .Concat(payload).ToArray();
     }
 
-    [Fact]
-    public void SocketManagerSendsOneFrameToTheServer()
+    // A loopback listener, and the lobby link connected to it as the settings file and GameLogicManager
+    // (clearing the error before it connects again) would point and start it.
+    static TcpListener ListenAndConnect()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
+        SocketManager.Instance._isNetError = false;
+        SocketManager.Instance.CurrIP = "127.0.0.1";
+        SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+        SocketManager.Instance.Connect();
+        return listener;
+    }
+
+    [Fact]
+    public void SocketManagerSendsOneFrameToTheServer()
+    {
+        TcpListener listener = ListenAndConnect();
         try
         {
-            // As ServerManager does from the settings file.
-            SocketManager.Instance.CurrIP = "127.0.0.1";
-            SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            SocketManager.Instance.Connect();
             using (TcpClient client = listener.AcceptTcpClient())
             {
                 client.ReceiveTimeout = 5000;
@@ -55,15 +63,9 @@ public class NetTests
     [Fact]
     public void SocketManagerClosesALinkWhosePingsGoUnanswered()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
+        TcpListener listener = ListenAndConnect();
         try
         {
-            // As GameLogicManager does before it connects again.
-            SocketManager.Instance._isNetError = false;
-            SocketManager.Instance.CurrIP = "127.0.0.1";
-            SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            SocketManager.Instance.Connect();
             using (TcpClient client = listener.AcceptTcpClient())
             {
                 client.ReceiveTimeout = 10000;
@@ -116,14 +118,9 @@ public class NetTests
     [Fact]
     public void SocketManagerReadsTheNewLinkAfterADropMidFrame()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
+        TcpListener listener = ListenAndConnect();
         try
         {
-            SocketManager.Instance._isNetError = false;
-            SocketManager.Instance.CurrIP = "127.0.0.1";
-            SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            SocketManager.Instance.Connect();
             using (TcpClient first = listener.AcceptTcpClient())
                 first.GetStream().Write(Frame(7, 1, 2, 3, 4, 5, 6), 0, 8);
             Assert.True(SpinWait.SpinUntil(() => SocketManager.Instance._isNetError, 5000));
@@ -155,14 +152,9 @@ public class NetTests
     [Fact]
     public void SocketManagerKeepsUnsentMessagesThroughARefusedReconnect()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
+        TcpListener listener = ListenAndConnect();
         try
         {
-            SocketManager.Instance._isNetError = false;
-            SocketManager.Instance.CurrIP = "127.0.0.1";
-            SocketManager.Instance.CurrPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            SocketManager.Instance.Connect();
             using (listener.AcceptTcpClient())
                 SocketManager.Instance.OnConnectFail();
             listener.Stop();
