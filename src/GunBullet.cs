@@ -73,10 +73,10 @@ public class GunBullet : Bullet {
 				speed += bulletAccelerate * Time.deltaTime;
 			}
 			
-			// Distance covered sums each frame's time since the start times its speed. For
-			// example, 2 s at 10 units/s over a length of 40 gives d = 0.5, halfway.
-			float x = travelled;
+			// Distance covered adds up each frame's time times its speed. For example, 2 s at 10
+			// units/s over a length of 40 gives d = 0.5, halfway.
 			travelled += speed * Time.deltaTime;
+			float x = travelled;
 			// Avoids dividing by zero when start and end coincide.
 			if (length == 0) {
 				length = 0.0001f;
