@@ -65,13 +65,13 @@ namespace MELMEMEX.Conflict.NET
 
         private static Dictionary<T1, T2> GetDictionary<T1, T2>(T2 defaultValue)
         {
-            Array waveTrackArray = Enum.GetValues(typeof(T1));
-            Dictionary<T1, T2> distrArrayDic = new Dictionary<T1, T2>(waveTrackArray.Length);
+            Array keyArray = Enum.GetValues(typeof(T1));
+            Dictionary<T1, T2> keyValueDic = new Dictionary<T1, T2>(keyArray.Length);
 
-            foreach (T1 waveHeadTrack in waveTrackArray)
-                distrArrayDic.Add(waveHeadTrack, defaultValue);
+            foreach (T1 key in keyArray)
+                keyValueDic.Add(key, defaultValue);
 
-            return distrArrayDic;
+            return keyValueDic;
         }
 
         public uint GetSendSequenceNumber()
@@ -118,10 +118,10 @@ namespace MELMEMEX.Conflict.NET
             Array.Reverse(protocalTypeByte);
             tmpUdpData.protocolType = (UdpProtocolCommand)BitConverter.ToUInt16(protocalTypeByte, 0);
 
-            byte[] sequenceLengthByte = new byte[UdpConstants.HEAD_NUMBER_LEN];
-            Array.Copy(receive, UdpConstants.HEAD_TYPE_LEN, sequenceLengthByte, 0, UdpConstants.HEAD_NUMBER_LEN);
-            Array.Reverse(sequenceLengthByte);
-            tmpUdpData.sequenceNumber = BitConverter.ToUInt32(sequenceLengthByte, 0);
+            byte[] sequenceNumberByte = new byte[UdpConstants.HEAD_NUMBER_LEN];
+            Array.Copy(receive, UdpConstants.HEAD_TYPE_LEN, sequenceNumberByte, 0, UdpConstants.HEAD_NUMBER_LEN);
+            Array.Reverse(sequenceNumberByte);
+            tmpUdpData.sequenceNumber = BitConverter.ToUInt32(sequenceNumberByte, 0);
 
             byte[] pbByte = new byte[receive.Length - UdpConstants.HEAD_TYPE_LEN - UdpConstants.HEAD_NUMBER_LEN];
             Array.Copy(receive, UdpConstants.HEAD_TYPE_LEN + UdpConstants.HEAD_NUMBER_LEN, pbByte, 0, pbByte.Length);
