@@ -16,7 +16,7 @@ public class StreamBuffer
 	public StreamBuffer()
 	{
 
-        mStream = mStream = new MemoryStream();
+        mStream = new MemoryStream();
         bWriter = new BinaryWriter(mStream);
 	}
 	

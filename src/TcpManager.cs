@@ -311,7 +311,7 @@ public class TcpManager
                         // Send blocks until the whole frame is handed to the socket while the
                         // queue lock is held. SendMessage callers wait until it finishes.
                         int len = _clientSocket.Send(requestData);
-                        this._sendCount = (long)(len + _tcpHead + _ipHead);
+                        this._sendCount = len + _tcpHead + _ipHead;
                     }
                 }
             }

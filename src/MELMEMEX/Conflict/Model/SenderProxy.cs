@@ -398,7 +398,7 @@ namespace MELMEMEX.Conflict.Model {
             Vector3 moveEuler = role.moveEuler;
             // Speed is truncated to an int before the percentages are applied; the result is the
             // speed in effect at send time.
-            float moveSpeed = (int)role.roleData.MoveSpeed * (float)role.roleData.MoveSpeedPercent * (float)role.roleData.DecelerationPercent;
+            float moveSpeed = (int)role.roleData.MoveSpeed * (float)role.roleData.MoveSpeedPercent * role.roleData.DecelerationPercent;
             Vector3 playerEuler = role.actor.transform.eulerAngles;
             // Uses the same action packing as SendPlayerAction.
             int actionID = (int)role.actor.curAction * 10000 + (int)role.actor.SeparationAction;
