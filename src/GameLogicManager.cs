@@ -233,7 +233,7 @@ public class GameLogicManager : Singleton<GameLogicManager>
                         PlayerData.Instance.role_mine.props[index] = newValue;
 
                         //分析
-                        if (index == 0)
+                        if (index == (int)EnumPlayerPropKey.Level)
                         {
                             AnalyticsWrapper.Instance.SetPlayerLevel(newValue);
                         }
@@ -282,13 +282,13 @@ public class GameLogicManager : Singleton<GameLogicManager>
                     break;
             }
         }
-        // When the only change is a single gain in prop 2 or 3, the gold callback gets it instead
+        // When the only change is a single gain in Gold or Hc, the gold callback gets it instead
         // of the popup. Any other mix turns those gains into "money" and "diamond" popup entries.
         if (propDataList.Count == 1 && awardItemDataList.Count == 0)
         {
             int index = propDataList[0].index;
             int value = propDataList[0].value;
-            if (index == 3 || index == 2)
+            if (index == (int)EnumPlayerPropKey.Hc || index == (int)EnumPlayerPropKey.Gold)
             {
                 if (PlayerData.Instance.OnRefreshPlayerGoldCallback != null)
                 {
@@ -302,17 +302,17 @@ public class GameLogicManager : Singleton<GameLogicManager>
             {
                 int index = propDataList[i].index;
                 int value = propDataList[i].value;
-                if(index == 3 || index == 2)
+                if(index == (int)EnumPlayerPropKey.Hc || index == (int)EnumPlayerPropKey.Gold)
                 {
                     AwardItemData awardItemData = new AwardItemData();
                     awardItemData.num = value;
 
                     switch (index)
                     {
-                        case 3:
+                        case (int)EnumPlayerPropKey.Hc:
                             awardItemData.itemID = "diamond";
                             break;
-                        case 2:
+                        case (int)EnumPlayerPropKey.Gold:
                             awardItemData.itemID = "money";
                             break;
                         default:

@@ -602,8 +602,8 @@ namespace MELMEMEX.Conflict.Model
             ProtoCode.S2CSetPartModel result = Deserialize<ProtoCode.S2CSetPartModel>(data);
             if (!receiverList.ContainsKey(result.playerIndex)) return;
             if (localPlayerList.Contains(result.playerIndex)) return;
-            // Only part model 1 is handled. Any other model id is ignored.
-            if (result.modelId == 1)
+            // Only the parachute part is handled. Any other model id is ignored.
+            if (result.modelId == (int)PartModel.Parachute)
             {
                 receiverList[result.playerIndex].role.actor.SetParachute(result.show);              //降落伞
             }
