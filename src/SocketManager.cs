@@ -174,9 +174,7 @@ public class SocketManager
         // The close must come first. It clears _isConnected, and Connect does nothing while that
         // flag is still set.
         _close();
-        var ip = _currIP;
-        var port = _currPort;
-        Connect(ip, port, true);
+        Connect(_currIP, _currPort, true);
     }
 
     //连接服务器

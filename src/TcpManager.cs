@@ -183,9 +183,7 @@ public class TcpManager
             _clientSocket.Close();
             _clientSocket = null;
         }
-        var ip = _currIP;
-        var port = _currPort;
-        Connect(ip, port, true);
+        Connect(_currIP, _currPort, true);
     }
 
     //连接服务器

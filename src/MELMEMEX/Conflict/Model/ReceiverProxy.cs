@@ -568,7 +568,6 @@ namespace MELMEMEX.Conflict.Model
         private void Callback_Protobuf_RequestMap(byte[] data)
         {
             ProtoCode.S2CRequestMap result = Deserialize<ProtoCode.S2CRequestMap>(data);
-            uint udpSeqNum = (uint)result.udpSeqNum;
             List<ProtoCode.S2CMapPlayerInfo> mapPlayersInfo = result.mapPlayersInfo;
             List<ProtoCode.MapItemInfo> mapItemInfo = result.mapItemInfo;
             ProtoCode.S2CPoisonRing mapPoisonRing = result.mapPoisonRing;

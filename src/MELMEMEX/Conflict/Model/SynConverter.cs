@@ -45,8 +45,7 @@ namespace MELMEMEX.Conflict.Model {
             int t2 = i & 0xFFFF;
             float xx = UInt16ToFloat(t1);
             float zz = UInt16ToFloat(t2);
-            Vector3 v3 = new Vector3(xx, y, zz);
-            return v3;
+            return new Vector3(xx, y, zz);
         }
         ///<summary>向量转位置</summary>
         public static int V3ToInt(this Vector3 v3) {
@@ -54,8 +53,7 @@ namespace MELMEMEX.Conflict.Model {
             int z1 = FloatToUInt16(v3.z);
             // For example x 1.00 and z 2.00 give (100 << 16) | 200 = 6553800. x values of 327.68
             // and above set the sign bit.
-            int t1 = x1 << 16 | (z1 & 0xffff);
-            return t1;
+            return x1 << 16 | (z1 & 0xffff);
         }
         /// <summary>Vector3New转Vector3</summary>
         public static Vector3 V3NewToV3(this Vector3New v3New) {
