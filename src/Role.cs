@@ -41,9 +41,8 @@ public class Role : MonoBehaviour, IMotor, IWing
 	{
 		get
 		{
-			bool flag = this.roleData == null;
 			int result;
-			if (flag)
+			if (this.roleData == null)
 			{
 				result = -1;
 			}
@@ -55,8 +54,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 		}
 		set
 		{
-			bool flag = this.roleData != null;
-			if (flag)
+			if (this.roleData != null)
 			{
 				this.roleData.grassID = value;
 			}
@@ -70,9 +68,8 @@ public class Role : MonoBehaviour, IMotor, IWing
 	{
 		get
 		{
-			bool flag = this.roleData == null;
 			int result;
-			if (flag)
+			if (this.roleData == null)
 			{
 				result = -1;
 			}
@@ -84,8 +81,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 		}
 		set
 		{
-			bool flag = this.roleData != null;
-			if (flag)
+			if (this.roleData != null)
 			{
 				this.roleData.houseID = value;
 			}
@@ -125,8 +121,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 		int num = Singleton<DataManager>.Instance.skillBuffDataList.GetData(bufferID).varInt;
 		int num2 = num;
 		// Armour only counts while it has durability left and an armour icon is set for its slot.
-		bool flag = (int)this.roleData.Durability > 0 && this.roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR] != string.Empty;
-		if (flag)
+		if ((int)this.roleData.Durability > 0 && this.roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR] != string.Empty)
 		{
 			string text = this.roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
 			// var2 is the armour's absorb fraction. For example, 0.3 lets 70% of the damage
@@ -135,8 +130,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 			int itemPos = this.roleData.GetItemPos(text);
 			// Checks whether the armour breaks on this hit, meaning its durability is below the
 			// part of the damage that it absorbs.
-			bool flag2 = (float)(int)this.roleData.Durability - (float)num * @var < 0f;
-			if (flag2)
+			if ((float)(int)this.roleData.Durability - (float)num * @var < 0f)
 			{
 				// On breaking, the armour only soaks up to its remaining durability. Example:
 				// num=50, Durability=10, var=0.3 gives 50-10+7 = 47 damage, and the armour is set
@@ -153,13 +147,11 @@ public class Role : MonoBehaviour, IMotor, IWing
 			}
 		}
 		// A dead role still wears its armour down but is never killed twice.
-		bool flag3 = !this.roleData.isDead;
-		if (flag3)
+		if (!this.roleData.isDead)
 		{
 			int num3 = (int)this.roleData.propDict[RolePropKey.Hp];
 			int num4 = num3 - num2;
-			bool flag4 = num4 <= 0;
-			if (flag4)
+			if (num4 <= 0)
 			{
 				result = true;
 				GameMain.Instance.PlayerDead(this.roleData.id, usePlayerID, useSkillID, string.Empty, useNickName);
@@ -178,8 +170,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 	/// </summary>
 	public virtual void BufferLogic()
 	{
-		bool flag = !this.isUpdateBuff;
-		if (!flag)
+		if (this.isUpdateBuff)
 		{
 			// Iterates over a snapshot of the keys because RemoveSkillBuffer removes entries from
 			// skillBufDict during the loop.
@@ -188,15 +179,12 @@ public class Role : MonoBehaviour, IMotor, IWing
 			{
 				int key = list[i];
 				BuffData buffData = this.skillBufDict[key];
-				bool flag2 = buffData.isBuffering;
-				if (flag2)
+				if (buffData.isBuffering)
 				{
-					bool flag3 = buffData.type == EnumBufferType.Blood;
-					if (flag3)
+					if (buffData.type == EnumBufferType.Blood)
 					{
 						buffData.durativeTime += Time.deltaTime;
-						bool flag4 = buffData.durativeTime >= buffData.durativeInterval;
-						if (flag4)
+						if (buffData.durativeTime >= buffData.durativeInterval)
 						{
 							// Subtracting the interval instead of resetting to zero keeps the
 							// leftover time, so ticks do not drift with the frame rate.
@@ -206,15 +194,12 @@ public class Role : MonoBehaviour, IMotor, IWing
 					}
 					// A buff with isDurativeHit never expires on its own; it only ends through
 					// RemoveDurativeHit.
-					bool isDurativeHit = buffData.isDurativeHit;
-					if (isDurativeHit)
+					if (buffData.isDurativeHit)
 					{
-						bool flag5 = buffData.type == EnumBufferType.Blood;
-						if (flag5)
+						if (buffData.type == EnumBufferType.Blood)
 						{
 							buffData.durativeHitTime += Time.deltaTime;
-							bool flag6 = buffData.durativeHitTime >= buffData.durativeHitInterval;
-							if (flag6)
+							if (buffData.durativeHitTime >= buffData.durativeHitInterval)
 							{
 								buffData.durativeHitTime -= buffData.durativeHitInterval;
 								this.HurtLogic(buffData.senderID, buffData.senderNickName, buffData.skillID, 0f, false);
@@ -223,14 +208,12 @@ public class Role : MonoBehaviour, IMotor, IWing
 					}
 					else
 					{
-						bool flag7 = Time.time - buffData.createTime >= buffData.takeEffectTime;
-						if (flag7)
+						if (Time.time - buffData.createTime >= buffData.takeEffectTime)
 						{
 							buffData.isBuffering = false;
 							// In AI mode the buff is removed locally; otherwise the removal goes
 							// through GameMain.
-							bool isAIModel = PlayerData.Instance.isAIModel;
-							if (isAIModel)
+							if (PlayerData.Instance.isAIModel)
 							{
 								this.RemoveSkillBuffer(buffData.id);
 							}
@@ -243,8 +226,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 				}
 				else
 				{
-					bool isAIModel2 = PlayerData.Instance.isAIModel;
-					if (isAIModel2)
+					if (PlayerData.Instance.isAIModel)
 					{
 						this.RemoveSkillBuffer(buffData.id);
 					}
@@ -254,8 +236,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 					}
 				}
 			}
-			bool flag8 = this.skillBufDict.Count == 0;
-			if (flag8)
+			if (this.skillBufDict.Count == 0)
 			{
 				this.isUpdateBuff = false;
 			}
@@ -268,8 +249,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 
 	public virtual void RefreshItem(string itemId, int count, int pos, bool isReplace = false)
 	{
-		bool flag = Singleton<DataManager>.Instance.itemDataList.itemDict[itemId].type == EnumItemType.Armor;
-		if (flag)
+		if (Singleton<DataManager>.Instance.itemDataList.itemDict[itemId].type == EnumItemType.Armor)
 		{
 			this.roleData.Durability = (InJoy.RuntimeDataProtection.EncryptInt)count;
 		}
@@ -288,16 +268,14 @@ public class Role : MonoBehaviour, IMotor, IWing
 	/// </summary>
 	public virtual void GenerateSkillBuffer(int buffID, int senderID = 0, int skillID = 0, string senderName = "")
 	{
-		bool flag = !this.skillBufDict.ContainsKey(buffID);
-		if (flag)
+		if (!this.skillBufDict.ContainsKey(buffID))
 		{
 			BuffData buffData = new BuffData();
 			buffData.InitData(buffID, skillID);
 			buffData.senderID = senderID;
 			buffData.senderNickName = senderName;
 			this.skillBufDict.Add(buffData.id, buffData);
-			bool flag2 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == (int)EnumBufferType.Decele;
-			if (flag2)
+			if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == (int)EnumBufferType.Decele)
 			{
 				this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Deceleration] = (InJoy.RuntimeDataProtection.EncryptInt)1;
 				// varFloat is the slow fraction. For example, 0.4 leaves 0.6 of normal speed.
@@ -305,8 +283,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 			}
 			else
 			{
-				bool flag3 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == (int)EnumBufferType.Blood;
-				if (flag3)
+				if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == (int)EnumBufferType.Blood)
 				{
 					this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Blood] = (InJoy.RuntimeDataProtection.EncryptInt)1;
 				}
@@ -315,25 +292,21 @@ public class Role : MonoBehaviour, IMotor, IWing
 		}
 		else
 		{
-			bool flag4 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPos == (int)EnumSuperPos.Cover;
-			if (flag4)
+			if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPos == (int)EnumSuperPos.Cover)
 			{
 				this.skillBufDict[buffID].createTime = Time.time;
 				// A configured time of -1 or less makes the buff last until RemoveDurativeHit is
 				// called.
-				bool flag5 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).time <= -1f;
-				if (flag5)
+				if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).time <= -1f)
 				{
 					this.skillBufDict[buffID].isDurativeHit = true;
 				}
 			}
 			else
 			{
-				bool flag6 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPos == (int)EnumSuperPos.Replace;
-				if (flag6)
+				if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPos == (int)EnumSuperPos.Replace)
 				{
-					bool flag7 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPosVar == 0;
-					if (flag7)
+					if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPosVar == 0)
 					{
 						UnityEngine.Debug.Log("[Role] GenerateSkillBuffer superPosVar = 0");
 					}
@@ -342,8 +315,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 						// Marks the old buff as not buffering so BufferLogic removes it through
 						// the normal path.
 						this.skillBufDict[buffID].isBuffering = false;
-						bool flag8 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == (int)EnumBufferType.Decele;
-						if (flag8)
+						if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == (int)EnumBufferType.Decele)
 						{
 							this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Deceleration] = (InJoy.RuntimeDataProtection.EncryptInt)0;
 							this.roleData.DecelerationPercent = 1f;
@@ -352,14 +324,12 @@ public class Role : MonoBehaviour, IMotor, IWing
 						buffData2.InitData(Singleton<DataManager>.Instance.skillBuffDataList.GetData(this.skillBufDict[buffID].id).superPosVar, skillID);
 						buffData2.senderID = senderID;
 						buffData2.senderNickName = senderName;
-						bool flag9 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData2.id).type == (int)EnumBufferType.Freezing;
-						if (flag9)
+						if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData2.id).type == (int)EnumBufferType.Freezing)
 						{
 							this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Freezing] = (InJoy.RuntimeDataProtection.EncryptInt)1;
 						}
 						// A replacement still active gives way to the new one, with its effect.
-						bool flag11 = this.skillBufDict.ContainsKey(buffData2.id);
-						if (flag11)
+						if (this.skillBufDict.ContainsKey(buffData2.id))
 						{
 							this.RemoveSkillBufferEffect(buffData2.id);
 						}
@@ -373,8 +343,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 			}
 		}
 		// Wakes BufferLogic, which turns itself off once the dictionary empties.
-		bool flag10 = !this.isUpdateBuff;
-		if (flag10)
+		if (!this.isUpdateBuff)
 		{
 			this.isUpdateBuff = true;
 		}
@@ -384,19 +353,16 @@ public class Role : MonoBehaviour, IMotor, IWing
 	{
 		// This relies on the EnumBufferType values matching EnumSkillBufferPropKey, so the buff
 		// type can index the prop flags.
-		bool flag = this.roleData.skillBufferPropDict.ContainsKey((EnumSkillBufferPropKey)Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type);
-		if (flag)
+		if (this.roleData.skillBufferPropDict.ContainsKey((EnumSkillBufferPropKey)Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type))
 		{
 			this.roleData.skillBufferPropDict[(EnumSkillBufferPropKey)Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type] = (InJoy.RuntimeDataProtection.EncryptInt)0;
-			bool flag2 = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == (int)EnumBufferType.Decele;
-			if (flag2)
+			if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == (int)EnumBufferType.Decele)
 			{
 				this.roleData.DecelerationPercent = 1f;
 			}
 		}
 		this.RemoveSkillBufferEffect(buffID);
-		bool flag3 = this.skillBufDict.Count == 0 && this.isUpdateBuff;
-		if (flag3)
+		if (this.skillBufDict.Count == 0 && this.isUpdateBuff)
 		{
 			this.isUpdateBuff = false;
 		}
@@ -404,8 +370,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 
 	public virtual void ShowSkillBufferEffect(int buffID)
 	{
-		bool flag = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath != string.Empty;
-		if (flag)
+		if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath != string.Empty)
 		{
 			int num = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.LastIndexOf("/");
 			string a = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.Substring(num + 1) + "(Clone)";
@@ -425,8 +390,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 		// under myTransform.
 		string a = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.Substring(num + 1) + "(Clone)";
 		Transform transform = this.myTransform.Find(a);
-		bool flag = transform != null;
-		if (flag)
+		if (transform != null)
 		{
 			ObjectPool.RecycleGameObject(transform.gameObject);
 		}
@@ -435,8 +399,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 	public virtual void RemoveDurativeHit(int buffID)
 	{
 		// Turns an open-ended buff back into a timed one that starts counting from now.
-		bool flag = this.skillBufDict.ContainsKey(buffID) && this.skillBufDict[buffID].isDurativeHit;
-		if (flag)
+		if (this.skillBufDict.ContainsKey(buffID) && this.skillBufDict[buffID].isDurativeHit)
 		{
 			this.skillBufDict[buffID].createTime = Time.time;
 			this.skillBufDict[buffID].isDurativeHit = false;
@@ -459,8 +422,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 
 	public virtual void PlayerDisconnect()
 	{
-		bool flag = !this.roleData.isDead;
-		if (flag)
+		if (!this.roleData.isDead)
 		{
 			GameMain.Instance.ShowKillInfo(string.Format("{0} Disconnected", this.roleData.nickName));
 		}
