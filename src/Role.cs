@@ -116,49 +116,50 @@ public class Role : MonoBehaviour, IMotor, IWing
 		this.showRoleInfoTime = 0f;
 		this.roleInfo.gameObject.SetActive(true);
 		bool result = false;
-		// num is the buff's raw damage and num2 the damage that reaches HP; they stay equal unless
-		// armour is worn.
-		int num = Singleton<DataManager>.Instance.skillBuffDataList.GetData(bufferID).varInt;
-		int num2 = num;
+		// curDamage is the buff's raw damage and damage the damage that reaches HP; they stay equal
+		// unless armour is worn.
+		int curDamage = Singleton<DataManager>.Instance.skillBuffDataList.GetData(bufferID).varInt;
+		int damage = curDamage;
 		// Armour only counts while it has durability left and an armour icon is set for its slot.
 		if ((int)this.roleData.Durability > 0 && this.roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR] != string.Empty)
 		{
-			string text = this.roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
+			string armorId = this.roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
 			// var2 is the armour's absorb fraction. For example, 0.3 lets 70% of the damage
 			// through to HP.
-			float @var = float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[text].var2);
-			int itemPos = this.roleData.GetItemPos(text);
+			float hurtPercent = float.Parse(Singleton<DataManager>.Instance.itemDataList.itemDict[armorId].var2);
+			int itemPos = this.roleData.GetItemPos(armorId);
 			// Checks whether the armour breaks on this hit, meaning its durability is below the
 			// part of the damage that it absorbs.
-			if ((float)(int)this.roleData.Durability - (float)num * @var < 0f)
+			if ((int)this.roleData.Durability - curDamage * hurtPercent < 0f)
 			{
 				// On breaking, the armour only soaks up to its remaining durability. Example:
-				// num=50, Durability=10, var=0.3 gives 50-10+7 = 47 damage, and the armour is set
-				// to 0.
-				num2 = num - (int)this.roleData.Durability + (int)((float)((int)this.roleData.Durability) * (1f - @var));
-				GameMain.Instance.RefreshItem(this.roleData.id, text, 0, itemPos, false);
+				// curDamage=50, Durability=10, hurtPercent=0.3 gives 50-10+7 = 47 damage, and the
+				// armour is set to 0.
+				damage = curDamage - (int)this.roleData.Durability + (int)((int)this.roleData.Durability * (1f - hurtPercent));
+				GameMain.Instance.RefreshItem(this.roleData.id, armorId, 0, itemPos, false);
 			}
 			else
 			{
-				// The armour survives. HP takes num*(1-var) and durability drops by num*var.
-				// Example: num=50, var=0.3 gives 35 to HP and 15 off durability.
-				num2 = (int)((float)num * (1f - @var));
-				GameMain.Instance.RefreshItem(this.roleData.id, text, (int)this.roleData.Durability - (int)((float)num * @var), itemPos, false);
+				// The armour survives. HP takes curDamage*(1-hurtPercent) and durability drops by
+				// curDamage*hurtPercent. Example: curDamage=50, hurtPercent=0.3 gives 35 to HP and
+				// 15 off durability.
+				damage = (int)(curDamage * (1f - hurtPercent));
+				GameMain.Instance.RefreshItem(this.roleData.id, armorId, (int)this.roleData.Durability - (int)(curDamage * hurtPercent), itemPos, false);
 			}
 		}
 		// A dead role still wears its armour down but is never killed twice.
 		if (!this.roleData.isDead)
 		{
-			int num3 = (int)this.roleData.propDict[RolePropKey.Hp];
-			int num4 = num3 - num2;
-			if (num4 <= 0)
+			int hp = (int)this.roleData.propDict[RolePropKey.Hp];
+			int remainHp = hp - damage;
+			if (remainHp <= 0)
 			{
 				result = true;
 				GameMain.Instance.PlayerDead(this.roleData.id, usePlayerID, useSkillID, string.Empty, useNickName);
 			}
 			else
 			{
-				GameMain.Instance.RefreshHp(this.roleData.id, useSkillID, num4, string.Empty, true);
+				GameMain.Instance.RefreshHp(this.roleData.id, useSkillID, remainHp, string.Empty, true);
 			}
 		}
 		return result;
@@ -251,13 +252,13 @@ public class Role : MonoBehaviour, IMotor, IWing
 	{
 		if (Singleton<DataManager>.Instance.itemDataList.itemDict[itemId].type == EnumItemType.Armor)
 		{
-			this.roleData.Durability = (InJoy.RuntimeDataProtection.EncryptInt)count;
+			this.roleData.Durability = count;
 		}
 	}
 
 	public virtual void RefreshHp(int skillID, int hp, string hitSTR, bool isHit)
 	{
-		this.roleData.propDict[RolePropKey.Hp] = (InJoy.RuntimeDataProtection.EncryptInt)hp;
+		this.roleData.propDict[RolePropKey.Hp] = hp;
 		this.roleInfo.RefeshHp(this.roleData.propDict[RolePropKey.Hp]);
 	}
 
@@ -277,7 +278,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 			this.skillBufDict.Add(buffData.id, buffData);
 			if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == (int)EnumBufferType.Decele)
 			{
-				this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Deceleration] = (InJoy.RuntimeDataProtection.EncryptInt)1;
+				this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Deceleration] = 1;
 				// varFloat is the slow fraction. For example, 0.4 leaves 0.6 of normal speed.
 				this.roleData.DecelerationPercent = 1f - Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).varFloat;
 			}
@@ -285,7 +286,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 			{
 				if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData.id).type == (int)EnumBufferType.Blood)
 				{
-					this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Blood] = (InJoy.RuntimeDataProtection.EncryptInt)1;
+					this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Blood] = 1;
 				}
 			}
 			this.ShowSkillBufferEffect(buffData.id);
@@ -317,7 +318,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 						this.skillBufDict[buffID].isBuffering = false;
 						if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == (int)EnumBufferType.Decele)
 						{
-							this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Deceleration] = (InJoy.RuntimeDataProtection.EncryptInt)0;
+							this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Deceleration] = 0;
 							this.roleData.DecelerationPercent = 1f;
 						}
 						BuffData buffData2 = new BuffData();
@@ -326,7 +327,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 						buffData2.senderNickName = senderName;
 						if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffData2.id).type == (int)EnumBufferType.Freezing)
 						{
-							this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Freezing] = (InJoy.RuntimeDataProtection.EncryptInt)1;
+							this.roleData.skillBufferPropDict[EnumSkillBufferPropKey.Freezing] = 1;
 						}
 						// A replacement still active gives way to the new one, with its effect.
 						if (this.skillBufDict.ContainsKey(buffData2.id))
@@ -355,7 +356,7 @@ public class Role : MonoBehaviour, IMotor, IWing
 		// type can index the prop flags.
 		if (this.roleData.skillBufferPropDict.ContainsKey((EnumSkillBufferPropKey)Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type))
 		{
-			this.roleData.skillBufferPropDict[(EnumSkillBufferPropKey)Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type] = (InJoy.RuntimeDataProtection.EncryptInt)0;
+			this.roleData.skillBufferPropDict[(EnumSkillBufferPropKey)Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type] = 0;
 			if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).type == (int)EnumBufferType.Decele)
 			{
 				this.roleData.DecelerationPercent = 1f;
@@ -372,9 +373,9 @@ public class Role : MonoBehaviour, IMotor, IWing
 	{
 		if (Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath != string.Empty)
 		{
-			int num = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.LastIndexOf("/");
-			string a = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.Substring(num + 1) + "(Clone)";
-			GameObject gameObject = ObjectPool.GetGameObject(Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath, this.myTransform.gameObject);
+			int slashIndex = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.LastIndexOf("/");
+			string cloneName = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.Substring(slashIndex + 1) + "(Clone)";
+			ObjectPool.GetGameObject(Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath, this.myTransform.gameObject);
 		}
 	}
 
@@ -385,11 +386,11 @@ public class Role : MonoBehaviour, IMotor, IWing
 	public virtual void RemoveSkillBufferEffect(int buffID)
 	{
 		this.skillBufDict.Remove(buffID);
-		int num = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.LastIndexOf("/");
+		int slashIndex = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.LastIndexOf("/");
 		// The spawned effect is found by its prefab name plus Unity's "(Clone)" suffix, directly
 		// under myTransform.
-		string a = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.Substring(num + 1) + "(Clone)";
-		Transform transform = this.myTransform.Find(a);
+		string cloneName = Singleton<DataManager>.Instance.skillBuffDataList.GetData(buffID).effectPath.Substring(slashIndex + 1) + "(Clone)";
+		Transform transform = this.myTransform.Find(cloneName);
 		if (transform != null)
 		{
 			ObjectPool.RecycleGameObject(transform.gameObject);
