@@ -788,7 +788,7 @@ public class AIActor : Role
 
         // A bullet with this skill id is handed to the bazooka handling and does no direct damage
         // here. In both early returns the bullet is not recycled by this method.
-        if (bullet.skillID == 3005)
+        if (bullet.skillID == (int)EnumSkillType.Bazooka)
         {
             SkillManager.Instance.DoBazookaBullet(bullet, bullet.transform.position);
             return;
@@ -848,7 +848,7 @@ public class AIActor : Role
         bool isDead = false;
         SkillInfoData skillInfo = DataManager.Instance.skillInfoList.GetData(skillID);
         int hurtValue = int.Parse(skillInfo.atk);
-        if (skillInfo.id == 6000)
+        if (skillInfo.id == (int)EnumSkillType.Grenade)
         {
             //手雷伤害随距离在上限与下限之间衰减
             int maxGrenadeHurt = int.Parse(skillInfo.atk);

@@ -318,7 +318,7 @@ public class Actor : MonoBehaviour {
         if(Singleton<DataManager>.Instance.skillInfoList.GetData(skillID) != null) {
             // Skills 3003 and 6000 also schedule their weapon model to hide after the skill's
             // model time.
-            if (skillID == 3003 || skillID == 6000) {
+            if (skillID == (int)EnumSkillType.SkillRifle || skillID == (int)EnumSkillType.Grenade) {
                 string itemId = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID).itemId;
                 SkillInfoData skillInfoData = Singleton<DataManager>.Instance.skillInfoList.GetData(skillID);
 

@@ -2066,7 +2066,7 @@ public class GameMain : MonoBehaviour
 
     public void OnCancelSkill(int skillID)
     {
-        if (skillID == 3003)
+        if (skillID == (int)EnumSkillType.SkillRifle)
         {
             RestoreCameraStretch();
             localPlayerActor.RemoveSniperInfrared();
@@ -2085,7 +2085,7 @@ public class GameMain : MonoBehaviour
     {
         SkillManager.Instance.isShoot = true;
 
-        if (skillInfo.id == 3003)
+        if (skillInfo.id == (int)EnumSkillType.SkillRifle)
         {
             cameraStretch.StopStretch();
             localPlayerActor.roleData.sniperRange = skillAssist.SniperRanage();
@@ -2096,7 +2096,7 @@ public class GameMain : MonoBehaviour
 
             localPlayerActor.RemoveSniperInfrared();
         }
-        else if (skillInfo.id == 6000)
+        else if (skillInfo.id == (int)EnumSkillType.Grenade)
         {
             if (localPlayerActor.actor.SeparationAction == EnumRoleAction.NONE)
             {

@@ -77,7 +77,7 @@ public class OtherPlayerActor : Role
 
         // Rocket hits explode at the bullet's position and return before damage here, and before
         // the bullet is recycled below.
-        if ( bullet.skillID == 3005 )   //瞄射火箭
+        if ( bullet.skillID == (int)EnumSkillType.Bazooka )   //瞄射火箭
         {
             SkillManager.Instance.DoBazookaBullet( bullet, bullet.transform.position );
             return;

@@ -314,7 +314,7 @@ public class PlayerActor : Role
 
         roleInfo.RefeshHp(0);
 
-        if (skillID != 0 && skillID == 6000)
+        if (skillID != 0 && skillID == (int)EnumSkillType.Grenade)
         {
             GameMain.Instance.PlayCameraShake();
         }

@@ -68,7 +68,7 @@ public class SkillAssist:MonoBehaviour
             
             // Skill 3003 shows a line that grows in Update from scale 1, instead of showing
             // arrows.
-            if(skillInfo.id == 3003)
+            if(skillInfo.id == (int)EnumSkillType.SkillRifle)
             {
                 isScale = true;
                 skillRnage.transform.localScale = Vector3.one;
@@ -134,7 +134,7 @@ public class SkillAssist:MonoBehaviour
         // A target at exactly the world origin is treated as no target.
         if (isContainEnemy && enemyPos != Vector3.zero)
         {
-            if (data.id == 6000)
+            if (data.id == (int)EnumSkillType.Grenade)
             {
                 Vector3 oriVec = (GameMain.Instance.localPlayerActor.transform.position - enemyPos).normalized;
                 // This gives the enemy's offset from the player. It is placed in the scope's x,y

@@ -63,7 +63,7 @@ public class SkillManager : MonoBehaviour
         }
 
         //播放射击音效
-        if (role.roleData.skillID != 6000)
+        if (role.roleData.skillID != (int)EnumSkillType.Grenade)
         {
             // Skill 6000 skips the fire sound here; for all others the volume is scaled by the
             // role's distance from the listener.
@@ -117,7 +117,7 @@ public class SkillManager : MonoBehaviour
                         Vector3 bulletStartPos = new Vector3(role.actor.myTransform.position.x, role.actor.myTransform.position.y + 0.5f, role.actor.myTransform.position.z);
                         Vector3 bulletTargetPos;
                         //3003 按瞄准距离射击
-                        if (skillId != 3003)
+                        if (skillId != (int)EnumSkillType.SkillRifle)
                         {
                             // Example: dir (0,0,1), atkDistance 10, start (0,0.5,0) gives a target
                             // of (0,0.5,10).
