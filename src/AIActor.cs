@@ -860,9 +860,9 @@ public class AIActor : Role
 
         int skillHurtRealValue = hurtValue;
         //是否有持久度，有的话按百分比扣除
-        if ((int)roleData.Durability > 0 && roleData.weaponIconStateDict[6] != string.Empty)
+        if ((int)roleData.Durability > 0 && roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR] != string.Empty)
         {
-            string evaluateKey = roleData.weaponIconStateDict[6];
+            string evaluateKey = roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
             float AltitudeOffset = float.Parse(DataManager.Instance.itemDataList.itemDict[evaluateKey].var2);
             int pos = roleData.GetItemPos(evaluateKey);
             //防弹衣持久度 < 扣除值时

@@ -183,9 +183,9 @@ public class OtherPlayerActor : Role
         int _tempAtk = _atk;
         //如果装备武器，扣武器耐久度
         if ( (int)roleData.Durability > 0 &&
-            roleData.weaponIconStateDict[6] != string.Empty )
+            roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR] != string.Empty )
         {
-            string _weaponId = roleData.weaponIconStateDict[6];
+            string _weaponId = roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
             float _damageRatio = float.Parse( Singleton<DataManager>.Instance.itemDataList.itemDict[_weaponId].var2 );
             int _pos = roleData.GetItemPos( _weaponId );
 

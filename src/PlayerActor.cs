@@ -583,9 +583,9 @@ public class PlayerActor : Role
 
         // Slot 6 of weaponIconStateDict holds the armour item id; an empty string there means no
         // armour, so damage passes through unchanged.
-        if ((int)roleData.Durability > 0 && roleData.weaponIconStateDict[6] != string.Empty)
+        if ((int)roleData.Durability > 0 && roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR] != string.Empty)
         {
-            string armorId= roleData.weaponIconStateDict[6];
+            string armorId= roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
             float hurtPercent = float.Parse(DataManager.Instance.itemDataList.itemDict[armorId].var2);
             int pos = roleData.GetItemPos(armorId);
             // Armour absorbs hurtPercent of each hit from its durability; if what is left cannot
