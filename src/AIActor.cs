@@ -378,14 +378,14 @@ public class AIActor : Role
                 {
                     // Hp that would reach zero or below is reported as a death instead of an Hp
                     // update.
-                    int purHp = (int)roleData.propDict[RolePropKey.Hp] - hpCutValue;
-                    if (purHp <= 0)
+                    int remainHp = (int)roleData.propDict[RolePropKey.Hp] - hpCutValue;
+                    if (remainHp <= 0)
                     {
                         GameMain.Instance.PlayerDead(roleData.id, skillID, hitID, hitStr);
                     }
                     else
                     {
-                        GameMain.Instance.RefreshHp(roleData.id, hitID, purHp, hitStr);
+                        GameMain.Instance.RefreshHp(roleData.id, hitID, remainHp, hitStr);
                     }
                 }
             }
@@ -855,47 +855,47 @@ public class AIActor : Role
             int minGrenadeHurt = (int)DataManager.Instance.CurGlobalConfig.getConfig("grenade_damage_min");
             // Damage drops linearly from max at the centre to min at the edge. With range 5, max
             // 100, min 20 and distance 2.5: (1 − 0.5) × 80 + 20 = 60.
-            hurtValue = (int)((1 - distance / (float)skillInfo.atkRangeVar) * (maxGrenadeHurt - minGrenadeHurt)) + minGrenadeHurt;
+            hurtValue = (int)((1 - distance / skillInfo.atkRangeVar) * (maxGrenadeHurt - minGrenadeHurt)) + minGrenadeHurt;
         }
 
         int skillHurtRealValue = hurtValue;
         //是否有持久度，有的话按百分比扣除
         if ((int)roleData.Durability > 0 && roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR] != string.Empty)
         {
-            string evaluateKey = roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
-            float AltitudeOffset = float.Parse(DataManager.Instance.itemDataList.itemDict[evaluateKey].var2);
-            int pos = roleData.GetItemPos(evaluateKey);
+            string armorId = roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
+            float hurtPercent = float.Parse(DataManager.Instance.itemDataList.itemDict[armorId].var2);
+            int pos = roleData.GetItemPos(armorId);
             //防弹衣持久度 < 扣除值时
-            if ((int)roleData.Durability - hurtValue * AltitudeOffset < 0)
+            if ((int)roleData.Durability - hurtValue * hurtPercent < 0)
             {
                 // If the armour runs out, the part it cannot cover goes through in full. With
-                // durability 10, damage 50 and offset 0.4: 50 − 10 + (int)(10 × 0.6) = 46, and the
+                // durability 10, damage 50 and hurtPercent 0.4: 50 − 10 + (int)(10 × 0.6) = 46, and the
                 // armour is set to 0.
-                skillHurtRealValue = hurtValue - (int)roleData.Durability + (int)((int)roleData.Durability * (1 - AltitudeOffset));
-                GameMain.Instance.RefreshItem(roleData.id, evaluateKey, 0, pos);
+                skillHurtRealValue = hurtValue - (int)roleData.Durability + (int)((int)roleData.Durability * (1 - hurtPercent));
+                GameMain.Instance.RefreshItem(roleData.id, armorId, 0, pos);
             }
             else
             {
-                // Otherwise the role takes (1 − offset) of the damage and the armour loses
-                // hurtValue × offset. With durability 100, damage 50 and offset 0.4: the role
+                // Otherwise the role takes (1 − hurtPercent) of the damage and the armour loses
+                // hurtValue × hurtPercent. With durability 100, damage 50 and hurtPercent 0.4: the role
                 // takes 30 and the armour drops to 80.
-                skillHurtRealValue = (int)(hurtValue * (1 - AltitudeOffset));
-                GameMain.Instance.RefreshItem(roleData.id, evaluateKey, (int)roleData.Durability - (int)(hurtValue * AltitudeOffset), pos);
+                skillHurtRealValue = (int)(hurtValue * (1 - hurtPercent));
+                GameMain.Instance.RefreshItem(roleData.id, armorId, (int)roleData.Durability - (int)(hurtValue * hurtPercent), pos);
             }
         }
         // A role that is already dead takes no more Hp changes, but the armour change above still
         // goes through.
         if (!roleData.isDead)
         {
-            int purHp = (int)roleData.propDict[RolePropKey.Hp] - skillHurtRealValue;
-            if (purHp <= 0)
+            int remainHp = (int)roleData.propDict[RolePropKey.Hp] - skillHurtRealValue;
+            if (remainHp <= 0)
             {
                 isDead = true;
                 GameMain.Instance.PlayerDead(roleData.id, killerID, skillID, string.Empty, killerName);
             }
             else
             {
-                GameMain.Instance.RefreshHp(roleData.id, skillID, purHp, string.Empty, true);
+                GameMain.Instance.RefreshHp(roleData.id, skillID, remainHp, string.Empty, true);
             }
         }
         return isDead;
