@@ -1102,7 +1102,7 @@ public class AIActor : Role
     /// <summary>
     /// 搜寻锁定目标角色
     /// </summary>
-    int SearchRoleTargetRole(float viewDistacne, out float minDistance, out bool roleInGrass)
+    int SearchRoleTargetRole(float viewDistance, out float minDistance, out bool roleInGrass)
     {
         minDistance = -1;
         roleInGrass = false;
@@ -1118,8 +1118,8 @@ public class AIActor : Role
                 {
                     continue;
                 }
-                float bet = (myTransform.position - GameMain.Instance.serverPlayerActorDict[key].myTransform.position).sqrMagnitude;
-                if (bet <= viewDistacne)
+                float sqrDistance = (myTransform.position - GameMain.Instance.serverPlayerActorDict[key].myTransform.position).sqrMagnitude;
+                if (sqrDistance <= viewDistance)
                 {
                     if(robotTypeData.type == EnumRobotType.Normal && GameMain.Instance.serverPlayerActorDict[key].GrassID != -1 && GameMain.Instance.serverPlayerActorDict[key].GrassID != GrassID)
                     {
@@ -1132,12 +1132,12 @@ public class AIActor : Role
                         // been found yet.
                         if (minDistance == -1)
                         {
-                            minDistance = bet;
+                            minDistance = sqrDistance;
                             id = key;
                         }
-                        else if (bet < minDistance)
+                        else if (sqrDistance < minDistance)
                         {
-                            minDistance = bet;
+                            minDistance = sqrDistance;
                             id = key;
                         }
                     }
