@@ -897,12 +897,11 @@ public class GameMain : MonoBehaviour
         RoleSex sex = (RoleSex)Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.modelID).var1;
 
         localPlayerActor = player.GetComponent<PlayerActor>();
-        Role localPlayerActor2 = localPlayerActor;
         // In the guide the player always takes index 0 and the robot index 1; -1 marks the player
         // as not bound to a room position.
-        localPlayerActor2.InitData(0, PlayerData.Instance.role_mine.nickName, sex, -1);
+        localPlayerActor.InitData(0, PlayerData.Instance.role_mine.nickName, sex, -1);
         localPlayerActor.actor.isWalkAudio = true;
-        serverPlayerActorDict.Add(0, localPlayerActor2);
+        serverPlayerActorDict.Add(0, localPlayerActor);
     }
 	
     private void InitGuildingRobotRole()
@@ -975,10 +974,9 @@ public class GameMain : MonoBehaviour
                     RoleSex sex = (RoleSex)Singleton<DataManager>.Instance.itemDataList.GetData(playerInfo.modelID).var1;
 
                     localPlayerActor = player.GetComponent<PlayerActor>();
-                    Role localPlayerActor2 = localPlayerActor;
-                    localPlayerActor2.InitData(index, playerInfo.nickName, sex, -1);
+                    localPlayerActor.InitData(index, playerInfo.nickName, sex, -1);
                     localPlayerActor.actor.isWalkAudio = true;
-                    serverPlayerActorDict.Add(index, localPlayerActor2);
+                    serverPlayerActorDict.Add(index, localPlayerActor);
                     Singleton<SenderProxy>.Instance.AddSender(index, player.transform);
                     Singleton<ReceiverProxy>.Instance.AddReceiver(index, player.transform, true);
                 }
@@ -1679,7 +1677,7 @@ public class GameMain : MonoBehaviour
             if (lastPingUI == 2)
                 return;
             lastPingUI = 2;
-            pingLabelText.color = new Color(1, (float)120 / 255f, 0);
+            pingLabelText.color = new Color(1, 120 / 255f, 0);
             pingIcon.sprite = ObjectPool.GetPrefab<Sprite>("UI/ugui/Ping/icon_ping_yellow");
         }
         else
@@ -1687,7 +1685,7 @@ public class GameMain : MonoBehaviour
             if (lastPingUI == 3)
                 return;
             lastPingUI = 3;
-            pingLabelText.color = new Color(1, (float)49 / 255f, (float)49 / 255f);
+            pingLabelText.color = new Color(1, 49 / 255f, 49 / 255f);
             pingIcon.sprite = ObjectPool.GetPrefab<Sprite>("UI/ugui/Ping/icon_ping_red");
         }
     }
