@@ -172,12 +172,12 @@ public class OtherPlayerActor : Role
         if ( skillInfoData.itemId == "grenade" )
         {
             int _skillAtk = int.Parse( skillInfoData.atk );
-            int _atkScope = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig( "grenade_damage_min" );
+            int _minAtk = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig( "grenade_damage_min" );
             // Grenade damage falls off linearly with distance from the blast, from the skill's atk
             // at the centre down to grenade_damage_min at atkRangeVar. With atk 100, minimum 20,
             // range 10 and distance 5: (1 - 0.5) * 80 + 20 = 60. Distances beyond atkRangeVar give
             // less than the minimum.
-            _atk = (int)((1 - (distance / skillInfoData.atkRangeVar)) * (_skillAtk - _atkScope)) + _atkScope;
+            _atk = (int)((1 - (distance / skillInfoData.atkRangeVar)) * (_skillAtk - _minAtk)) + _minAtk;
         }
 
         int _tempAtk = _atk;
@@ -252,13 +252,13 @@ public class OtherPlayerActor : Role
         GameMain.Instance.umDeadWay = skillID;//记录死亡方式
         roleData.isDead = true;
         roleInfo.RefeshHp( 0 );
-        string haveName = string.Empty;
+        string skillName = string.Empty;
         if ( killerID != 0 )
         {
             SkillInfoData skillInfoData = Singleton<DataManager>.Instance.skillInfoList.GetData( skillID );
-            haveName = skillInfoData.name;
+            skillName = skillInfoData.name;
 
-            GameMain.Instance.ShowKillInfo( string.Format( EldaTec.Localization.Get( "IDS_DES_KILL_REMINDER" ), killName, roleData.nickName, EldaTec.Localization.Get( haveName ) ) );
+            GameMain.Instance.ShowKillInfo( string.Format( EldaTec.Localization.Get( "IDS_DES_KILL_REMINDER" ), killName, roleData.nickName, EldaTec.Localization.Get( skillName ) ) );
         }
         else
         {
