@@ -76,12 +76,11 @@ public class GunBullet : Bullet {
 			// Distance covered adds up each frame's time times its speed. For example, 2 s at 10
 			// units/s over a length of 40 gives d = 0.5, halfway.
 			travelled += speed * Time.deltaTime;
-			float x = travelled;
 			// Avoids dividing by zero when start and end coincide.
 			if (length == 0) {
 				length = 0.0001f;
 			}
-			float d = x / length;
+			float d = travelled / length;
 			// Lerp clamps d to 1, so the bullet lands exactly on endPos and the equality test
 			// below can succeed.
 			transform.position = Vector3.Lerp (startPos, endPos, d);
