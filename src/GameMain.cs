@@ -1968,7 +1968,7 @@ public class GameMain : MonoBehaviour
             }
         }
 
-        if ((int)localPlayerActor.actor.curAction >= 20 && (int)localPlayerActor.actor.curAction <= 22)
+        if (localPlayerActor.actor.curAction >= EnumRoleAction.CURE && localPlayerActor.actor.curAction <= EnumRoleAction.CURE_END)
         {
             localPlayerActor.actor.SetAction(EnumRoleAction.IDLE);
             HideCureInfo();
