@@ -17,7 +17,7 @@ public class WorldPanel : MonoBehaviour
     /// <summary>
     /// Seconds left on the send cooldown; -1 means no countdown is running.
     /// </summary>
-    int _waitADTime = 0;
+    int _waitChatTime = 0;
     public bool isEnable = true;
 
     /// <summary>
@@ -28,7 +28,7 @@ public class WorldPanel : MonoBehaviour
     {      
         worldChatPanel.gameObject.SetActive(true);
         Singleton<TimerManager>.Instance.OnTimerBySecond += OnTimerBySecond;
-        SetADText();
+        SetChatWaitTime();
     }
 
     void OnDisable()
@@ -62,7 +62,7 @@ public class WorldPanel : MonoBehaviour
         { 
             int ts = int.Parse(Utils.GetTimeStamp(true));
             PlayerPrefs.SetInt("chat_time", ts);
-            _waitADTime = ServerManager.s_chat_gap_time;
+            _waitChatTime = ServerManager.s_chat_gap_time;
             isEnable = false;
             C2SChat req = new C2SChat();
             req.channel = (int)E_CHAT_CHANNEL.World;
@@ -74,15 +74,15 @@ public class WorldPanel : MonoBehaviour
         else
         {
             Debug.Log("[worldPanel] ");
-            // _waitADTime is the remaining seconds shown in the wait message.
-            string txt = String.Format(EldaTec.Localization.Get("IDS_DES_CHAT_AWAIT"), _waitADTime);
+            // _waitChatTime is the remaining seconds shown in the wait message.
+            string txt = String.Format(EldaTec.Localization.Get("IDS_DES_CHAT_AWAIT"), _waitChatTime);
             Singleton<UIMessageBox>.Instance.ShowMessageContent(txt, MB_TYPE.MB_SCALE_TEXT, 1.3f);
         }
     }
 
-    void SetADText()
+    void SetChatWaitTime()
     {
-        _waitADTime = -1;
+        _waitChatTime = -1;
         int ts = int.Parse(Utils.GetTimeStamp(true));
         // With no stored time, the default is exactly one gap in the past, so the first check
         // passes and sending is allowed.
@@ -94,7 +94,7 @@ public class WorldPanel : MonoBehaviour
         else
         {
             // Example: gap 30, last send 12 seconds ago, so 30 - 12 = 18 seconds remain.
-            _waitADTime = ServerManager.s_chat_gap_time - (ts - prv_ts);
+            _waitChatTime = ServerManager.s_chat_gap_time - (ts - prv_ts);
             isEnable = false;
         }
     }
@@ -102,11 +102,11 @@ public class WorldPanel : MonoBehaviour
     void OnTimerBySecond()
     {
         // -1 means idle; without this check the counter would run below zero.
-        if (_waitADTime == -1) { return; }
-        --_waitADTime;
-        if (_waitADTime <= 0)
+        if (_waitChatTime == -1) { return; }
+        --_waitChatTime;
+        if (_waitChatTime <= 0)
         { 
-            _waitADTime = -1;
+            _waitChatTime = -1;
             isEnable = true;
         }else
         {
