@@ -378,14 +378,14 @@ public class AIActor : Role
                 {
                     // Hp that would reach zero or below is reported as a death instead of an Hp
                     // update.
-                    int purHp = (int)roleData.propDict[RolePropKey.Hp] - hpCutValue;
-                    if (purHp <= 0)
+                    int remainHp = (int)roleData.propDict[RolePropKey.Hp] - hpCutValue;
+                    if (remainHp <= 0)
                     {
                         GameMain.Instance.PlayerDead(roleData.id, skillID, hitID, hitStr);
                     }
                     else
                     {
-                        GameMain.Instance.RefreshHp(roleData.id, hitID, purHp, hitStr);
+                        GameMain.Instance.RefreshHp(roleData.id, hitID, remainHp, hitStr);
                     }
                 }
             }
@@ -788,7 +788,7 @@ public class AIActor : Role
 
         // A bullet with this skill id is handed to the bazooka handling and does no direct damage
         // here. In both early returns the bullet is not recycled by this method.
-        if (bullet.skillID == 3005)
+        if (bullet.skillID == (int)EnumSkillType.Bazooka)
         {
             SkillManager.Instance.DoBazookaBullet(bullet, bullet.transform.position);
             return;
@@ -848,54 +848,54 @@ public class AIActor : Role
         bool isDead = false;
         SkillInfoData skillInfo = DataManager.Instance.skillInfoList.GetData(skillID);
         int hurtValue = int.Parse(skillInfo.atk);
-        if (skillInfo.id == 6000)
+        if (skillInfo.id == (int)EnumSkillType.Grenade)
         {
             //手雷伤害随距离在上限与下限之间衰减
             int maxGrenadeHurt = int.Parse(skillInfo.atk);
             int minGrenadeHurt = (int)DataManager.Instance.CurGlobalConfig.getConfig("grenade_damage_min");
             // Damage drops linearly from max at the centre to min at the edge. With range 5, max
             // 100, min 20 and distance 2.5: (1 − 0.5) × 80 + 20 = 60.
-            hurtValue = (int)((1 - distance / (float)skillInfo.atkRangeVar) * (maxGrenadeHurt - minGrenadeHurt)) + minGrenadeHurt;
+            hurtValue = (int)((1 - distance / skillInfo.atkRangeVar) * (maxGrenadeHurt - minGrenadeHurt)) + minGrenadeHurt;
         }
 
         int skillHurtRealValue = hurtValue;
         //是否有持久度，有的话按百分比扣除
-        if ((int)roleData.Durability > 0 && roleData.weaponIconStateDict[6] != string.Empty)
+        if ((int)roleData.Durability > 0 && roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR] != string.Empty)
         {
-            string evaluateKey = roleData.weaponIconStateDict[6];
-            float AltitudeOffset = float.Parse(DataManager.Instance.itemDataList.itemDict[evaluateKey].var2);
-            int pos = roleData.GetItemPos(evaluateKey);
+            string armorId = roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
+            float hurtPercent = float.Parse(DataManager.Instance.itemDataList.itemDict[armorId].var2);
+            int pos = roleData.GetItemPos(armorId);
             //防弹衣持久度 < 扣除值时
-            if ((int)roleData.Durability - hurtValue * AltitudeOffset < 0)
+            if ((int)roleData.Durability - hurtValue * hurtPercent < 0)
             {
                 // If the armour runs out, the part it cannot cover goes through in full. With
-                // durability 10, damage 50 and offset 0.4: 50 − 10 + (int)(10 × 0.6) = 46, and the
+                // durability 10, damage 50 and hurtPercent 0.4: 50 − 10 + (int)(10 × 0.6) = 46, and the
                 // armour is set to 0.
-                skillHurtRealValue = hurtValue - (int)roleData.Durability + (int)((int)roleData.Durability * (1 - AltitudeOffset));
-                GameMain.Instance.RefreshItem(roleData.id, evaluateKey, 0, pos);
+                skillHurtRealValue = hurtValue - (int)roleData.Durability + (int)((int)roleData.Durability * (1 - hurtPercent));
+                GameMain.Instance.RefreshItem(roleData.id, armorId, 0, pos);
             }
             else
             {
-                // Otherwise the role takes (1 − offset) of the damage and the armour loses
-                // hurtValue × offset. With durability 100, damage 50 and offset 0.4: the role
+                // Otherwise the role takes (1 − hurtPercent) of the damage and the armour loses
+                // hurtValue × hurtPercent. With durability 100, damage 50 and hurtPercent 0.4: the role
                 // takes 30 and the armour drops to 80.
-                skillHurtRealValue = (int)(hurtValue * (1 - AltitudeOffset));
-                GameMain.Instance.RefreshItem(roleData.id, evaluateKey, (int)roleData.Durability - (int)(hurtValue * AltitudeOffset), pos);
+                skillHurtRealValue = (int)(hurtValue * (1 - hurtPercent));
+                GameMain.Instance.RefreshItem(roleData.id, armorId, (int)roleData.Durability - (int)(hurtValue * hurtPercent), pos);
             }
         }
         // A role that is already dead takes no more Hp changes, but the armour change above still
         // goes through.
         if (!roleData.isDead)
         {
-            int purHp = (int)roleData.propDict[RolePropKey.Hp] - skillHurtRealValue;
-            if (purHp <= 0)
+            int remainHp = (int)roleData.propDict[RolePropKey.Hp] - skillHurtRealValue;
+            if (remainHp <= 0)
             {
                 isDead = true;
                 GameMain.Instance.PlayerDead(roleData.id, killerID, skillID, string.Empty, killerName);
             }
             else
             {
-                GameMain.Instance.RefreshHp(roleData.id, skillID, purHp, string.Empty, true);
+                GameMain.Instance.RefreshHp(roleData.id, skillID, remainHp, string.Empty, true);
             }
         }
         return isDead;
@@ -1102,7 +1102,7 @@ public class AIActor : Role
     /// <summary>
     /// 搜寻锁定目标角色
     /// </summary>
-    int SearchRoleTargetRole(float viewDistacne, out float minDistance, out bool roleInGrass)
+    int SearchRoleTargetRole(float viewDistance, out float minDistance, out bool roleInGrass)
     {
         minDistance = -1;
         roleInGrass = false;
@@ -1118,8 +1118,8 @@ public class AIActor : Role
                 {
                     continue;
                 }
-                float bet = (myTransform.position - GameMain.Instance.serverPlayerActorDict[key].myTransform.position).sqrMagnitude;
-                if (bet <= viewDistacne)
+                float sqrDistance = (myTransform.position - GameMain.Instance.serverPlayerActorDict[key].myTransform.position).sqrMagnitude;
+                if (sqrDistance <= viewDistance)
                 {
                     if(robotTypeData.type == EnumRobotType.Normal && GameMain.Instance.serverPlayerActorDict[key].GrassID != -1 && GameMain.Instance.serverPlayerActorDict[key].GrassID != GrassID)
                     {
@@ -1132,12 +1132,12 @@ public class AIActor : Role
                         // been found yet.
                         if (minDistance == -1)
                         {
-                            minDistance = bet;
+                            minDistance = sqrDistance;
                             id = key;
                         }
-                        else if (bet < minDistance)
+                        else if (sqrDistance < minDistance)
                         {
-                            minDistance = bet;
+                            minDistance = sqrDistance;
                             id = key;
                         }
                     }

@@ -77,7 +77,7 @@ public class OtherPlayerActor : Role
 
         // Rocket hits explode at the bullet's position and return before damage here, and before
         // the bullet is recycled below.
-        if ( bullet.skillID == 3005 )   //瞄射火箭
+        if ( bullet.skillID == (int)EnumSkillType.Bazooka )   //瞄射火箭
         {
             SkillManager.Instance.DoBazookaBullet( bullet, bullet.transform.position );
             return;
@@ -172,20 +172,20 @@ public class OtherPlayerActor : Role
         if ( skillInfoData.itemId == "grenade" )
         {
             int _skillAtk = int.Parse( skillInfoData.atk );
-            int _atkScope = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig( "grenade_damage_min" );
+            int _minAtk = (int)Singleton<DataManager>.Instance.CurGlobalConfig.getConfig( "grenade_damage_min" );
             // Grenade damage falls off linearly with distance from the blast, from the skill's atk
             // at the centre down to grenade_damage_min at atkRangeVar. With atk 100, minimum 20,
             // range 10 and distance 5: (1 - 0.5) * 80 + 20 = 60. Distances beyond atkRangeVar give
             // less than the minimum.
-            _atk = (int)((1 - (distance / skillInfoData.atkRangeVar)) * (_skillAtk - _atkScope)) + _atkScope;
+            _atk = (int)((1 - (distance / skillInfoData.atkRangeVar)) * (_skillAtk - _minAtk)) + _minAtk;
         }
 
         int _tempAtk = _atk;
         //如果装备武器，扣武器耐久度
         if ( (int)roleData.Durability > 0 &&
-            roleData.weaponIconStateDict[6] != string.Empty )
+            roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR] != string.Empty )
         {
-            string _weaponId = roleData.weaponIconStateDict[6];
+            string _weaponId = roleData.weaponIconStateDict[WeaponPos.WEAPON_ARMOR];
             float _damageRatio = float.Parse( Singleton<DataManager>.Instance.itemDataList.itemDict[_weaponId].var2 );
             int _pos = roleData.GetItemPos( _weaponId );
 
@@ -252,13 +252,13 @@ public class OtherPlayerActor : Role
         GameMain.Instance.umDeadWay = skillID;//记录死亡方式
         roleData.isDead = true;
         roleInfo.RefeshHp( 0 );
-        string haveName = string.Empty;
+        string skillName = string.Empty;
         if ( killerID != 0 )
         {
             SkillInfoData skillInfoData = Singleton<DataManager>.Instance.skillInfoList.GetData( skillID );
-            haveName = skillInfoData.name;
+            skillName = skillInfoData.name;
 
-            GameMain.Instance.ShowKillInfo( string.Format( EldaTec.Localization.Get( "IDS_DES_KILL_REMINDER" ), killName, roleData.nickName, EldaTec.Localization.Get( haveName ) ) );
+            GameMain.Instance.ShowKillInfo( string.Format( EldaTec.Localization.Get( "IDS_DES_KILL_REMINDER" ), killName, roleData.nickName, EldaTec.Localization.Get( skillName ) ) );
         }
         else
         {
