@@ -20,8 +20,7 @@ public class DeletePanel : MonoBehaviour
 	private void OnDisable()
 	{
 		// The singleton can already be gone at shutdown, which is why this checks for null.
-		bool flag = Singleton<MessageCenter>.Instance != null;
-		if (flag)
+		if (Singleton<MessageCenter>.Instance != null)
 		{
 			Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_ClearRole, new Callback_NetMessage_Handle(this.CallBack_Protobuf_ClearRole));
 		}

@@ -55,8 +55,7 @@ public class UIChangeHead : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		bool flag = Singleton<MessageCenter>.Instance != null;
-		if (flag)
+		if (Singleton<MessageCenter>.Instance != null)
 		{
 			Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_GetHeadIconInfo, new Callback_NetMessage_Handle(this.CallBack_Protobuf_GetHeadInfo));
 			Singleton<MessageCenter>.Instance.removeObserver(ProtocolCommand.protobuf_ChangeHeadIcon, new Callback_NetMessage_Handle(this.CallBack_Protobuf_ChangeHeadInfo));
@@ -70,8 +69,7 @@ public class UIChangeHead : MonoBehaviour
 		this.descText.text = Localization.Get(data.desc);
 		this.headIcon.sprite = (Resources.Load(data.icon, typeof(Sprite)) as Sprite);
 		this.headFrame.sprite = (Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headFrame).icon, typeof(Sprite)) as Sprite);
-		bool flag = !this.headInfoDict.ContainsKey(id);
-		if (flag)
+		if (!this.headInfoDict.ContainsKey(id))
 		{
 			this.SetGrayColor();
 		}
@@ -138,57 +136,52 @@ public class UIChangeHead : MonoBehaviour
 		this.ClearAllGridElements();
 		// Sorts ascending by order.
 		Comparison<PortraitData> comparison = (PortraitData x, PortraitData y) => (x.order >= y.order) ? ((x.order != y.order) ? 1 : 0) : -1;
-		List<PortraitData> list = new List<PortraitData>();
-		List<PortraitData> list2 = new List<PortraitData>();
-		bool flag = this.headInfoDict.Count > 0;
-		if (flag)
+		List<PortraitData> portraits = new List<PortraitData>();
+		List<PortraitData> lockedPortraits = new List<PortraitData>();
+		if (this.headInfoDict.Count > 0)
 		{
 			foreach (PortraitData portraitData in Singleton<DataManager>.Instance.portraitDataList.dataList)
 			{
-				bool flag2 = portraitData.type == 1;
-				if (flag2)
+				if (portraitData.type == 1)
 				{
 					// Owned portraits, those with state 1, come first, then locked ones; each
 					// group is sorted by order. When the server reports none, only the placeholder
 					// is shown.
-					bool flag3 = this.headInfoDict.ContainsKey(portraitData.itemID) && this.headInfoDict[portraitData.itemID] == 1;
-					if (flag3)
+					if (this.headInfoDict.ContainsKey(portraitData.itemID) && this.headInfoDict[portraitData.itemID] == 1)
 					{
-						list.Add(portraitData);
+						portraits.Add(portraitData);
 					}
 					else
 					{
-						list2.Add(portraitData);
+						lockedPortraits.Add(portraitData);
 					}
 				}
 			}
 		}
-		list.Sort(comparison);
-		list2.Sort(comparison);
-		list.AddRange(list2);
-		int num = 0;
+		portraits.Sort(comparison);
+		lockedPortraits.Sort(comparison);
+		portraits.AddRange(lockedPortraits);
+		int count = 0;
 		HeadItem headItem = null;
-		foreach (PortraitData portraitData2 in list)
+		foreach (PortraitData portraitData in portraits)
 		{
 			// Every 4 entries start a new row. For example, 9 portraits fill rows of 4, 4 and 1.
-			bool flag4 = num % 4 == 0;
-			if (flag4)
+			if (count % 4 == 0)
 			{
 				headItem = UITools.AddChild(this.grid.gameObject, this.headItemPrefab).GetComponent<HeadItem>();
 				headItem.gameObject.SetActive(true);
 			}
-			headItem.InitHeadItemData(this, num % 4, portraitData2.itemID);
-			num++;
+			headItem.InitHeadItemData(this, count % 4, portraitData.itemID);
+			count++;
 		}
 		// The "none" placeholder takes the next slot. A new row is made only when the last row is
 		// full, or when there are no portraits at all.
-		bool flag5 = num % 4 == 0;
-		if (flag5)
+		if (count % 4 == 0)
 		{
 			headItem = UITools.AddChild(this.grid.gameObject, this.headItemPrefab).GetComponent<HeadItem>();
 			headItem.gameObject.SetActive(true);
 		}
-		headItem.InitHeadItemData(this, num % 4, "none");
+		headItem.InitHeadItemData(this, count % 4, "none");
 	}
 
 	private void Update()
@@ -203,8 +196,7 @@ public class UIChangeHead : MonoBehaviour
 	public void OnClickOK()
 	{
 		// Only ids the server reported can be sent. That includes entries whose state is not 1.
-		bool flag = !this.headInfoDict.ContainsKey(this.curItemID);
-		if (flag)
+		if (!this.headInfoDict.ContainsKey(this.curItemID))
 		{
 			Singleton<UIMessageBox>.Instance.ShowMessageContent(Localization.Get("IDS_DES_AVATAR_UNLOCK"), MB_TYPE.MB_SCALE_TEXT, 1.3f);
 		}
@@ -219,13 +211,11 @@ public class UIChangeHead : MonoBehaviour
 
 	public void SetCurChooseHeadInfo(string id)
 	{
-		bool activeSelf = this.hintText.gameObject.activeSelf;
-		if (activeSelf)
+		if (this.hintText.gameObject.activeSelf)
 		{
 			this.hintText.gameObject.SetActive(false);
 		}
-		bool flag = !this.headInfo.gameObject.activeSelf;
-		if (flag)
+		if (!this.headInfo.gameObject.activeSelf)
 		{
 			this.headInfo.gameObject.SetActive(true);
 		}
