@@ -110,31 +110,31 @@ public class PlayerHead : MonoBehaviour {
 		SortHeadDictionary = data.ToDictionary (s => s.Key, s => s.Value);
 		
 		foreach (var key in SortHeadDictionary.Keys) {
-			GameObject prefeb0 = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadIcon/HeadIcon") as GameObject;
-			GameObject obj0 = GameObject.Instantiate (prefeb0, HeadToggleGroup.transform);
-			obj0.GetComponent<PlayerHeadGray> ().HeadID = key;
+			GameObject rowPrefab = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadIcon/HeadIcon") as GameObject;
+			GameObject row = GameObject.Instantiate (rowPrefab, HeadToggleGroup.transform);
+			row.GetComponent<PlayerHeadGray> ().HeadID = key;
 			// Every row uses the player's current frame, read in OnEnable, not a frame of its own.
-			GameObject prefeb1 = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadFrame/" + SelectHeadFrameID) as GameObject;
-			GameObject obj1 = GameObject.Instantiate (prefeb1, obj0.GetComponent<PlayerHeadGray> ().HeadFramePanel.transform);
-			obj0.GetComponent<PlayerHeadGray> ().HeadFrame = obj1.GetComponent<Image> ();
-			GameObject prefeb2 = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadIcon/" + key) as GameObject;
-			GameObject obj2 = GameObject.Instantiate (prefeb2, obj0.GetComponent<PlayerHeadGray> ().HeadPanel.transform);
-			obj0.GetComponent<PlayerHeadGray> ().Head = obj2.GetComponent<Image> ();
+			GameObject framePrefab = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadFrame/" + SelectHeadFrameID) as GameObject;
+			GameObject frame = GameObject.Instantiate (framePrefab, row.GetComponent<PlayerHeadGray> ().HeadFramePanel.transform);
+			row.GetComponent<PlayerHeadGray> ().HeadFrame = frame.GetComponent<Image> ();
+			GameObject iconPrefab = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadIcon/" + key) as GameObject;
+			GameObject icon = GameObject.Instantiate (iconPrefab, row.GetComponent<PlayerHeadGray> ().HeadPanel.transform);
+			row.GetComponent<PlayerHeadGray> ().Head = icon.GetComponent<Image> ();
 
-			obj0.GetComponent<Toggle> ().group = HeadToggleGroup.GetComponent<ToggleGroup> ();
+			row.GetComponent<Toggle> ().group = HeadToggleGroup.GetComponent<ToggleGroup> ();
 			// No entry means the portrait is locked and its row is greyed. A state of 1 marks the
 			// equipped portrait, which starts switched on.
 			if (!HeadDictionary.ContainsKey (key)) {
-				obj0.GetComponent<PlayerHeadGray> ().SetGrayColor ();
+				row.GetComponent<PlayerHeadGray> ().SetGrayColor ();
 			} else if (HeadDictionary [key] == 1) {
 				// isOn is set before the listener is added, so building the list does not open a
 				// preview.
-				obj0.GetComponent<Toggle> ().isOn = true;
+				row.GetComponent<Toggle> ().isOn = true;
 			}
 
 			// The listener ignores the bool, so it runs ChooseHeadIcon when the toggle turns off
 			// as well as on.
-			obj0.GetComponent<Toggle> ().onValueChanged.AddListener ((bool a) => {
+			row.GetComponent<Toggle> ().onValueChanged.AddListener ((bool a) => {
 				ChooseHeadIcon (key);
 			});
 		}
@@ -149,12 +149,12 @@ public class PlayerHead : MonoBehaviour {
 		}
 		NewHeadBG.GetComponent<PlayerHeadGray> ().Reset ();
 
-		GameObject prefeb1 = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadFrame/" + SelectHeadFrameID) as GameObject;
-		GameObject obj1 = GameObject.Instantiate (prefeb1, NewHeadBG.GetComponent<PlayerHeadGray> ().HeadFramePanel.transform);
-		NewHeadBG.GetComponent<PlayerHeadGray> ().HeadFrame = obj1.GetComponent<Image> ();
-		GameObject prefeb2 = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadIcon/" + indexID) as GameObject;
-		GameObject obj2 = GameObject.Instantiate (prefeb2, NewHeadBG.GetComponent<PlayerHeadGray> ().HeadPanel.transform);
-		NewHeadBG.GetComponent<PlayerHeadGray> ().Head = obj2.GetComponent<Image> ();
+		GameObject framePrefab = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadFrame/" + SelectHeadFrameID) as GameObject;
+		GameObject frame = GameObject.Instantiate (framePrefab, NewHeadBG.GetComponent<PlayerHeadGray> ().HeadFramePanel.transform);
+		NewHeadBG.GetComponent<PlayerHeadGray> ().HeadFrame = frame.GetComponent<Image> ();
+		GameObject iconPrefab = EvroLio.ResourceLoader.Load ("Prefabs/UI/HeadIcon/" + indexID) as GameObject;
+		GameObject icon = GameObject.Instantiate (iconPrefab, NewHeadBG.GetComponent<PlayerHeadGray> ().HeadPanel.transform);
+		NewHeadBG.GetComponent<PlayerHeadGray> ().Head = icon.GetComponent<Image> ();
 
 		RectTransform rect = NewHeadBG.GetComponent<RectTransform> ();
 		rect.anchoredPosition = new Vector2 (0, 0);

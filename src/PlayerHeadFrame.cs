@@ -121,16 +121,16 @@ public class PlayerHeadFrame : MonoBehaviour
 
         foreach (string key in SortHeadFrameDictionary.Keys)
         {
-            GameObject obj = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadFrame/HeadFrame") as GameObject;
-            GameObject GO = Instantiate(obj, HeadFrameToggleGroup.transform);
+            GameObject TilePrefab = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadFrame/HeadFrame") as GameObject;
+            GameObject GO = Instantiate(TilePrefab, HeadFrameToggleGroup.transform);
             GO.GetComponent<PlayerHeadGray>().HeadID = key;
 
             GameObject FramePrefab = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadFrame/" + key) as GameObject;
             GameObject Frame = Instantiate(FramePrefab, GO.GetComponent<PlayerHeadGray>().HeadFramePanel.transform);
             GO.GetComponent<PlayerHeadGray>().HeadFrame = Frame.GetComponent<Image>();
 
-            GameObject Headd = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/" + SelectHeadID) as GameObject;
-            GameObject Head = Instantiate(Headd, GO.GetComponent<PlayerHeadGray>().HeadPanel.transform);
+            GameObject HeadPrefab = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/" + SelectHeadID) as GameObject;
+            GameObject Head = Instantiate(HeadPrefab, GO.GetComponent<PlayerHeadGray>().HeadPanel.transform);
             GO.GetComponent<PlayerHeadGray>().Head = Head.GetComponent<Image>();
 
             GO.GetComponent<Toggle>().group = HeadFrameToggleGroup.GetComponent<ToggleGroup>();
@@ -167,8 +167,8 @@ public class PlayerHeadFrame : MonoBehaviour
         GameObject Frame = Instantiate(FramePrefab, NewHeadBG.GetComponent<PlayerHeadGray>().HeadFramePanel.transform);
         NewHeadBG.GetComponent<PlayerHeadGray>().HeadFrame = Frame.GetComponent<Image>();
 
-        GameObject Headd = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/" + SelectHeadID) as GameObject;
-        GameObject Head = Instantiate(Headd, NewHeadBG.GetComponent<PlayerHeadGray>().HeadPanel.transform);
+        GameObject HeadPrefab = EvroLio.ResourceLoader.Load("Prefabs/UI/HeadIcon/" + SelectHeadID) as GameObject;
+        GameObject Head = Instantiate(HeadPrefab, NewHeadBG.GetComponent<PlayerHeadGray>().HeadPanel.transform);
         NewHeadBG.GetComponent<PlayerHeadGray>().Head = Head.GetComponent<Image>();
         NewHeadBG.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
         HeadframeNametext.GetComponent<Text>().text = Localization.Get(Singleton<DataManager>.Instance.itemDataList.GetData(indexID).name);
