@@ -64,7 +64,7 @@ public class AwardPanel : MonoBehaviour, IPointerClickHandler
     private void LoadAwardPrefab(string prefabName)
     {
         GameObject item = (GameObject)Resources.Load("UI/Task/" + prefabName);
-        item = Object.Instantiate(item) as GameObject;
+        item = Object.Instantiate(item);
         NGUITools.AddChild(gameObject, item);
     }
 

@@ -45,8 +45,7 @@ public class ChatTipPanel : MonoBehaviour
         Singleton<UIMessageBox>.Instance.StopLoadingMessage();
 		S2CQueryFriendLists data = SocketManager.ProtoBuf_Deserialize<S2CQueryFriendLists>(_msgData);
         //好友申请已经发送
-        string str1 = Localization.Get("IDS_DES_CHAT_SUCCEED");
-        Singleton<UIMessageBox>.Instance.ShowMessageContent(str1, MB_TYPE.MB_SCALE_TEXT, 1.3f);
+        Singleton<UIMessageBox>.Instance.ShowMessageContent(Localization.Get("IDS_DES_CHAT_SUCCEED"), MB_TYPE.MB_SCALE_TEXT, 1.3f);
     }
 
 
@@ -63,9 +62,8 @@ public class ChatTipPanel : MonoBehaviour
 		C2SAddFriend data = new C2SAddFriend();
 		data.id = _currId;
         //加个您为好友。
-        string str1 = Localization.Get("IDS_DES_FRIEND_ADD_1");
         // The request carries a localised greeting text.
-        data.str = str1;
+        data.str = Localization.Get("IDS_DES_FRIEND_ADD_1");
 		SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_AddFriend, data);
     }
 

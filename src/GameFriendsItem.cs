@@ -57,10 +57,10 @@ public class GameFriendsItem : EnhancedScrollerCellView
         // Seconds since the Unix epoch, truncated to int by Convert.ToInt32, which throws
         // OverflowException once the count no longer fits; lastLoginTime is compared on the same
         // scale.
-        long ceateTime = System.Convert.ToInt32(System.DateTime.UtcNow.Subtract(System.DateTime.Parse("1970-1-1")).TotalSeconds);
+        long now = System.Convert.ToInt32(System.DateTime.UtcNow.Subtract(System.DateTime.Parse("1970-1-1")).TotalSeconds);
         // Elapsed seconds since the last login; a login time later than the local clock gives a
         // negative value and so a negative count.
-        second = (int)ceateTime - second;
+        second = (int)now - second;
         Debug.Log("[FriendinviteItem] second =" + second);
 
         // Each unit is floored from the one before with integer division. Example: 200000 s gives
@@ -89,15 +89,15 @@ public class GameFriendsItem : EnhancedScrollerCellView
 
         // Months are counted as 30 days and years as 12 such months, so 365 days gives 12 months
         // and shows as 1 year.
-        int mothers = Mathf.FloorToInt(days / 30);
+        int months = Mathf.FloorToInt(days / 30);
 
-        if (mothers < 12)
+        if (months < 12)
         {
-            time = string.Format(Localization.Get("IDS_DES_CHAT_ON_TIME3"), mothers);
+            time = string.Format(Localization.Get("IDS_DES_CHAT_ON_TIME3"), months);
             return time;
         }
 
-        int years = Mathf.FloorToInt(mothers / 12);
+        int years = Mathf.FloorToInt(months / 12);
 
         time = string.Format(Localization.Get("IDS_DES_CHAT_ON_TIME4"), years);
         return time;

@@ -28,18 +28,18 @@ public class UserAgreementPanel : MonoBehaviour
         float titleW2 = titleBG2.GetComponent<RectTransform>().rect.width;
         // Number of padding characters per side to centre a title: scroll 600, title 200, space 20
         // gives 10.
-        float num1 = (scrollW - titleW1) / spaceW / 2;
-        float num2 = (scrollW - titleW2) / spaceW / 2;
+        float padCount1 = (scrollW - titleW1) / spaceW / 2;
+        float padCount2 = (scrollW - titleW2) / spaceW / 2;
 
         StringBuilder sb = new StringBuilder();
-        for (int i = 0; i < num1; i++)
+        for (int i = 0; i < padCount1; i++)
         {
             sb.Append("　");
         }
         string gdprStr = EldaTec.Localization.Get("IDS_DES_GDPR").Replace("[t1]",sb.ToString());
 
         sb.Remove(0,sb.Length);
-        for (int i = 0; i < num2; i++)
+        for (int i = 0; i < padCount2; i++)
         {
             sb.Append("　");
         }
