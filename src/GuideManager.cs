@@ -37,19 +37,19 @@ public class GuideManager : MonoBehaviour
         _guideType = type;
         if (!_isFinish)
         {
-            string _path = string.Empty;
+            string guideText = string.Empty;
             // Any other type leaves the text empty, so the step list is empty.
             if (type == GuideType.Tittle)
             {
-                _path = Resources.Load<TextAsset>(_fileTitlePath).ToString();
+                guideText = Resources.Load<TextAsset>(_fileTitlePath).ToString();
             }
             else if (type == GuideType.Game)
             {
-                _path = Resources.Load<TextAsset>(_fileGamePath).ToString();
+                guideText = Resources.Load<TextAsset>(_fileGamePath).ToString();
             }
             // Splits only on CRLF and drops blank lines. A file saved with LF-only endings becomes
             // one entry holding every line.
-            _nameArray = _path.Split(new string[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+            _nameArray = guideText.Split(new string[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
             for (int i = 0; i < _nameArray.Length; i++)
             {

@@ -40,7 +40,7 @@ public class PlayerAccountBind : UIBase
       Singleton<UIMessageBox>.Instance.ShowMessageContent(Localization.Get("IDS_DES_BOUND_SUCCESS"), MB_TYPE.MB_SCALE_TEXT, 1.3f);
       string LastLoginStr = PlayerPrefs.GetString("LastLoginInfo");
       Hashtable hashLoginInfo = FCJson.jsonDecode(LastLoginStr) as Hashtable;
-      hashLoginInfo["username"] = ((string)accountInput.text).ToString();
+      hashLoginInfo["username"] = accountInput.text;
       hashLoginInfo["password"] = passwordInput.text;
       hashLoginInfo["loginMethod"] = U8SDKInterface.LoginMethod.Account_InJoy_UI.ToString();
       string LastLoginStrEncode = FCJson.jsonEncode(hashLoginInfo);

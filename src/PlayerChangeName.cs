@@ -102,8 +102,7 @@ public class PlayerChangeName : MonoBehaviour
         {
           Confirmpanel.SetActive(true);
 
-          string str1 =  string.Format(Localization.Get("IDS_DES_CHANGE_NAME"), Gold, PlayerCurrentNickName, PlayerNewNickName);
-          Confirmpaneltext.text = str1 ; 
+          Confirmpaneltext.text = string.Format(Localization.Get("IDS_DES_CHANGE_NAME"), Gold, PlayerCurrentNickName, PlayerNewNickName);
           ChangeBackButton.GetComponent<Button>().interactable = false;
         }
     }
