@@ -41,7 +41,7 @@ public class PlayerPreview : MonoBehaviour {
             var prefab = ResourceLoader.Load("Prefabs/Items/Women/CJ_w_weapon_arrow_model") as GameObject;
             // This sets the layer on the loaded prefab asset itself, and its children are moved to
             // the gun-model layer below.
-            prefab.layer = 9;
+            prefab.layer = (int)EnumLayer.LYR_GUNMODEL;
             GameObject bullet = NGUITools.AddChild(l_hand, prefab );
 
             foreach (Transform item in bullet.transform)

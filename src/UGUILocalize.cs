@@ -22,8 +22,7 @@ public class UGUILocalize : MonoBehaviour {
 		{
 			if (!string.IsNullOrEmpty(value))
 			{
-				MaskableGraphic maskableGraphic = GetComponent<MaskableGraphic>();
-				Text textComponent = maskableGraphic as Text;
+				Text textComponent = GetComponent<MaskableGraphic>() as Text;
 				if ( textComponent != null)
 				{
 					textComponent.text = value;

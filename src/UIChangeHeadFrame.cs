@@ -143,7 +143,7 @@ public class UIChangeHeadFrame : MonoBehaviour
     private void InitData()
     {
         ClearAllGridElements();
-        Comparison<PortraitData> ComparisonFoods = (x, y) =>
+        Comparison<PortraitData> comparison = (x, y) =>
         {
             if (x.order < y.order)
                 return -1;
@@ -152,41 +152,41 @@ public class UIChangeHeadFrame : MonoBehaviour
             else
                 return 1;
         };
-        // sortList holds frames whose state is 1, and sortList1 holds every other type 2 frame,
+        // frames holds those whose state is 1, and otherFrames holds every other type 2 frame,
         // owned or not. Each list is sorted by order, and the first is placed ahead of the second.
-        List<PortraitData> sortList = new List<PortraitData>();
-        List<PortraitData> sortList1 = new List<PortraitData>();
+        List<PortraitData> frames = new List<PortraitData>();
+        List<PortraitData> otherFrames = new List<PortraitData>();
         // An empty server reply leaves both lists empty, so the grid holds only the "none" entry.
         if (headInfoDict.Count > 0)
         {
-            foreach (PortraitData itemDic in Singleton<DataManager>.Instance.portraitDataList.dataList)
+            foreach (PortraitData portraitData in Singleton<DataManager>.Instance.portraitDataList.dataList)
             {
-                if (itemDic.type == 2)
+                if (portraitData.type == 2)
                 {
-                    if (headInfoDict.ContainsKey(itemDic.itemID))
+                    if (headInfoDict.ContainsKey(portraitData.itemID))
                     {
-                        if (headInfoDict[itemDic.itemID] == 1)
+                        if (headInfoDict[portraitData.itemID] == 1)
                         {
-                            sortList.Add(itemDic);
+                            frames.Add(portraitData);
                         }
                         else
                         {
-                            sortList1.Add(itemDic);
+                            otherFrames.Add(portraitData);
                         }
                     }
                     else
                     { 
-                        sortList1.Add(itemDic);
+                        otherFrames.Add(portraitData);
                     }
                 }
             }
         }
-        sortList.Sort(ComparisonFoods);
-        sortList1.Sort(ComparisonFoods);
-        sortList.AddRange(sortList1);
+        frames.Sort(comparison);
+        otherFrames.Sort(comparison);
+        frames.AddRange(otherFrames);
         int k = 0;
         HeadFrameItem headFrameItem = null;
-        foreach (PortraitData itemDic in sortList)
+        foreach (PortraitData portraitData in frames)
         {
             // Each HeadFrameItem row has four slots, and a new row is created at every multiple of
             // 4. For example, 6 frames give a row with slots 0 to 3 and a second row with slots 0
@@ -196,7 +196,7 @@ public class UIChangeHeadFrame : MonoBehaviour
                 headFrameItem = EldaTec.UITools.AddChild(grid.gameObject, headItemPrefab).GetComponent<HeadFrameItem>();
                 headFrameItem.gameObject.SetActive(true);
             }
-            headFrameItem.InitHeadItemData(this, k%4, itemDic.itemID);
+            headFrameItem.InitHeadItemData(this, k%4, portraitData.itemID);
             k++;
         }
         // The "none" entry always takes the next slot. It needs a fresh row when the count is a
