@@ -324,8 +324,7 @@ public class UIGameResult : MonoBehaviour
             {
                 if (PlayerData.Instance.currentRankList[i] != 0 && rank[i] < PlayerData.Instance.currentRankList[i] || PlayerData.Instance.currentRankList[i] == 0)
                 {
-                    GameObject oj = UITools.AddChild(gameResultInfo.gameObject, gameResultInfoItem);
-                    GameResultRankInfoItem item = oj.GetComponent<GameResultRankInfoItem>();
+                    GameResultRankInfoItem item = UITools.AddChild(gameResultInfo.gameObject, gameResultInfoItem).GetComponent<GameResultRankInfoItem>();
                     item.gameObject.SetActive(true);
 
                     item.InitRankInfoItem(Localization.Get(titleStr[i]), PlayerData.Instance.currentRankList[i],rank[i]);
@@ -384,9 +383,8 @@ public class UIGameResult : MonoBehaviour
         if (PlayerData.Instance.isGuiding)
         {
             GameMain.Instance.guideManager.Init(GuideType.Game);
-			int num = 0;
 			AnalyticsWrapper.Instance.LogEvent("guideKillRole",false,false);
-            RefreshUI(_isWin, _rank, _killNum, num, _maxPlayerNum, _killName);
+            RefreshUI(_isWin, _rank, _killNum, 0, _maxPlayerNum, _killName);
         }
         else
         {   

@@ -45,15 +45,13 @@ public class UIGetDiamond : MonoBehaviour
         ClearAllGridElements(MiddlePanelDiamond);
         itemList.Clear();
 
-        string item = string.Empty;
         foreach (DiamondInfoData data in Singleton<DataManager>.Instance.diamondInfoDataList.dataList)
         {
             UIDiamondItem diamondItem = UITools.AddChild(MiddlePanelDiamond.gameObject, itemPrefabDiamond).GetComponent<UIDiamondItem>();
 
             Debug.Log("itemId  =" + data.googleId);
-            item = data.googleId;
             diamondItem.gameObject.SetActive(true);
-            diamondItem.InitItem(this, item, data);
+            diamondItem.InitItem(this, data.googleId, data);
             itemList.Add(diamondItem);
         }
     }

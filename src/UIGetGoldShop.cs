@@ -46,14 +46,12 @@ public class UIGetGoldShop : MonoBehaviour
         // new items are added below.
         ClearAllGridElements(MiddlePanelGold);
         itemGoldList.Clear ();
-        var index = 0;
         foreach (var data in Singleton<DataManager>.Instance.goldInfoDataList.dataList)
         {
             var storeItem = UITools.AddChild(MiddlePanelGold.gameObject, itemPrefabGold).GetComponent<UIGoldItem>();
-            // The item keeps the row id so that a click can look up its price in itemDict.
-            index = data.id;
             storeItem.gameObject.SetActive(true);
-            storeItem.InitItem(this, index, data);
+            // The item keeps the row id so that a click can look up its price in itemDict.
+            storeItem.InitItem(this, data.id, data);
             itemGoldList.Add (storeItem);
 
         }
