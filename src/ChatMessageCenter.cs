@@ -23,7 +23,7 @@ public class ChatMessageCenter : Singleton<ChatMessageCenter>
     {
 		S2CChat cchat = SocketManager.ProtoBuf_Deserialize<S2CChat>(_data);
         // Channel 2 goes to friend chat. Any other channel is treated as world chat.
-        if (cchat.channel == 2)
+        if (cchat.channel == (int)E_CHAT_CHANNEL.Private)
         {
             PlayerData.Instance.SetFriendChatDic(cchat);
         }

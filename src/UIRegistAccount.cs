@@ -59,8 +59,7 @@ public class UIRegistAccount : MonoBehaviour
             ProtoCode.C2SLogin msg = new ProtoCode.C2SLogin();
             // Registration uses the same protobuf_Login command as login, with the fields
             // JSON-encoded into LoginInfo.
-            string str_Info = EvroLio.Utils.FCJson.jsonEncode(hash);
-            msg.LoginInfo = str_Info;
+            msg.LoginInfo = EvroLio.Utils.FCJson.jsonEncode(hash);
 
             AnalyticsWrapper.Instance.LogEventFirst("fRegisterAccount", false);
 

@@ -52,7 +52,7 @@ public class UISelectRole : MonoBehaviour
             creatRole.accountId = PlayerData.Instance.uid;
             creatRole.nickName = _name;
             creatRole.ip = PlayerData.Instance.ip;
-            SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_CreatRole, (IExtensible)creatRole); 
+            SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_CreatRole, creatRole); 
         }
     }
 

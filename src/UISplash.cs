@@ -14,8 +14,7 @@ public class UISplash : MonoBehaviour
             Application.systemLanguage == SystemLanguage.ChineseSimplified ||
             Application.systemLanguage == SystemLanguage.ChineseTraditional)
         {
-            Texture loadText = Resources.Load<Texture>("Logo/Splash_cn");
-            logo.mainTexture = loadText; 
+            logo.mainTexture = Resources.Load<Texture>("Logo/Splash_cn");
         }
        
         StartCoroutine(SplashOver());
