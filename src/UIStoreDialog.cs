@@ -268,9 +268,9 @@ public class UIStoreDialog : UIBase
         Singleton<UIMessageBox>.Instance.HideMessageContent();
         Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
 
-        ProtoCode.C2SSeeUnityAd proto_A0100 = new ProtoCode.C2SSeeUnityAd();
-        proto_A0100.type = 0;
-        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityAD, proto_A0100);
+        ProtoCode.C2SSeeUnityAd msg = new ProtoCode.C2SSeeUnityAd();
+        msg.type = 0;
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityAD, msg);
     }
 
     public void CloseOnClick()
@@ -308,9 +308,9 @@ public class UIStoreDialog : UIBase
 
         Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
 
-        ProtoCode.C2SUseItem _p2 = new ProtoCode.C2SUseItem();
-        _p2.itemID = itemID;
-        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UseItem, _p2);
+        ProtoCode.C2SUseItem msg = new ProtoCode.C2SUseItem();
+        msg.itemID = itemID;
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UseItem, msg);
     }
 
     /// <summary>
@@ -469,8 +469,8 @@ public class UIStoreDialog : UIBase
         parameters.Add("step", "2");
         AnalyticsWrapper.Instance.LogEvent("ad_store", parameters, false, true);
 
-        ProtoCode.C2SSeeUnityAdFinish proto_A0101 = new ProtoCode.C2SSeeUnityAdFinish();
-        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityADFinish, proto_A0101);
+        ProtoCode.C2SSeeUnityAdFinish msg = new ProtoCode.C2SSeeUnityAdFinish();
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UnityADFinish, msg);
     }
 
     /// <summary>
