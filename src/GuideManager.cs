@@ -39,7 +39,7 @@ public class GuideManager : MonoBehaviour
         {
             string guideText = string.Empty;
             // Any other type leaves the text empty, so the step list is empty.
-            if (type == GuideType.Tittle)
+            if (type == GuideType.Title)
             {
                 guideText = Resources.Load<TextAsset>(_fileTitlePath).ToString();
             }
@@ -129,7 +129,7 @@ public class GuideManager : MonoBehaviour
         {
             // The hint effect's offset depends on the guide type.
             GameObject itemGo = UITools.AddChild(go, effectGuidePrefab);
-            if (_guideType == GuideType.Tittle)
+            if (_guideType == GuideType.Title)
             {
                 itemGo.transform.localPosition = new Vector3(99f,-100f,0f);
             }

@@ -99,8 +99,7 @@ public class UITitle : UIBase
 
     private void CheckGuideData()
     {
-        bool isGuideFinish;
-        isGuideFinish = PlayerPrefs.GetInt("guide_finish", 0) == 0 ? false : true;
+        bool isGuideFinish = PlayerPrefs.GetInt("guide_finish", 0) == 0 ? false : true;
         // The guide only offers itself at level 1 with no guide_finish flag saved.
         if (!isGuideFinish && PlayerData.Instance.Level == 1)
         {
@@ -193,7 +192,7 @@ public class UITitle : UIBase
     void ReceiveMessageHandeler(S2CChat chat)
     {
         // Only channel 1 messages update the lobby chat preview.
-        if (chat.channel == 1)
+        if (chat.channel == (int)E_CHAT_CHANNEL.World)
         {
             string name = string.Format("【{0}】", chat.data.name);
             string str = chat.str;
@@ -407,7 +406,6 @@ public class UITitle : UIBase
         // Old previews are removed first so only one model is parented under modelPreview.
         GameObject go = ResourceLoader.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.modelID).modelItem) as GameObject;
         GameObject preObj = modelPreview.AddChild(go);
-        PlayerPreview pp = preObj.GetComponent<PlayerPreview>();
         headIcon.sprite = Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headIcon).icon, typeof(Sprite)) as Sprite;
         headFrame.sprite = Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headFrame).icon, typeof(Sprite)) as Sprite;
         draggableRotateTarget.target = preObj.transform;
