@@ -85,14 +85,14 @@ public class UIWelcome : MonoBehaviour
 
         ///打开首页时是否已经登录过
         ///如果不为空是登录过 保存登录状态
-        string i = PlayerPrefs.GetString("LastLoginInfo");
-        hadLogin =  !string.IsNullOrEmpty(i);
+        string lastLogin = PlayerPrefs.GetString("LastLoginInfo");
+        hadLogin =  !string.IsNullOrEmpty(lastLogin);
         if (hadLogin)
         {
             ShowLoginButtons(false);
 
-            Hashtable loginMethod = FCJson.jsonDecode(i) as Hashtable;
-            string key = loginMethod["loginMethod"] as string;
+            Hashtable loginInfo = FCJson.jsonDecode(lastLogin) as Hashtable;
+            string key = loginInfo["loginMethod"] as string;
             if (key == "Fast" || key == "Account_EvroLio_UI")
             {
                 bool shouldFastLoginShow = U8SDKInterface.Instance.loginState == U8SDKInterface.LoginState.loggingOff && U8SDKInterface.Instance.SupportFeature("AlwaysKeepFastLogin");
@@ -102,9 +102,7 @@ public class UIWelcome : MonoBehaviour
 
 
         //显示欧盟GDPR界面与否
-        bool isGDPR = false;
-
-        isGDPR = CMPGDPRUtils.Instance.checkIsGDPREnforcedCountry();
+        bool isGDPR = CMPGDPRUtils.Instance.checkIsGDPREnforcedCountry();
 
         if (isGDPR)
         {
@@ -406,8 +404,7 @@ public class UIWelcome : MonoBehaviour
         {
             PlayerData.Instance.htLogin = htLogin;
             ProtoCode.C2SLogin cmd = new ProtoCode.C2SLogin();
-            string loginInfo = FCJson.jsonEncode(htLogin);
-            cmd.LoginInfo = loginInfo;
+            cmd.LoginInfo = FCJson.jsonEncode(htLogin);
 
             Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
             HttpManager.Instance.SendMessage(ProtocolCommand.protobuf_Login, cmd, Callback_Login, false);
@@ -508,33 +505,33 @@ public class UIWelcome : MonoBehaviour
         List<string> goodsIDList = PlayerData.Instance.EncodeGoodsListData(goodsString);
         string curItemID = PlayerPrefs.GetString("curModeItemID", "normal_man");
         //send data to server
-        ProtoCode.C2SUploadData reqem = new ProtoCode.C2SUploadData();
-        reqem.roleId = PlayerData.Instance.role_mine.roleID;
-        reqem.gold = gold;
+        ProtoCode.C2SUploadData request = new ProtoCode.C2SUploadData();
+        request.roleId = PlayerData.Instance.role_mine.roleID;
+        request.gold = gold;
         if (goodsIDList.Count > 1)//normal_man
         {
-            reqem.shopID = 2;
-            reqem.itemID = "normal_woman";
-            reqem.useType = (curItemID == "normal_woman") ? 1 : 0;
+            request.shopID = 2;
+            request.itemID = "normal_woman";
+            request.useType = (curItemID == "normal_woman") ? 1 : 0;
         }
         else
         {
-            reqem.shopID = 0;
-            reqem.itemID = "normal_man";
-            reqem.useType = 1;
+            request.shopID = 0;
+            request.itemID = "normal_man";
+            request.useType = 1;
         }
-        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UploadData, (ProtoBuf.IExtensible)reqem);
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_UploadData, request);
 
     }
 
     public void EnterGame()
     {
         Singleton<UIMessageBox>.Instance.ShowLoadingMessage();
-        ProtoCode.C2SEnterGame reqem = new ProtoCode.C2SEnterGame();
-        reqem.roleId = PlayerData.Instance.role_mine.roleID;
-        reqem.serverID = 0;
-        reqem.version = ServerManager.s_build_tag;
-        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_EnterGame, (ProtoBuf.IExtensible)reqem);
+        ProtoCode.C2SEnterGame request = new ProtoCode.C2SEnterGame();
+        request.roleId = PlayerData.Instance.role_mine.roleID;
+        request.serverID = 0;
+        request.version = ServerManager.s_build_tag;
+        SocketManager.Instance.SendMessage(ProtocolCommand.protobuf_EnterGame, request);
     }
 
     //-----------------------------------------------------
