@@ -36,8 +36,8 @@ public class AwardPanel : MonoBehaviour, IPointerClickHandler
             {
                 // The first use creates the panel; later calls reuse it through the Find calls
                 // above.
-                EvenPanel pp = NGUITools.AddChild(gameObject, evenPrefab).GetComponent<EvenPanel>();
-                pp.ShowAward(lt);
+                EvenPanel panel = NGUITools.AddChild(gameObject, evenPrefab).GetComponent<EvenPanel>();
+                panel.ShowAward(lt);
             }
         }
         else
@@ -55,8 +55,8 @@ public class AwardPanel : MonoBehaviour, IPointerClickHandler
             }
             else
             {
-                OddPanel pp = NGUITools.AddChild(gameObject, oddPrefab).GetComponent<OddPanel>();
-                pp.ShowAward(lt);
+                OddPanel panel = NGUITools.AddChild(gameObject, oddPrefab).GetComponent<OddPanel>();
+                panel.ShowAward(lt);
             }
         }
     }

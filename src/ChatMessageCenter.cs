@@ -21,20 +21,20 @@ public class ChatMessageCenter : Singleton<ChatMessageCenter>
 
     private void CallBack_Protobuf_Chat(byte[] _data)
     {
-		S2CChat cchat = SocketManager.ProtoBuf_Deserialize<S2CChat>(_data);
+		S2CChat chat = SocketManager.ProtoBuf_Deserialize<S2CChat>(_data);
         // Channel 2 goes to friend chat. Any other channel is treated as world chat.
-        if (cchat.channel == (int)E_CHAT_CHANNEL.Private)
+        if (chat.channel == (int)E_CHAT_CHANNEL.Private)
         {
-            PlayerData.Instance.SetFriendChatDic(cchat);
+            PlayerData.Instance.SetFriendChatDic(chat);
         }
         else
         {
-            PlayerData.Instance.SetWorldChatDic(cchat);
+            PlayerData.Instance.SetWorldChatDic(chat);
         }
         // Messages are stored before the event fires, so listeners can read the updated history.
         if (ReceiveMessageEvent != null)
         {
-            ReceiveMessageEvent(cchat);
+            ReceiveMessageEvent(chat);
         }
     }
 }

@@ -131,15 +131,15 @@ public class UITitle : UIBase
     private void InitDropdownData(int id)
     {
         dropdown.options.Clear();
-        string[] ss = new string[] { "IDS_NAME_SEVER_EU", "IDS_NAME_SEVER_AMERICA", "IDS_NAME_SEVER_ASIA" };
-        for (int i = 0; i < ss.Length; i++)
+        string[] regionKeys = new string[] { "IDS_NAME_SEVER_EU", "IDS_NAME_SEVER_AMERICA", "IDS_NAME_SEVER_ASIA" };
+        for (int i = 0; i < regionKeys.Length; i++)
         {
             Dropdown.OptionData item = new Dropdown.OptionData();
-            item.text = Localization.Get(ss[i]);
+            item.text = Localization.Get(regionKeys[i]);
             dropdown.options.Add(item);
         }
         // id must be 0-2 to index the three region keys; out of range throws.
-        dropdown.captionText.text = Localization.Get(ss[id]);
+        dropdown.captionText.text = Localization.Get(regionKeys[id]);
         dropdown.value = id;
     }
 

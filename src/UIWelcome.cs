@@ -541,9 +541,9 @@ public class UIWelcome : MonoBehaviour
     {
         Singleton<UIMessageBox>.Instance.StopLoadingMessage();
         PlayerData.Instance.itemDict.Clear();
-        ProtoCode.S2CEnterGame gc = SocketManager.ProtoBuf_Deserialize<ProtoCode.S2CEnterGame>(_msgData);
-        PlayerData.Instance.isShowSevenSign = gc.isAcceptActivity;
-        foreach (ProtoCode.ItemInfo itemInfo in gc.item)
+        ProtoCode.S2CEnterGame reply = SocketManager.ProtoBuf_Deserialize<ProtoCode.S2CEnterGame>(_msgData);
+        PlayerData.Instance.isShowSevenSign = reply.isAcceptActivity;
+        foreach (ProtoCode.ItemInfo itemInfo in reply.item)
         {
             Debug.Log("name:" + itemInfo.itemID + ",num:" + itemInfo.itemCount + ",type:" + itemInfo.itemType);
             if (!PlayerData.Instance.itemDict.ContainsKey(itemInfo.itemID))
@@ -557,15 +557,15 @@ public class UIWelcome : MonoBehaviour
     private void Callback_Protobuf_GetRoles(byte[] _msgData)
     {
         Singleton<UIMessageBox>.Instance.StopLoadingMessage();
-        ProtoCode.S2CGetRoles gc = SocketManager.ProtoBuf_Deserialize<ProtoCode.S2CGetRoles>(_msgData);
-        if (gc.roleInfo.Count == 0)//no role
+        ProtoCode.S2CGetRoles reply = SocketManager.ProtoBuf_Deserialize<ProtoCode.S2CGetRoles>(_msgData);
+        if (reply.roleInfo.Count == 0)//no role
         {
             UISelectRole.SetActive(true);
             PlayerData.Instance.vitality = PlayerData.Instance.vitMaxValue;
         }
         else
         {
-            PlayerData.Instance.role_mine = gc.roleInfo[0];
+            PlayerData.Instance.role_mine = reply.roleInfo[0];
             PlayerData.Instance.vitality = PlayerData.Instance.role_mine.vatality;
             PlayerData.Instance.nickName = PlayerData.Instance.role_mine.nickName;
             if (PlayerData.Instance.gold == 0 && PlayerPrefs.HasKey("gold"))//get gold
