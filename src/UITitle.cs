@@ -99,8 +99,7 @@ public class UITitle : UIBase
 
     private void CheckGuideData()
     {
-        bool isGuideFinish;
-        isGuideFinish = PlayerPrefs.GetInt("guide_finish", 0) == 0 ? false : true;
+        bool isGuideFinish = PlayerPrefs.GetInt("guide_finish", 0) == 0 ? false : true;
         // The guide only offers itself at level 1 with no guide_finish flag saved.
         if (!isGuideFinish && PlayerData.Instance.Level == 1)
         {
@@ -132,15 +131,15 @@ public class UITitle : UIBase
     private void InitDropdownData(int id)
     {
         dropdown.options.Clear();
-        string[] ss = new string[] { "IDS_NAME_SEVER_EU", "IDS_NAME_SEVER_AMERICA", "IDS_NAME_SEVER_ASIA" };
-        for (int i = 0; i < ss.Length; i++)
+        string[] regionKeys = new string[] { "IDS_NAME_SEVER_EU", "IDS_NAME_SEVER_AMERICA", "IDS_NAME_SEVER_ASIA" };
+        for (int i = 0; i < regionKeys.Length; i++)
         {
             Dropdown.OptionData item = new Dropdown.OptionData();
-            item.text = Localization.Get(ss[i]);
+            item.text = Localization.Get(regionKeys[i]);
             dropdown.options.Add(item);
         }
         // id must be 0-2 to index the three region keys; out of range throws.
-        dropdown.captionText.text = Localization.Get(ss[id]);
+        dropdown.captionText.text = Localization.Get(regionKeys[id]);
         dropdown.value = id;
     }
 
@@ -193,7 +192,7 @@ public class UITitle : UIBase
     void ReceiveMessageHandeler(S2CChat chat)
     {
         // Only channel 1 messages update the lobby chat preview.
-        if (chat.channel == 1)
+        if (chat.channel == (int)E_CHAT_CHANNEL.World)
         {
             string name = string.Format("【{0}】", chat.data.name);
             string str = chat.str;
@@ -407,7 +406,6 @@ public class UITitle : UIBase
         // Old previews are removed first so only one model is parented under modelPreview.
         GameObject go = ResourceLoader.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.modelID).modelItem) as GameObject;
         GameObject preObj = modelPreview.AddChild(go);
-        PlayerPreview pp = preObj.GetComponent<PlayerPreview>();
         headIcon.sprite = Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headIcon).icon, typeof(Sprite)) as Sprite;
         headFrame.sprite = Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headFrame).icon, typeof(Sprite)) as Sprite;
         draggableRotateTarget.target = preObj.transform;
