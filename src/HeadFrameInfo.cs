@@ -33,16 +33,14 @@ public class HeadFrameInfo : MonoBehaviour
 	{
 		this._changeHeadFrame = changeHeadFrame;
 		this._itemID = id;
-		bool flag = this._itemID != "none";
-		if (flag)
+		if (this._itemID != "none")
 		{
 			this.headFrame.gameObject.SetActive(true);
 			this.headFrame.sprite = (Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(id).icon, typeof(Sprite)) as Sprite);
 			// A frame preview puts the player's current avatar inside the candidate frame.
 			this.headIcon.sprite = (Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headIcon).icon, typeof(Sprite)) as Sprite);
 			// Frames the player does not own are greyed out.
-			bool flag2 = !this._changeHeadFrame.headInfoDict.ContainsKey(id);
-			if (flag2)
+			if (!this._changeHeadFrame.headInfoDict.ContainsKey(id))
 			{
 				this.SetGrayColor();
 			}
@@ -55,8 +53,7 @@ public class HeadFrameInfo : MonoBehaviour
 
 	public void OnClickHead()
 	{
-		bool flag = this._itemID != "none";
-		if (flag)
+		if (this._itemID != "none")
 		{
 			this._changeHeadFrame.SetCurChooseHeadInfo(this._itemID);
 		}

@@ -33,15 +33,13 @@ public class HeadInfo : MonoBehaviour
 	{
 		this._changeHead = changeHead;
 		this._itemID = id;
-		bool flag = this._itemID != "none";
-		if (flag)
+		if (this._itemID != "none")
 		{
 			this.headFrame.gameObject.SetActive(true);
 			this.headFrame.sprite = (Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(PlayerData.Instance.role_mine.headFrame).icon, typeof(Sprite)) as Sprite);
 			this.headIcon.sprite = (Resources.Load(Singleton<DataManager>.Instance.itemDataList.GetData(this._itemID).icon, typeof(Sprite)) as Sprite);
 			// Avatars missing from headInfoDict are locked and drawn grey.
-			bool flag2 = !this._changeHead.headInfoDict.ContainsKey(id);
-			if (flag2)
+			if (!this._changeHead.headInfoDict.ContainsKey(id))
 			{
 				this.SetGrayColor();
 			}
@@ -54,8 +52,7 @@ public class HeadInfo : MonoBehaviour
 
 	public void OnClickHead()
 	{
-		bool flag = this._itemID != "none";
-		if (flag)
+		if (this._itemID != "none")
 		{
 			this._changeHead.SetCurChooseHeadInfo(this._itemID);
 		}
