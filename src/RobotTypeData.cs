@@ -28,23 +28,23 @@ public class RobotTypeData
   /// </summary>
   public string GetModelByWeight()
   {
-    string[] strArray1 = this.model.Split(',');
-    string[] strArray2 = this.modelWeight.Split(',');
-    int[] numArray = new int[strArray2.Length];
-    int num1 = 0;
-    for (int index = 0; index < strArray2.Length; ++index)
+    string[] models = this.model.Split(',');
+    string[] weightTexts = this.modelWeight.Split(',');
+    int[] weights = new int[weightTexts.Length];
+    int totalWeight = 0;
+    for (int index = 0; index < weightTexts.Length; ++index)
     {
-      numArray[index] = int.Parse(strArray2[index]);
-      num1 += numArray[index];
+      weights[index] = int.Parse(weightTexts[index]);
+      totalWeight += weights[index];
     }
     // Int Range excludes the max, so the roll runs 1 to the total.
-    int num2 = UnityEngine.Random.Range(1, num1 + 1);
-    int num3 = 0;
-    for (int index = 0; index < numArray.Length; ++index)
+    int roll = UnityEngine.Random.Range(1, totalWeight + 1);
+    int reached = 0;
+    for (int index = 0; index < weights.Length; ++index)
     {
-      num3 += numArray[index];
-      if (num2 <= num3)
-        return strArray1[index];
+      reached += weights[index];
+      if (roll <= reached)
+        return models[index];
     }
     // Default prefab when no model is reached.
     return "Prefabs/Role/AIRole";
