@@ -15,9 +15,9 @@ public class RobotCreateList : AssetData<RobotCreateData>
   {
     if (!assetBundle.Contains("RobotCreate.asset"))
       return;
-    RobotCreateList robotCreateList = (object) assetBundle.LoadAsset("RobotCreate.asset") as RobotCreateList;
+    RobotCreateList robotCreateList = assetBundle.LoadAsset("RobotCreate.asset") as RobotCreateList;
     this.dataList.Clear();
-    this.dataList.AddRange((IEnumerable<RobotCreateData>) robotCreateList.dataList);
+    this.dataList.AddRange(robotCreateList.dataList);
   }
 
   /// <summary>
@@ -25,7 +25,7 @@ public class RobotCreateList : AssetData<RobotCreateData>
   /// </summary>
   public RobotCreateData GetRobotCreateData(int winNum, int sumNum, int kd, int deathNum)
   {
-    RobotCreateData robotCreateData = (RobotCreateData) null;
+    RobotCreateData robotCreateData = null;
     List<RobotCreateData> robotCreateDatasByDeathNum;
     // Steps deathNum down until some row matches; if no row ever matches the loop never ends. The
     // list is never null, so the null branch below is not reached.
@@ -53,14 +53,14 @@ public class RobotCreateList : AssetData<RobotCreateData>
   /// </summary>
   private RobotCreateData GetRobotCreateDatasByKD(List<RobotCreateData> list, int kd)
   {
-    int num1 = Math.Abs(kd - list[0].kd);
+    int minGap = Math.Abs(kd - list[0].kd);
     int index = 0;
-    for (int index1 = 1; index1 < list.Count; ++index1)
+    for (int i = 1; i < list.Count; ++i)
     {
-      if (Math.Abs(kd - list[index1].kd) < num1)
+      if (Math.Abs(kd - list[i].kd) < minGap)
       {
-        num1 = Math.Abs(kd - list[index1].kd);
-        index = index1;
+        minGap = Math.Abs(kd - list[i].kd);
+        index = i;
       }
     }
     return list[index];
@@ -112,12 +112,12 @@ public class RobotCreateList : AssetData<RobotCreateData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new RobotCreateData()
+    return new RobotCreateData()
     {
-      id = (int) hashtable[(object) "id"],
-      winNum = (int) hashtable[(object) "winNum"],
-      gameSumNum = (int) hashtable[(object) "sumNum"],
-      robotTypeID = hashtable[(object) "robotTypeID"] as string
+      id = (int) hashtable["id"],
+      winNum = (int) hashtable["winNum"],
+      gameSumNum = (int) hashtable["sumNum"],
+      robotTypeID = hashtable["robotTypeID"] as string
     };
   }
 }
