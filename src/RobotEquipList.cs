@@ -11,9 +11,9 @@ public class RobotEquipList : AssetData<RobotEquipData>
   {
     if (!assetBundle.Contains("RobotEquip.asset"))
       return;
-    RobotEquipList robotEquipList1 = (object) assetBundle.LoadAsset("RobotEquip.asset") as RobotEquipList;
+    RobotEquipList robotEquipList = assetBundle.LoadAsset("RobotEquip.asset") as RobotEquipList;
     this.dataList.Clear();
-    this.dataList.AddRange((IEnumerable<RobotEquipData>) robotEquipList1.dataList);
+    this.dataList.AddRange(robotEquipList.dataList);
   }
 
   /// <summary>
@@ -29,7 +29,7 @@ public class RobotEquipList : AssetData<RobotEquipData>
       if (weight <= num)
         return this.dataList[index];
     }
-    return (RobotEquipData) null;
+    return null;
   }
 
   /// <summary>
@@ -53,7 +53,7 @@ public class RobotEquipList : AssetData<RobotEquipData>
       if (weight <= num)
         return robotEquipDataList[index];
     }
-    return (RobotEquipData) null;
+    return null;
   }
 
   private RobotEquipData GetRobotEquipDataById(int id)
@@ -63,7 +63,7 @@ public class RobotEquipList : AssetData<RobotEquipData>
       if (this.dataList[index].id == id)
         return this.dataList[index];
     }
-    return (RobotEquipData) null;
+    return null;
   }
 
   /// <summary>
@@ -96,15 +96,15 @@ public class RobotEquipList : AssetData<RobotEquipData>
   {
     Hashtable hashtable = go as Hashtable;
     RobotEquipData data = new RobotEquipData();
-    data.id = (int) hashtable[(object) "id"];
-    data.weight = (int) hashtable[(object) "weight"];
+    data.id = (int) hashtable["id"];
+    data.weight = (int) hashtable["weight"];
     // Reads weapon1 to weapon6 and count1 to count6 to fill the six slots.
     for (int index = 0; index < data.weapon.Length; ++index)
     {
-      data.weapon[index] = hashtable[(object) ("weapon" + (index + 1).ToString())] as string;
-      data.count[index] = (int) hashtable[(object) ("count" + (index + 1).ToString())];
+      data.weapon[index] = hashtable["weapon" + (index + 1).ToString()] as string;
+      data.count[index] = (int) hashtable["count" + (index + 1).ToString()];
     }
-    data.lootType = (int) hashtable[(object) "lootType"];
-    return (object) data;
+    data.lootType = (int) hashtable["lootType"];
+    return data;
   }
 }

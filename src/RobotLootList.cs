@@ -11,9 +11,9 @@ public class RobotLootList : AssetData<RobotLootData>
   {
     if (!assetBundle.Contains("RobotLoot.asset"))
       return;
-    RobotLootList robotLootList1 = (object) assetBundle.LoadAsset("RobotLoot.asset") as RobotLootList;
+    RobotLootList robotLootList = assetBundle.LoadAsset("RobotLoot.asset") as RobotLootList;
     this.dataList.Clear();
-    this.dataList.AddRange((IEnumerable<RobotLootData>) robotLootList1.dataList);
+    this.dataList.AddRange(robotLootList.dataList);
   }
 
   /// <summary>
@@ -27,7 +27,7 @@ public class RobotLootList : AssetData<RobotLootData>
       if (loopType == this.dataList[index].lootType && time <= this.dataList[index].time)
         return this.dataList[index];
     }
-    return (RobotLootData) null;
+    return null;
   }
 
   public override void ParseRawManual(string jsonString) => base.ParseRawManual(jsonString);
@@ -36,15 +36,15 @@ public class RobotLootList : AssetData<RobotLootData>
   {
     Hashtable hashtable = go as Hashtable;
     RobotLootData data = new RobotLootData();
-    data.id = (int) hashtable[(object) "id"];
-    data.lootType = (int) hashtable[(object) "lootType"];
-    data.time = (int) hashtable[(object) "time"];
+    data.id = (int) hashtable["id"];
+    data.lootType = (int) hashtable["lootType"];
+    data.time = (int) hashtable["time"];
     for (int index = 0; index < data.weapon.Length; ++index)
     {
-      data.weapon[index] = hashtable[(object) ("weapon" + (index + 1).ToString())] as string;
+      data.weapon[index] = hashtable["weapon" + (index + 1).ToString()] as string;
       // Counts stay text here, unlike the integer counts in equipment rows.
-      data.count[index] = hashtable[(object) ("count" + (index + 1).ToString())] as string;
+      data.count[index] = hashtable["count" + (index + 1).ToString()] as string;
     }
-    return (object) data;
+    return data;
   }
 }

@@ -15,9 +15,9 @@ public class RobotTypeList : AssetData<RobotTypeData>
   {
     if (!assetBundle.Contains("RobotType.asset"))
       return;
-    RobotTypeList robotTypeList1 = (object) assetBundle.LoadAsset("RobotType.asset") as RobotTypeList;
+    RobotTypeList robotTypeList = assetBundle.LoadAsset("RobotType.asset") as RobotTypeList;
     this.dataList.Clear();
-    this.dataList.AddRange((IEnumerable<RobotTypeData>) robotTypeList1.dataList);
+    this.dataList.AddRange(robotTypeList.dataList);
   }
 
   /// <summary>
@@ -33,7 +33,7 @@ public class RobotTypeList : AssetData<RobotTypeData>
       if (weight <= num)
         return this.dataList[index];
     }
-    return (RobotTypeData) null;
+    return null;
   }
 
   /// <summary>
@@ -56,7 +56,7 @@ public class RobotTypeList : AssetData<RobotTypeData>
       if (weight <= num)
         return robotTypeDataList[index];
     }
-    return (RobotTypeData) null;
+    return null;
   }
 
   public RobotTypeData GetRobotTypeDataById(int id)
@@ -66,7 +66,7 @@ public class RobotTypeList : AssetData<RobotTypeData>
       if (this.dataList[index].id == id)
         return this.dataList[index];
     }
-    return (RobotTypeData) null;
+    return null;
   }
 
   public int GetAllWeight()
@@ -98,23 +98,23 @@ public class RobotTypeList : AssetData<RobotTypeData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new RobotTypeData()
+    return new RobotTypeData()
     {
-      id = (int) hashtable[(object) "id"],
-      weight = (int) hashtable[(object) "weight"],
-      rollP = (int) hashtable[(object) "rollP"],
-      grenadeP = (int) hashtable[(object) "grenadeP"],
-      type = (EnumRobotType) (int) hashtable[(object) "type"],
-      idelTime = (int) hashtable[(object) "idelTime"],
-      equip = hashtable[(object) "equip"] as string,
-      birthTime = (int) hashtable[(object) "birthTime"],
-      viewRange = (int) hashtable[(object) "viewRange"],
-      deviation_k = float.Parse(hashtable[(object) "deviation_k"].ToString()),
-      deviation_b = float.Parse(hashtable[(object) "deviation_b"].ToString()),
-      model = hashtable[(object) "model"] as string,
-      modelWeight = hashtable[(object) "modelWeight"] as string,
-      changeWeaponTime = float.Parse(hashtable[(object) "changeWeaponTime"].ToString()),
-      moveSpeed = (int) hashtable[(object) "moveSpeed"]
+      id = (int) hashtable["id"],
+      weight = (int) hashtable["weight"],
+      rollP = (int) hashtable["rollP"],
+      grenadeP = (int) hashtable["grenadeP"],
+      type = (EnumRobotType) (int) hashtable["type"],
+      idelTime = (int) hashtable["idelTime"],
+      equip = hashtable["equip"] as string,
+      birthTime = (int) hashtable["birthTime"],
+      viewRange = (int) hashtable["viewRange"],
+      deviation_k = float.Parse(hashtable["deviation_k"].ToString()),
+      deviation_b = float.Parse(hashtable["deviation_b"].ToString()),
+      model = hashtable["model"] as string,
+      modelWeight = hashtable["modelWeight"] as string,
+      changeWeaponTime = float.Parse(hashtable["changeWeaponTime"].ToString()),
+      moveSpeed = (int) hashtable["moveSpeed"]
     };
   }
 }
