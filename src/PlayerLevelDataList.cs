@@ -28,8 +28,8 @@ public class PlayerLevelDataList : AssetData<PlayerLevelData>
   {
     if (this.dataDict.ContainsKey(id))
       return this.dataDict[id];
-    UnityEngine.Debug.Log((object) ("[PlayerLevelData] Key not found" + (object) id));
-    return (PlayerLevelData) null;
+    UnityEngine.Debug.Log("[PlayerLevelData] Key not found" + id);
+    return null;
   }
 
   public override void ParseRawManual(string jsonString) => base.ParseRawManual(jsonString);
@@ -37,11 +37,11 @@ public class PlayerLevelDataList : AssetData<PlayerLevelData>
   protected override object ConvertData(object obj)
   {
     Hashtable hashtable = obj as Hashtable;
-    return (object) new PlayerLevelData()
+    return new PlayerLevelData()
     {
       // The JSON "id" column is stored as the level.
-      level = (int) hashtable[(object) "id"],
-      expMax = (int) hashtable[(object) "exp"]
+      level = (int) hashtable["id"],
+      expMax = (int) hashtable["exp"]
     };
   }
 }

@@ -15,7 +15,7 @@ public class PoisonRingInfoList : AssetData<PoisonRingInfoData>
       if (this.dataList[index].id == id)
         return this.dataList[index];
     }
-    return (PoisonRingInfoData) null;
+    return null;
   }
 
   /// <summary>
@@ -28,14 +28,14 @@ public class PoisonRingInfoList : AssetData<PoisonRingInfoData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new PoisonRingInfoData()
+    return new PoisonRingInfoData()
     {
-      id = (int) hashtable[(object) "id"],
-      motionlessTime = (int) hashtable[(object) "motionlessTime"],
-      mobileTime = (int) hashtable[(object) "mobileTime"],
-      hurtTime = (int) hashtable[(object) "hurtTime"],
-      hurtValue = (int) hashtable[(object) "hurtValue"],
-      radius = (int) hashtable[(object) "radius"]
+      id = (int) hashtable["id"],
+      motionlessTime = (int) hashtable["motionlessTime"],
+      mobileTime = (int) hashtable["mobileTime"],
+      hurtTime = (int) hashtable["hurtTime"],
+      hurtValue = (int) hashtable["hurtValue"],
+      radius = (int) hashtable["radius"]
     };
   }
 }

@@ -26,14 +26,14 @@ public class PortraitDataList : AssetData<PortraitData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new PortraitData()
+    return new PortraitData()
     {
-      id = (int) hashtable[(object) "id"],
-      itemID = hashtable[(object) "itemId"] as string,
-      type = (int) hashtable[(object) "type"],
-      order = (int) hashtable[(object) "order"],
-      getway = (int) hashtable[(object) "getway"],
-      getWayVar = hashtable[(object) "getWayVar"] as string
+      id = (int) hashtable["id"],
+      itemID = hashtable["itemId"] as string,
+      type = (int) hashtable["type"],
+      order = (int) hashtable["order"],
+      getway = (int) hashtable["getway"],
+      getWayVar = hashtable["getWayVar"] as string
     };
   }
 }

@@ -34,19 +34,19 @@ public class PreloadList : AssetData<PreloadData>
   {
     if (!this.PreloadDict.ContainsKey(id))
     {
-      UnityEngine.Debug.LogError((object) id);
-      return (object) null;
+      UnityEngine.Debug.LogError(id);
+      return null;
     }
-    return (object) this.PreloadDict[id].count;
+    return this.PreloadDict[id].count;
   }
 
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new PreloadData()
+    return new PreloadData()
     {
-      id = hashtable[(object) "id"] as string,
-      count = (int) hashtable[(object) "count"]
+      id = hashtable["id"] as string,
+      count = (int) hashtable["count"]
     };
   }
 }

@@ -54,14 +54,14 @@ public class RankAwardList : AssetData<RankAwardData>
   protected override object ConvertData(object obj)
   {
     Hashtable hashtable = obj as Hashtable;
-    return (object) new RankAwardData()
+    return new RankAwardData()
     {
       // The JSON "id" column is stored as the rank.
-      rank = (int) hashtable[(object) "id"],
-      rankDayKill = (int) hashtable[(object) "rankDayKill"],
-      rankDayChicken = (int) hashtable[(object) "rankDayChicken"],
-      rankWeekKill = (int) hashtable[(object) "rankWeekKill"],
-      rankWeekChicken = (int) hashtable[(object) "rankWeekChicken"]
+      rank = (int) hashtable["id"],
+      rankDayKill = (int) hashtable["rankDayKill"],
+      rankDayChicken = (int) hashtable["rankDayChicken"],
+      rankWeekKill = (int) hashtable["rankWeekKill"],
+      rankWeekChicken = (int) hashtable["rankWeekChicken"]
     };
   }
 }

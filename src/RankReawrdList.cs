@@ -31,10 +31,10 @@ public class RankReawrdList : AssetData<RankRewardData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new RankRewardData()
+    return new RankRewardData()
     {
-      id = (int) hashtable[(object) "id"],
-      rankMoneyCount = (int) hashtable[(object) "rankMoneyCount"]
+      id = (int) hashtable["id"],
+      rankMoneyCount = (int) hashtable["rankMoneyCount"]
     };
   }
 }

@@ -10,10 +10,10 @@ public class RobotNameList : AssetData<RobotName>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new RobotName()
+    return new RobotName()
     {
-      id = (int) hashtable[(object) "id"],
-      name = hashtable[(object) "name"] as string
+      id = (int) hashtable["id"],
+      name = hashtable["name"] as string
     };
   }
 }

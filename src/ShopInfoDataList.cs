@@ -10,12 +10,12 @@ public class ShopInfoDataList : AssetData<ShopInfoData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new ShopInfoData()
+    return new ShopInfoData()
     {
-      id = (int) hashtable[(object) "id"],
-      itemID = hashtable[(object) "item_id"] as string,
-      type = (int) hashtable[(object) "type"],
-      price = (int) hashtable[(object) "price"]
+      id = (int) hashtable["id"],
+      itemID = hashtable["item_id"] as string,
+      type = (int) hashtable["type"],
+      price = (int) hashtable["price"]
     };
   }
 }

@@ -28,8 +28,8 @@ public class SkillBuffDataList : AssetData<SkillBuffData>
   {
     if (this.dataDict.ContainsKey(id))
       return this.dataDict[id];
-    UnityEngine.Debug.Log((object) ("dataDict not Contains" + (object) id + "Key"));
-    return (SkillBuffData) null;
+    UnityEngine.Debug.Log("dataDict not Contains" + id + "Key");
+    return null;
   }
 
   public override void ParseRawManual(string jsonString) => base.ParseRawManual(jsonString);
@@ -37,16 +37,16 @@ public class SkillBuffDataList : AssetData<SkillBuffData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new SkillBuffData()
+    return new SkillBuffData()
     {
-      id = (int) hashtable[(object) "buffID"],
-      type = (int) hashtable[(object) "buffType"],
-      varInt = (int) hashtable[(object) "varInt"],
-      varFloat = float.Parse(hashtable[(object) "varFloat"].ToString()),
-      time = float.Parse(hashtable[(object) "buffTime"].ToString()),
-      superPos = (int) hashtable[(object) "buffSuperposition"],
-      superPosVar = (int) hashtable[(object) "buffSuperpositionVar"],
-      effectPath = hashtable[(object) "effectPath"] as string
+      id = (int) hashtable["buffID"],
+      type = (int) hashtable["buffType"],
+      varInt = (int) hashtable["varInt"],
+      varFloat = float.Parse(hashtable["varFloat"].ToString()),
+      time = float.Parse(hashtable["buffTime"].ToString()),
+      superPos = (int) hashtable["buffSuperposition"],
+      superPosVar = (int) hashtable["buffSuperpositionVar"],
+      effectPath = hashtable["effectPath"] as string
     };
   }
 }

@@ -25,8 +25,8 @@ public class SkillInfoList : AssetData<SkillInfoData>
   {
     if (this.dataDict.ContainsKey(id))
       return this.dataDict[id];
-    UnityEngine.Debug.Log((object) ("dataDict not Contains" + (object) id + "Key"));
-    return (SkillInfoData) null;
+    UnityEngine.Debug.Log("dataDict not Contains" + id + "Key");
+    return null;
   }
 
   public override void ParseRawManual(string jsonString) => base.ParseRawManual(jsonString);
@@ -34,33 +34,33 @@ public class SkillInfoList : AssetData<SkillInfoData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new SkillInfoData()
+    return new SkillInfoData()
     {
-      id = (int) hashtable[(object) "id"],
-      itemId = hashtable[(object) "itemId"] as string,
-      name = hashtable[(object) "name"] as string,
-      modelDesaparecerTime = float.Parse(hashtable[(object) "modelDesaparecerTime"].ToString()),
-      action = (EnumRoleAction) hashtable[(object) "action"],
-      effect_openfire = hashtable[(object) "effect_openfire"] as string,
-      effect_bullet = hashtable[(object) "effect_bullet"] as string,
-      effect_behit = hashtable[(object) "effect_behit"] as string,
-      muzzle_tx001 = hashtable[(object) "muzzle_tx001"] as string,
-      coolDown = float.Parse(hashtable[(object) "coolDown"].ToString()),
-      atkRange = (int) hashtable[(object) "atkRange"],
-      atkRangeVar = (int) hashtable[(object) "atkRangeVar"],
-      count = (int) hashtable[(object) "count"],
-      cdTime = float.Parse(hashtable[(object) "cdTime"].ToString()),
-      atkDistance = (int) hashtable[(object) "atkDistance"],
-      isCombo = (int) hashtable[(object) "isCombo"],
-      atk = hashtable[(object) "atk"] as string,
-      speed = float.Parse(hashtable[(object) "bulletSpeed"].ToString()),
-      bulletAccelerate = float.Parse(hashtable[(object) "bulletAccelerate"].ToString()),
-      bulletFinalSpeed = float.Parse(hashtable[(object) "bulletFinalSpeed"].ToString()),
-      bulletSfx = hashtable[(object) "bulletSfx"] as string,
-      bulletHitSfx = hashtable[(object) "bulletHitSfx"] as string,
-      bulletTrajectorySfx = hashtable[(object) "bulletTrajectorySfx"] as string,
-      buffID = hashtable[(object) "buffID"] as string,
-      buffTakeEffect = hashtable[(object) "buffTakeEffect"] as string
+      id = (int) hashtable["id"],
+      itemId = hashtable["itemId"] as string,
+      name = hashtable["name"] as string,
+      modelDesaparecerTime = float.Parse(hashtable["modelDesaparecerTime"].ToString()),
+      action = (EnumRoleAction) hashtable["action"],
+      effect_openfire = hashtable["effect_openfire"] as string,
+      effect_bullet = hashtable["effect_bullet"] as string,
+      effect_behit = hashtable["effect_behit"] as string,
+      muzzle_tx001 = hashtable["muzzle_tx001"] as string,
+      coolDown = float.Parse(hashtable["coolDown"].ToString()),
+      atkRange = (int) hashtable["atkRange"],
+      atkRangeVar = (int) hashtable["atkRangeVar"],
+      count = (int) hashtable["count"],
+      cdTime = float.Parse(hashtable["cdTime"].ToString()),
+      atkDistance = (int) hashtable["atkDistance"],
+      isCombo = (int) hashtable["isCombo"],
+      atk = hashtable["atk"] as string,
+      speed = float.Parse(hashtable["bulletSpeed"].ToString()),
+      bulletAccelerate = float.Parse(hashtable["bulletAccelerate"].ToString()),
+      bulletFinalSpeed = float.Parse(hashtable["bulletFinalSpeed"].ToString()),
+      bulletSfx = hashtable["bulletSfx"] as string,
+      bulletHitSfx = hashtable["bulletHitSfx"] as string,
+      bulletTrajectorySfx = hashtable["bulletTrajectorySfx"] as string,
+      buffID = hashtable["buffID"] as string,
+      buffTakeEffect = hashtable["buffTakeEffect"] as string
     };
   }
 }

@@ -15,7 +15,7 @@ public class SkillLevelUpList : AssetData<SkillLevelUpData>
       if (this.dataList[index].id == id)
         return this.dataList[index];
     }
-    return (SkillLevelUpData) null;
+    return null;
   }
 
   public override void ParseRawManual(string jsonString) => base.ParseRawManual(jsonString);
@@ -23,14 +23,14 @@ public class SkillLevelUpList : AssetData<SkillLevelUpData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new SkillLevelUpData()
+    return new SkillLevelUpData()
     {
-      id = hashtable[(object) "id"] as string,
-      level = (int) hashtable[(object) "level"],
-      atkRange = (int) hashtable[(object) "atkRange"],
-      atk = (int) hashtable[(object) "atk"],
-      atkSpeed = (int) hashtable[(object) "atkSpeed"],
-      atkDistance = (int) hashtable[(object) "atkDistance"]
+      id = hashtable["id"] as string,
+      level = (int) hashtable["level"],
+      atkRange = (int) hashtable["atkRange"],
+      atk = (int) hashtable["atk"],
+      atkSpeed = (int) hashtable["atkSpeed"],
+      atkDistance = (int) hashtable["atkDistance"]
     };
   }
 }
