@@ -26,12 +26,12 @@ public class NickNameDataList : AssetData<NickNameData>
     nickNameDataList.Add(nickNameData3);
     // Each part comes from its own row: prefix from the first, suffix from the second, postfix
     // from the third.
-    return string.Format("{0}{1}{2}", (object) nickNameDataList[0].prefixEn, (object) nickNameDataList[1].suffixEn, (object) nickNameDataList[2].postfixEn);
+    return string.Format("{0}{1}{2}", nickNameDataList[0].prefixEn, nickNameDataList[1].suffixEn, nickNameDataList[2].postfixEn);
   }
 
   private List<NickNameData> GetNickDataListBySex(int sex)
   {
     // Returns an empty list when no row has this sex.
-    return this.dataList.FindAll((Predicate<NickNameData>) (data => data.sex == sex));
+    return this.dataList.FindAll(data => data.sex == sex);
   }
 }
