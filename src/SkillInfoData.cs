@@ -39,18 +39,18 @@ public class SkillInfoData
   /// </summary>
   public int GetCurrBuffId(EnumBufferTakeEffect takeEffet)
   {
-    int[] buffTakeEffects = Array.ConvertAll<string, int>(this.buffTakeEffect.Split(','), (Converter<string, int>) (s => int.Parse(s)));
-    int index1 = -1;
-    for (int index2 = 0; index2 < buffTakeEffects.Length; ++index2)
+    int[] buffTakeEffects = Array.ConvertAll<string, int>(this.buffTakeEffect.Split(','), s => int.Parse(s));
+    int found = -1;
+    for (int index = 0; index < buffTakeEffects.Length; ++index)
     {
-      if (buffTakeEffects[index2] == (int) takeEffet)
+      if (buffTakeEffects[index] == (int) takeEffet)
       {
-        index1 = index2;
+        found = index;
         break;
       }
     }
-    int[] numArray = Array.ConvertAll<string, int>(this.buffID.Split(','), (Converter<string, int>) (s => int.Parse(s)));
+    int[] buffIds = Array.ConvertAll<string, int>(this.buffID.Split(','), s => int.Parse(s));
     // Returns -1 when the effect is absent or buffID is shorter.
-    return index1 >= 0 && index1 < numArray.Length ? numArray[index1] : -1;
+    return found >= 0 && found < buffIds.Length ? buffIds[found] : -1;
   }
 }
