@@ -20,11 +20,11 @@ public class RobotLootList : AssetData<RobotLootData>
   /// First row of the type whose time is at or after the given time, so rows should be sorted by
   /// time within a type.
   /// </summary>
-  public RobotLootData GetRobotLootDataByLootTypeAndTime(int loopType, int time)
+  public RobotLootData GetRobotLootDataByLootTypeAndTime(int lootType, int time)
   {
     for (int index = 0; index < this.dataList.Count; ++index)
     {
-      if (loopType == this.dataList[index].lootType && time <= this.dataList[index].time)
+      if (lootType == this.dataList[index].lootType && time <= this.dataList[index].time)
         return this.dataList[index];
     }
     return null;
