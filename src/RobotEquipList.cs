@@ -22,11 +22,11 @@ public class RobotEquipList : AssetData<RobotEquipData>
   /// </summary>
   public RobotEquipData GetRobotEquipDataByWeight(int weight)
   {
-    int num = 0;
+    int reached = 0;
     for (int index = 0; index < this.dataList.Count; ++index)
     {
-      num += this.dataList[index].weight;
-      if (weight <= num)
+      reached += this.dataList[index].weight;
+      if (weight <= reached)
         return this.dataList[index];
     }
     return null;
@@ -39,18 +39,18 @@ public class RobotEquipList : AssetData<RobotEquipData>
   public RobotEquipData GetRobotEquipDataByWeight(string ids, int weight)
   {
     List<RobotEquipData> robotEquipDataList = new List<RobotEquipData>();
-    string[] strArray = ids.Split(',');
-    for (int index = 0; index < strArray.Length; ++index)
+    string[] idTexts = ids.Split(',');
+    for (int index = 0; index < idTexts.Length; ++index)
     {
-      int id = int.Parse(strArray[index]);
+      int id = int.Parse(idTexts[index]);
       RobotEquipData robotEquipDataById = this.GetRobotEquipDataById(id);
       robotEquipDataList.Add(robotEquipDataById);
     }
-    int num = 0;
+    int reached = 0;
     for (int index = 0; index < robotEquipDataList.Count; ++index)
     {
-      num += robotEquipDataList[index].weight;
-      if (weight <= num)
+      reached += robotEquipDataList[index].weight;
+      if (weight <= reached)
         return robotEquipDataList[index];
     }
     return null;
@@ -72,10 +72,10 @@ public class RobotEquipList : AssetData<RobotEquipData>
   public int GetAllWeight(string ids)
   {
     int allWeight = 0;
-    string[] strArray = ids.Split(',');
-    for (int index = 0; index < strArray.Length; ++index)
+    string[] idTexts = ids.Split(',');
+    for (int index = 0; index < idTexts.Length; ++index)
     {
-      int id = int.Parse(strArray[index]);
+      int id = int.Parse(idTexts[index]);
       RobotEquipData robotEquipDataById = this.GetRobotEquipDataById(id);
       allWeight += robotEquipDataById.weight;
     }

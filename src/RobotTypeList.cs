@@ -26,11 +26,11 @@ public class RobotTypeList : AssetData<RobotTypeData>
   /// </summary>
   public RobotTypeData GetRobotTypeDataByWeight(int weight)
   {
-    int num = 0;
+    int reached = 0;
     for (int index = 0; index < this.dataList.Count; ++index)
     {
-      num += this.dataList[index].weight;
-      if (weight <= num)
+      reached += this.dataList[index].weight;
+      if (weight <= reached)
         return this.dataList[index];
     }
     return null;
@@ -42,18 +42,18 @@ public class RobotTypeList : AssetData<RobotTypeData>
   public RobotTypeData GetRobotTypeDataByWeight(string ids, int weight)
   {
     List<RobotTypeData> robotTypeDataList = new List<RobotTypeData>();
-    string[] strArray = ids.Split(',');
-    for (int index = 0; index < strArray.Length; ++index)
+    string[] idTexts = ids.Split(',');
+    for (int index = 0; index < idTexts.Length; ++index)
     {
-      int id = int.Parse(strArray[index]);
+      int id = int.Parse(idTexts[index]);
       RobotTypeData robotTypeDataById = this.GetRobotTypeDataById(id);
       robotTypeDataList.Add(robotTypeDataById);
     }
-    int num = 0;
+    int reached = 0;
     for (int index = 0; index < robotTypeDataList.Count; ++index)
     {
-      num += robotTypeDataList[index].weight;
-      if (weight <= num)
+      reached += robotTypeDataList[index].weight;
+      if (weight <= reached)
         return robotTypeDataList[index];
     }
     return null;
@@ -83,10 +83,10 @@ public class RobotTypeList : AssetData<RobotTypeData>
   public int GetAllWeight(string ids)
   {
     int allWeight = 0;
-    string[] strArray = ids.Split(',');
-    for (int index = 0; index < strArray.Length; ++index)
+    string[] idTexts = ids.Split(',');
+    for (int index = 0; index < idTexts.Length; ++index)
     {
-      int id = int.Parse(strArray[index]);
+      int id = int.Parse(idTexts[index]);
       RobotTypeData robotTypeDataById = this.GetRobotTypeDataById(id);
       allWeight += robotTypeDataById.weight;
     }
