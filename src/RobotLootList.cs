@@ -11,23 +11,23 @@ public class RobotLootList : AssetData<RobotLootData>
   {
     if (!assetBundle.Contains("RobotLoot.asset"))
       return;
-    RobotLootList robotLootList1 = (object) assetBundle.LoadAsset("RobotLoot.asset") as RobotLootList;
+    RobotLootList robotLootList = assetBundle.LoadAsset("RobotLoot.asset") as RobotLootList;
     this.dataList.Clear();
-    this.dataList.AddRange((IEnumerable<RobotLootData>) robotLootList1.dataList);
+    this.dataList.AddRange(robotLootList.dataList);
   }
 
   /// <summary>
   /// First row of the type whose time is at or after the given time, so rows should be sorted by
   /// time within a type.
   /// </summary>
-  public RobotLootData GetRobotLootDataByLootTypeAndTime(int loopType, int time)
+  public RobotLootData GetRobotLootDataByLootTypeAndTime(int lootType, int time)
   {
     for (int index = 0; index < this.dataList.Count; ++index)
     {
-      if (loopType == this.dataList[index].lootType && time <= this.dataList[index].time)
+      if (lootType == this.dataList[index].lootType && time <= this.dataList[index].time)
         return this.dataList[index];
     }
-    return (RobotLootData) null;
+    return null;
   }
 
   public override void ParseRawManual(string jsonString) => base.ParseRawManual(jsonString);
@@ -36,15 +36,15 @@ public class RobotLootList : AssetData<RobotLootData>
   {
     Hashtable hashtable = go as Hashtable;
     RobotLootData data = new RobotLootData();
-    data.id = (int) hashtable[(object) "id"];
-    data.lootType = (int) hashtable[(object) "lootType"];
-    data.time = (int) hashtable[(object) "time"];
+    data.id = (int) hashtable["id"];
+    data.lootType = (int) hashtable["lootType"];
+    data.time = (int) hashtable["time"];
     for (int index = 0; index < data.weapon.Length; ++index)
     {
-      data.weapon[index] = hashtable[(object) ("weapon" + (index + 1).ToString())] as string;
+      data.weapon[index] = hashtable["weapon" + (index + 1).ToString()] as string;
       // Counts stay text here, unlike the integer counts in equipment rows.
-      data.count[index] = hashtable[(object) ("count" + (index + 1).ToString())] as string;
+      data.count[index] = hashtable["count" + (index + 1).ToString()] as string;
     }
-    return (object) data;
+    return data;
   }
 }

@@ -15,9 +15,9 @@ public class RobotTypeList : AssetData<RobotTypeData>
   {
     if (!assetBundle.Contains("RobotType.asset"))
       return;
-    RobotTypeList robotTypeList1 = (object) assetBundle.LoadAsset("RobotType.asset") as RobotTypeList;
+    RobotTypeList robotTypeList = assetBundle.LoadAsset("RobotType.asset") as RobotTypeList;
     this.dataList.Clear();
-    this.dataList.AddRange((IEnumerable<RobotTypeData>) robotTypeList1.dataList);
+    this.dataList.AddRange(robotTypeList.dataList);
   }
 
   /// <summary>
@@ -26,14 +26,14 @@ public class RobotTypeList : AssetData<RobotTypeData>
   /// </summary>
   public RobotTypeData GetRobotTypeDataByWeight(int weight)
   {
-    int num = 0;
+    int reached = 0;
     for (int index = 0; index < this.dataList.Count; ++index)
     {
-      num += this.dataList[index].weight;
-      if (weight <= num)
+      reached += this.dataList[index].weight;
+      if (weight <= reached)
         return this.dataList[index];
     }
-    return (RobotTypeData) null;
+    return null;
   }
 
   /// <summary>
@@ -42,21 +42,21 @@ public class RobotTypeList : AssetData<RobotTypeData>
   public RobotTypeData GetRobotTypeDataByWeight(string ids, int weight)
   {
     List<RobotTypeData> robotTypeDataList = new List<RobotTypeData>();
-    string[] strArray = ids.Split(',');
-    for (int index = 0; index < strArray.Length; ++index)
+    string[] idTexts = ids.Split(',');
+    for (int index = 0; index < idTexts.Length; ++index)
     {
-      int id = int.Parse(strArray[index]);
+      int id = int.Parse(idTexts[index]);
       RobotTypeData robotTypeDataById = this.GetRobotTypeDataById(id);
       robotTypeDataList.Add(robotTypeDataById);
     }
-    int num = 0;
+    int reached = 0;
     for (int index = 0; index < robotTypeDataList.Count; ++index)
     {
-      num += robotTypeDataList[index].weight;
-      if (weight <= num)
+      reached += robotTypeDataList[index].weight;
+      if (weight <= reached)
         return robotTypeDataList[index];
     }
-    return (RobotTypeData) null;
+    return null;
   }
 
   public RobotTypeData GetRobotTypeDataById(int id)
@@ -66,7 +66,7 @@ public class RobotTypeList : AssetData<RobotTypeData>
       if (this.dataList[index].id == id)
         return this.dataList[index];
     }
-    return (RobotTypeData) null;
+    return null;
   }
 
   public int GetAllWeight()
@@ -83,10 +83,10 @@ public class RobotTypeList : AssetData<RobotTypeData>
   public int GetAllWeight(string ids)
   {
     int allWeight = 0;
-    string[] strArray = ids.Split(',');
-    for (int index = 0; index < strArray.Length; ++index)
+    string[] idTexts = ids.Split(',');
+    for (int index = 0; index < idTexts.Length; ++index)
     {
-      int id = int.Parse(strArray[index]);
+      int id = int.Parse(idTexts[index]);
       RobotTypeData robotTypeDataById = this.GetRobotTypeDataById(id);
       allWeight += robotTypeDataById.weight;
     }
@@ -98,23 +98,23 @@ public class RobotTypeList : AssetData<RobotTypeData>
   protected override object ConvertData(object go)
   {
     Hashtable hashtable = go as Hashtable;
-    return (object) new RobotTypeData()
+    return new RobotTypeData()
     {
-      id = (int) hashtable[(object) "id"],
-      weight = (int) hashtable[(object) "weight"],
-      rollP = (int) hashtable[(object) "rollP"],
-      grenadeP = (int) hashtable[(object) "grenadeP"],
-      type = (EnumRobotType) (int) hashtable[(object) "type"],
-      idelTime = (int) hashtable[(object) "idelTime"],
-      equip = hashtable[(object) "equip"] as string,
-      birthTime = (int) hashtable[(object) "birthTime"],
-      viewRange = (int) hashtable[(object) "viewRange"],
-      deviation_k = float.Parse(hashtable[(object) "deviation_k"].ToString()),
-      deviation_b = float.Parse(hashtable[(object) "deviation_b"].ToString()),
-      model = hashtable[(object) "model"] as string,
-      modelWeight = hashtable[(object) "modelWeight"] as string,
-      changeWeaponTime = float.Parse(hashtable[(object) "changeWeaponTime"].ToString()),
-      moveSpeed = (int) hashtable[(object) "moveSpeed"]
+      id = (int) hashtable["id"],
+      weight = (int) hashtable["weight"],
+      rollP = (int) hashtable["rollP"],
+      grenadeP = (int) hashtable["grenadeP"],
+      type = (EnumRobotType) (int) hashtable["type"],
+      idelTime = (int) hashtable["idelTime"],
+      equip = hashtable["equip"] as string,
+      birthTime = (int) hashtable["birthTime"],
+      viewRange = (int) hashtable["viewRange"],
+      deviation_k = float.Parse(hashtable["deviation_k"].ToString()),
+      deviation_b = float.Parse(hashtable["deviation_b"].ToString()),
+      model = hashtable["model"] as string,
+      modelWeight = hashtable["modelWeight"] as string,
+      changeWeaponTime = float.Parse(hashtable["changeWeaponTime"].ToString()),
+      moveSpeed = (int) hashtable["moveSpeed"]
     };
   }
 }
