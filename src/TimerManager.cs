@@ -48,7 +48,7 @@ public class TimerManager : Singleton<TimerManager>
         // s stall fires it once, adds 2 to _seconds and leaves 0.4 behind.
         if (_time > 1.0f)
         {
-            int floor = (int)Mathf.FloorToInt(_time);
+            int floor = Mathf.FloorToInt(_time);
             _time = _time - floor;
 
             #region Timer By Second
