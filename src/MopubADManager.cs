@@ -223,9 +223,7 @@ public class MopubADManager : Singleton<MopubADManager>
         if (!_isInit)
             return false;
 
-        bool isSuccessLoadRewardedVideoAd = IsSuccessLoadRewardedVideoAd();
-
-        return !isSuccessLoadRewardedVideoAd;
+        return !IsSuccessLoadRewardedVideoAd();
     }
 
     public bool IsSuccessLoadRewardedVideoAd()
