@@ -39,7 +39,7 @@ public class SoundManager : MonoBehaviour
     {
         // Restores the saved setting, defaulting to on when nothing is stored. Any stored value
         // other than 1 counts as off.
-        isCanPlay = PlayerPrefs.GetInt("sound_sfx", 1) == 1 ? true : false;
+        isCanPlay = PlayerPrefs.GetInt("sound_sfx", 1) == 1;
     }
 
     public void GenerateAudioClip(string audioName)
@@ -56,8 +56,7 @@ public class SoundManager : MonoBehaviour
         {
             // Whatever Resources.Load returns is cached under this name, so a path is only ever
             // loaded once.
-            AudioClip _audioClip = (AudioClip)Resources.Load(audioName, typeof(AudioClip));
-            _soundDict.Add(audioName, _audioClip);
+            _soundDict.Add(audioName, (AudioClip)Resources.Load(audioName, typeof(AudioClip)));
         }
     }
     public void GenerateAndPlayAuidoBGM(string audioName)
