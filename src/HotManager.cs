@@ -45,8 +45,7 @@ public class HotManager : MonoBehaviour
             // The version is stored only after a download succeeds, so a failed one is tried again
             // next time.
             PlayerPrefs.SetInt("assets_version", version);
-            AssetBundle _assetbundleObj = www.assetBundle;
-            Singleton<DataManager>.Instance.InitAssetsBundleData(_assetbundleObj);
+            Singleton<DataManager>.Instance.InitAssetsBundleData(www.assetBundle);
         }
         www.Dispose();
     }
