@@ -43,8 +43,7 @@ namespace EldaTec
             }
             if (now - mLastFrameTime >= 1000)
             {
-                long fps = (long)(mFrameCount * 1.0f / ((now - mLastFrameTime) / 1000.0f));
-                mLastFps = fps;
+                mLastFps = (long)(mFrameCount * 1.0f / ((now - mLastFrameTime) / 1000.0f));
                 mFrameCount = 0;
                 mLastFrameTime = now;
             }
