@@ -710,7 +710,7 @@ public class GameMain : MonoBehaviour
             {
                 // Spreads the box contents over nearby points. Items beyond the number of points
                 // are not dropped.
-                List<Vector3> posList = Utils.NieLatticeData(pos);
+                List<Vector3> posList = Utils.NineLatticeData(pos);
                 Hashtable json1 = FCJson.jsonDecode(itemJson) as Hashtable;
                 Hashtable item = json1["item"] as Hashtable;
                 for (int i = 0; i < item.Count; i++)

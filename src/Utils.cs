@@ -16,7 +16,7 @@ public static class Utils
     public const string k_unknownErrorIDS = "IDS_DES_UNKNOWN_ERROR";
 
     /// <summary>
-    /// Spacing of the drop points that NieLatticeData lays out.
+    /// Spacing of the drop points that NineLatticeData lays out.
     /// </summary>
     private const float k_latticeSpace = 1.5f;
 
@@ -36,12 +36,12 @@ public static class Utils
     }
 
     /// <summary>
-    /// Unix time now: in seconds when bflag, in milliseconds otherwise.
+    /// Unix time now: in seconds when inSeconds, in milliseconds otherwise.
     /// </summary>
-    public static string GetTimeStamp(bool bflag = true)
+    public static string GetTimeStamp(bool inSeconds = true)
     {
         TimeSpan ts = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        return bflag ? ((long)ts.TotalSeconds).ToString() : ((long)ts.TotalMilliseconds).ToString();
+        return inSeconds ? ((long)ts.TotalSeconds).ToString() : ((long)ts.TotalMilliseconds).ToString();
     }
 
     /// <summary>
@@ -188,7 +188,7 @@ public static class Utils
     /// <summary>
     /// Drop points around pos: pos itself first, then the eight points of a 3 x 3 lattice on the ground plane.
     /// </summary>
-    public static List<Vector3> NieLatticeData(Vector3 pos)
+    public static List<Vector3> NineLatticeData(Vector3 pos)
     {
         List<Vector3> list = new List<Vector3>();
         list.Add(pos);
