@@ -45,8 +45,8 @@ public class Const
 	/// <summary>
 	/// Each half constant is exactly half its pair (64/2 = 32, 100/2 = 50); change them together.
 	/// </summary>
-	public const int MapTitleSize = 64;
-	public const int MapTitleHalfSize = 32;
+	public const int MapTileSize = 64;
+	public const int MapTileHalfSize = 32;
 	public const int MapTileCount = 100;
 	public const int MapTileHalfCount = 50;
 	/// <summary>
