@@ -4,17 +4,17 @@ using UnityEngine;
 public class Assertion
 {
     /// <summary>
-    /// Logs msg1 formatted with the single msg2 argument only when the condition fails and a
+    /// Logs format filled in with its single arg only when the condition fails and a
     /// message is given, and returns the condition so callers can branch on it.
     /// </summary>
-    public static bool Check(bool condi, string msg1="", object msg2 = null)
+    public static bool Check(bool condition, string format="", object arg = null)
     {
-        if (!condi && !String.IsNullOrEmpty(msg1))
+        if (!condition && !String.IsNullOrEmpty(format))
         {
-            Debug.LogError(string.Format(msg1, msg2));
+            Debug.LogError(string.Format(format, arg));
         }
 
-        return condi;
+        return condition;
     }
 
     public static void Fail()
