@@ -63,8 +63,7 @@ public class SDKInterfaceDefault : U8SDKInterface
         // The custom data is not checked; it reaches the game as a successful login.
         string jsonStr = FCJson.jsonEncode(ht);
         // A U8SDKCallback must exist in the loaded scene; if none is found the call below throws.
-        U8SDKCallback _callback = GameObject.FindObjectOfType<U8SDKCallback>();
-        _callback.OnLoginSuc(jsonStr);
+        GameObject.FindObjectOfType<U8SDKCallback>().OnLoginSuc(jsonStr);
 	}
 
     public override string GetCreatePlayerExtraData()
